@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CBuyDiceContents : MonoBehaviour
+{
+    void Start()
+    {
+    
+    }
+	
+    void Update()
+    {
+    
+    }
+}

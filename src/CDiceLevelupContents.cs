@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CDiceLevelupContents : MonoBehaviour
+{
+
+    void Start()
+    {
+    
+    }
+	
+    void Update()
+    {
+    
+    }
+}

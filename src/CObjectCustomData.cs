@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class CObjectCustomData : MonoBehaviour
+{
+    public short index { get; set; }
+}

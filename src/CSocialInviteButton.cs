@@ -1,0 +1,20 @@
+using UnityEngine;
+
+using MarbleGameServer.ReferenceData;
+
+public class CSocialInviteButton : MonoBehaviour {
+
+	private void Awake() {
+		var invite_obj = CGameUtility.find_in(gameObject, "Button_heart");
+		if(invite_obj != null) {
+			var msg = invite_obj.AddComponent<UIButtonMessage>();
+			msg.target = gameObject;
+			msg.functionName = "on_invite";
+		}
+
+	}
+
+	public void on_invite() {
+		CAndroidManager.Call("share_on_gplus", CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["SHARE_GPLUS_TEXT"].text_format);
+	}
+}

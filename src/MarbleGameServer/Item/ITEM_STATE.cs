@@ -1,0 +1,6 @@
+namespace MarbleGameServer.Item {
+    public enum ITEM_STATE : int {
+        NORMAL = 0,
+        REQUIRED_EXPIRE = 1,
+    }
+}

@@ -1,0 +1,7 @@
+namespace MarbleGameServer.ReferenceData {
+    public enum ACTION_TYPE : int {
+        Destroy = 0,
+        Stamp = 1,
+        Follow = 2,
+    }
+}

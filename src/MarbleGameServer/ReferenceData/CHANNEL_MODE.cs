@@ -1,0 +1,6 @@
+namespace MarbleGameServer.ReferenceData {
+    public enum CHANNEL_MODE : int {
+        SINGLE = 0,
+        MULTI = 1,
+    }
+}

@@ -1,0 +1,9 @@
+namespace MarbleGameServer.ReferenceData {
+    public enum MARKET_ID : byte {
+        NONE = 0,
+        GOOGLE = 1,
+        APPLE = 2,
+        CHINA_UNION = 3,
+        CHINA_ONESDK = 4,
+    }
+}

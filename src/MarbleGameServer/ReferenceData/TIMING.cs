@@ -1,0 +1,6 @@
+namespace MarbleGameServer.ReferenceData {
+    public enum TIMING : int {
+        PRE_START = 0,
+        ARRIVED = 1,
+    }
+}

@@ -1,0 +1,3 @@
+public enum SYSTEM_MESSAGE_TYPE : byte {
+    NOTIFY_FRIEND_BATTLE_RECEIVED = 0,
+}

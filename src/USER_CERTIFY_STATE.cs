@@ -1,0 +1,6 @@
+public enum USER_CERTIFY_STATE : int {
+    TRY_TO_CONNECT_GATEWAY = 0,
+    NOT_CERTIFIED = 1,
+    TRY_TO_LOGIN = 2,
+    TRY_TO_CONNECT_GAMESERVER = 3,
+}

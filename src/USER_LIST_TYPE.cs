@@ -1,0 +1,4 @@
+public enum USER_LIST_TYPE : int {
+    FRIEND = 0,
+    INVITATION = 1,
+}

@@ -1,0 +1,4 @@
+public enum WEEK : byte {
+    THISWEEK = 0,
+    LASTWEEK = 1,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ADFrescaManager : CSingleton<ADFrescaManager> {
+	public ADFrescaManager()
+	{
+
+	}
+}

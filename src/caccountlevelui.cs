@@ -1,0 +1,19 @@
+using UnityEngine;
+
+using MarbleGameServer.ReferenceData;
+
+public class CAccountLevelUI : MonoBehaviour {
+	private UISlider slider;
+
+	void Awake()
+	{
+		slider = CGameUtility.find_in(gameObject, "user_lv_slider").GetComponent<UISlider>();
+	}
+
+	public void refresh(CUser user)
+	{
+		RefLevel reflevel = RefLevel.find_level(user.account_exp);
+		float exp_gage = reflevel.calc_current_exp_gage(user.account_exp);
+		slider.sliderValue = exp_gage;
+	}
+}
