@@ -1,4 +1,5 @@
 using DRALEZO;
+using System.Collections;
 using MarbleGameServer.BattlePlay;
 using MarbleGameServer.Dice;
 using System;
