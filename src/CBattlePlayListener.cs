@@ -1,3 +1,4 @@
+using ROOM_MODE = MarbleGameServer.Enums.SELECTABLES.ROOM_MODE;
 using System.Collections.Generic;
 using UnityEngine;
 using MarbleGameServer.ReferenceData;

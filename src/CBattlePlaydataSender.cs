@@ -1,3 +1,4 @@
+using NetData;
 using Common.Packet.ThirdParty.Firebase.Auth;
 using MarbleGame.Classes;
 using MarbleGameServer;

@@ -34,7 +34,7 @@ public class CBlockDatas {
             });
 
 
-            List<RefBlock> cities = this.ref_blocks[LOAD_TYPE.BLOCK];
+            List<RefBlock> cities = this.ref_blocks[LOAD_TYPE.main];
             byte city_count_of_line = (byte)(cities.Count / 4);
             cities.ForEach(obj => obj.calc_line_index(city_count_of_line));
 

@@ -1,3 +1,4 @@
+using MarbleGame;
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
 

@@ -44,7 +44,7 @@ public class CPopupIngamePlayerInfoUI : MonoBehaviour
 
 	public static void refresh(CPlayer player)
 	{
-		UISTATE state = (UISTATE)((int)UISTATE.NOT_USED_POPUP_INGAME_PLAYER_INFO00 + player.ui_slot_index);
+		UISTATE state = (UISTATE)((int)UISTATE.POPUP_INGAME_PLAYER_DETAIL_INFO_01 + player.ui_slot_index);
 		// UISTATE가 비활성화된 경우는 show하지 않는다.
 		if(CUIManager.get_uimanager().is_ignore_list_activated(state))
 			return;
@@ -65,7 +65,7 @@ public class CPopupIngamePlayerInfoUI : MonoBehaviour
 			if(player.ui_slot_index == i)
 				continue;
 
-			GameObject gameobj = CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.NOT_USED_POPUP_INGAME_PLAYER_INFO00 + i));
+			GameObject gameobj = CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.POPUP_INGAME_PLAYER_DETAIL_INFO_01 + i));
 			if(gameobj.activeSelf)
 			{
 				gameobj.GetComponent<CPopupIngamePlayerInfoUI>().close_and_hide();
@@ -129,7 +129,7 @@ public class CPopupIngamePlayerInfoUI : MonoBehaviour
 	{
 		for(int i = 0; i < CPlayerManager.MAX_PLAYER; ++ i)
 		{
-			GameObject gameobj = CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.NOT_USED_POPUP_INGAME_PLAYER_INFO00 + i));
+			GameObject gameobj = CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.POPUP_INGAME_PLAYER_DETAIL_INFO_01 + i));
 			if(gameobj.activeSelf)
 			{
 				gameobj.GetComponent<CPopupIngamePlayerInfoUI>().close_from_other();

@@ -1,3 +1,4 @@
+using BATTLE_STYLE = MarbleGameServer.Enums.SELECTABLES.BATTLE_STYLE;
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
 

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public string text { get; internal set; }
+        public string text { get; internal set; } = "";
     }
 
     public class Texture : Object { }

@@ -101,6 +101,20 @@ namespace UnityEngine
             return value;
         }
 
+        // The first active component of that type in the scene.
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (GameObject root in SceneRunner.roots.ToArray())
+            {
+                if (!root.activeInHierarchy) continue;
+                foreach (Component c in root.GetComponentsInChildren<Component>())
+                {
+                    if (type.IsInstanceOfType(c)) return c;
+                }
+            }
+            return null;
+        }
+
         public static void Destroy(Object obj)
         {
             if (obj != null) SceneRunner.destroy_later(obj);

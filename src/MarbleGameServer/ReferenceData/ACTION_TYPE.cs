@@ -3,5 +3,6 @@ namespace MarbleGameServer.ReferenceData {
         Destroy = 0,
         Stamp = 1,
         Follow = 2,
+        Throw = 3,
     }
 }

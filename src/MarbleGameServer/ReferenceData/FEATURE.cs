@@ -18,5 +18,6 @@ namespace MarbleGameServer.ReferenceData {
         Treasure = 15,
         Resort = 16,
         Move = 17,
+        FORTUNE = 18,
     }
 }

@@ -5,5 +5,6 @@ namespace MarbleGameServer.ReferenceData {
         APPLE = 2,
         CHINA_UNION = 3,
         CHINA_ONESDK = 4,
+        GOOGLE_EU = 5,
     }
 }

@@ -1,0 +1,4 @@
+public enum AUTOPLAY_NOTICE_TYPE : byte {
+    CHANGED_TO_AUTO_PLAYER = 0,
+    RESTORE_TO_REAL_PLAYER = 1,
+}

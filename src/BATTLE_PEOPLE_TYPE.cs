@@ -1,0 +1,4 @@
+public enum BATTLE_PEOPLE_TYPE : byte {
+    COMMON_USER = 0,
+    FRIEND = 1,
+}

@@ -1,0 +1,6 @@
+public enum BATTLE_RESULT_OPTION : byte {
+    BACKTO_MAIN = 0,
+    INSOLVENCY_AND_BACKTO_MAIN = 1,
+    MOVETO_PRIZE_PAGE = 2,
+    PLAY_MORE = 3,
+}

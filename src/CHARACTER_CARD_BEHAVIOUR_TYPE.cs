@@ -1,0 +1,5 @@
+public enum CHARACTER_CARD_BEHAVIOUR_TYPE : byte {
+    GACHA = 0,
+    LEVELUP = 1,
+    SELL = 2,
+}

@@ -1,0 +1,3 @@
+public enum CHARACTER_RESOURCE_TYPE : byte {
+    SMALL = 0,
+}

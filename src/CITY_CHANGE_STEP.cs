@@ -1,0 +1,2 @@
+public enum CITY_CHANGE_STEP : byte {
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+// Reads a message's values in the order they were pushed.
+public class CPacketParser
+{
+    Dictionary<byte, object> data;
+    byte position;
+
+    public static CPacketParser create(Dictionary<byte, object> data)
+    {
+        CPacketParser parser = new CPacketParser();
+        parser.data = data;
+        return parser;
+    }
+
+    public object pop()
+    {
+        return data[position++];
+    }
+
+    public T pop_as<T>()
+    {
+        return (T)pop();
+    }
+
+    public void destroy()
+    {
+        data = null;
+    }
+}

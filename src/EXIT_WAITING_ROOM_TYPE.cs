@@ -1,0 +1,2 @@
+public enum EXIT_WAITING_ROOM_TYPE : byte {
+}

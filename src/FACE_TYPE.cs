@@ -1,0 +1,4 @@
+public enum FACE_TYPE : byte {
+    happy = 0,
+    normal = 1,
+}

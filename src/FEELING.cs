@@ -1,0 +1,3 @@
+public enum FEELING : byte {
+    HAPPY = 0,
+}

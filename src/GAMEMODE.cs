@@ -1,0 +1,4 @@
+public enum GAMEMODE : byte {
+    MULTI = 0,
+    SINGLE = 1,
+}

@@ -1,0 +1,2 @@
+public enum GAME_EVENT_TYPE : byte {
+}

@@ -1,0 +1,3 @@
+public enum GAME_STATUS : byte {
+    BLACKHOLE = 0,
+}

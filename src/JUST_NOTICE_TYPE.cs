@@ -1,0 +1,3 @@
+public enum JUST_NOTICE_TYPE : byte {
+    STUN = 0,
+}

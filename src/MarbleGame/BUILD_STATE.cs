@@ -1,0 +1,5 @@
+namespace MarbleGame {
+    public enum BUILD_STATE : byte {
+        NOT_BUILD = 0,
+    }
+}

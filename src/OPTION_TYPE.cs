@@ -1,0 +1,3 @@
+public enum OPTION_TYPE : byte {
+    VIBES = 0,
+}

@@ -1,0 +1,4 @@
+public enum OS_TYPE : byte {
+    NONE = 0,
+    ANDROID = 1,
+}

@@ -1,0 +1,2 @@
+public enum PLAYER_FACE_CHANGE_TYPE : byte {
+}

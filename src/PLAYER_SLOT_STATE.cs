@@ -1,0 +1,2 @@
+public enum PLAYER_SLOT_STATE : byte {
+}

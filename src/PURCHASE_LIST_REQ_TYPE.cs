@@ -1,0 +1,3 @@
+public enum PURCHASE_LIST_REQ_TYPE : byte {
+    REQUIRE_AFTER_PURCHASE = 0,
+}

@@ -1,0 +1,4 @@
+public enum RANKING_PAGE_DIRECTION : byte {
+    NEXT = 0,
+    PREV = 1,
+}

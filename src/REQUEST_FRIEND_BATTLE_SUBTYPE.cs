@@ -1,0 +1,3 @@
+public enum REQUEST_FRIEND_BATTLE_SUBTYPE : byte {
+    CHECK_AVAILABLE_PLAY = 0,
+}

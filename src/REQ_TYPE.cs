@@ -1,0 +1,2 @@
+public enum REQ_TYPE : byte {
+}

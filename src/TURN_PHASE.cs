@@ -1,0 +1,3 @@
+public enum TURN_PHASE : byte {
+    SPELLCARD_READ = 0,
+}
