@@ -15,6 +15,7 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
+    public class Texture2D : Texture { }
     public class RenderTexture : Texture { }
 
     public class Material : Object
@@ -98,6 +99,7 @@ namespace UnityEngine
         public string text { get; private set; }
         public string error { get; private set; }
         public AssetBundle assetBundle { get; private set; }
+        public Texture2D texture { get { return error == null ? new Texture2D() : null; } }
         public bool isDone { get { return true; } }
         public float progress { get { return 1.0f; } }
 

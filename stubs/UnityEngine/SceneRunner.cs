@@ -28,6 +28,7 @@ namespace UnityEngine
         // Everything is dropped: a new run of the game.
         public static void reset()
         {
+            foreach (GameObject root in roots.ToArray()) root.destroy_now();
             roots.Clear();
             coroutines.Clear();
             timers.Clear();

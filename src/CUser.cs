@@ -1,0 +1,4 @@
+// The logged-in user.
+public class CUser
+{
+}
