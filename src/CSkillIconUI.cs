@@ -40,7 +40,7 @@ public class CSkillIconUI : MonoBehaviour
 		this.bg.MakePixelPerfect();
 	}
 	
-	public void refresh(RefSkill refskill, MarbleGameServer.Character.CPlayer player)
+	public void refresh(RefSkill refskill, CPlayer player)
 	{
 		
 		this.refresh(refskill);
