@@ -12,13 +12,20 @@ public class CHost
 
     public bool quit_requested { get; private set; }
 
-    // A new run of the game: scene "intro", as the first scene held.
+    // The game server stand-in this run talks to.
+    public CGameServer server { get; private set; }
+
+    // A new run of the game: scene "intro", as the first scene held. The server stand-in listens on
+    // this machine, also under the gateway address the client is built with.
     public static CHost start()
     {
         SceneRunner.reset();
+        CHost host = new CHost();
+        host.server = new CGameServer("203.0.113.7:7001");
+        SceneRunner.on_frame = host.server.update;
         SceneRunner.scene_builder = build_scene;
         SceneRunner.load_level("intro");
-        return new CHost();
+        return host;
     }
 
     static void build_scene(string name)
@@ -29,6 +36,13 @@ public class CHost
                 new GameObject("intro").AddComponent<CIntroUI>();
                 break;
             case "main":
+                GameObject network = new GameObject("network");
+                network.AddComponent<CPhotonClientNet>();
+                network.AddComponent<CNetworkManager>();
+                GameObject main = new GameObject("main");
+                main.AddComponent<CDownloadManager>();
+                main.AddComponent<CNetworkStateChecker>();
+                main.AddComponent<CGameMain>();
                 break;
         }
     }

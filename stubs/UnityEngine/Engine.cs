@@ -85,6 +85,8 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void SetInt(string key, int value) { values[key] = value; }
+        public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+        public static void SetString(string key, string value) { values[key] = value; }
         public static void Save() { }
     }
 

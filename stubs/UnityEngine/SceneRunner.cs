@@ -21,6 +21,9 @@ namespace UnityEngine
 
         // Builds the named scene's root objects; the host sets it.
         public static Action<string> scene_builder;
+
+        // Runs at the start of every frame (the host's servers).
+        public static Action on_frame;
         public static string loaded_level { get; private set; }
 
         public static IList<GameObject> root_objects { get { return roots.AsReadOnly(); } }
@@ -66,6 +69,7 @@ namespace UnityEngine
         public static void frame()
         {
             Time.advance(FRAME_STEP);
+            if (on_frame != null) on_frame();
             run_timers();
             List<MonoBehaviour> live = active_behaviours();
             foreach (MonoBehaviour b in live)

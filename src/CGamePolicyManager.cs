@@ -1,0 +1,31 @@
+using UnityEngine;
+
+// The terms of service: agreed once on this device, shown until then.
+public class CGamePolicyManager : CSingletonMonobehaviour<CGamePolicyManager>
+{
+    const string CONFIRMED_KEY = "policy_confirmed";
+
+    public bool is_policy_confirmed()
+    {
+        return PlayerPrefs.HasKey(CONFIRMED_KEY);
+    }
+
+    public void show_policy()
+    {
+        CLicenseUI.show();
+    }
+
+    public void on_confirm_policy(string version)
+    {
+        PlayerPrefs.SetString(CONFIRMED_KEY, version);
+        PlayerPrefs.Save();
+        CUIManager.get_uimanager().get_object(UISTATE.LOGIN).GetComponent<CLoginUI>().sign_in();
+    }
+
+    public void show_policy_detail(int license_type)
+    {
+        CUIManager.get_uimanager().set_visible(UISTATE.MAIN_LICENSE, false);
+        CUIManager.get_uimanager().set_visible(UISTATE.MAIN_LICENSE_DETAIL, true);
+        CUIManager.get_uimanager().get_object(UISTATE.MAIN_LICENSE_DETAIL).GetComponent<CLicenseDetailUI>().refresh((CLicenseDetailUI.LICENSE_TYPE)license_type);
+    }
+}
