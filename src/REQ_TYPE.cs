@@ -1,2 +1,4 @@
 public enum REQ_TYPE : byte {
+    MAILBOX = 0,
+    FRIEND_BATTLE_MAILBOX = 1,
 }
