@@ -19,6 +19,7 @@ public class CRankingDataManager : CSingletonMonobehaviour<CRankingDataManager>
     int[] current_pages;
     int[] max_pages;
     int waiting_count;
+    bool is_loading_whole;
 
     void Awake()
     {
@@ -33,9 +34,11 @@ public class CRankingDataManager : CSingletonMonobehaviour<CRankingDataManager>
         return this.rankings[rank_index];
     }
 
-    // The first page of a ranking: its friends list (rank_index) and its world list (rank_index + 1).
+    // The first page of a ranking: its friends list (rank_index) and its world list (rank_index + 1);
+    // the page shows both when both have arrived.
     public void load_one_ranking(byte rank_index)
     {
+        this.is_loading_whole = true;
         send_ranking_list_req(rank_index, 1);
         send_ranking_list_req((byte)(rank_index + 1), 1);
     }
@@ -46,6 +49,7 @@ public class CRankingDataManager : CSingletonMonobehaviour<CRankingDataManager>
         if (page < 1 || page > this.max_pages[rank_index])
             return;
 
+        this.is_loading_whole = false;
         send_ranking_list_req(rank_index, page);
     }
 
@@ -82,9 +86,14 @@ public class CRankingDataManager : CSingletonMonobehaviour<CRankingDataManager>
         rows.ForEach(CSingletonMonobehaviour<CSocialManager>.Instance.add_unique_user);
         CSingletonMonobehaviour<CSocialManager>.Instance.add_unique_user(this.rankings_me[rank_index]);
 
-        if (--this.waiting_count == 0)
-            this.ranking_state = RANKING_STATE.IDLE;
+        if (--this.waiting_count > 0)
+            return;
 
-        CUIManager.get_uimanager().get_object(UISTATE.SOCIAL_RANK_PAGE).GetComponent<CSocialRankUI>().refresh_on_finished(rank_index);
+        this.ranking_state = RANKING_STATE.IDLE;
+        CSocialRankUI rank_ui = CUIManager.get_uimanager().get_object(UISTATE.SOCIAL_RANK_PAGE).GetComponent<CSocialRankUI>();
+        if (this.is_loading_whole)
+            rank_ui.refresh_on_finished_all();
+        else
+            rank_ui.refresh_on_finished(rank_index);
     }
 }
