@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace MarbleGameServer.ReferenceData
+{
+    // A prize rank of the lucky dice mini game; the game manager holds what it pays.
+    public class RefDiceGamePrize
+    {
+        public RefDiceGamePrize(Dictionary<string, string> param)
+        {
+            this.prize_type = (CDiceGameManager.PRIZE_TYPE)Enum.Parse(typeof(CDiceGameManager.PRIZE_TYPE), param["prize_type"]);
+        }
+
+        public CDiceGameManager.PRIZE_TYPE prize_type { get; private set; }
+    }
+}
