@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 
-// One line the operator says in a tutorial scene: its text and face, and the tutorial step it starts
-// (a CTutorialManager coroutine named method_name, given parameter; focus_scale sizes the focus it may move).
+// A speech of the tutorial's operator in a scene; method_name, when not empty, is a CTutorialManager
+// coroutine started with parameter.
 public class COperatorSpeechData
 {
     public COperatorSpeechData(Dictionary<string, string> param)
     {
+        this.scene_idx = short.Parse(param["scene_idx"]);
         this.text = param["text"];
         this.face_sprite = param["face_sprite"];
         this.method_name = param["method_name"];
@@ -13,6 +14,7 @@ public class COperatorSpeechData
         this.focus_scale = float.Parse(param["focus_scale"]);
     }
 
+    public short scene_idx { get; private set; }
     public string text { get; private set; }
     public string face_sprite { get; private set; }
     public string method_name { get; private set; }
