@@ -131,15 +131,17 @@ public static class CGameUtility
         return characters.Exists(obj => obj.grade >= 3);
     }
 
-    // The board has 40 blocks, corners at 0, 10, 20 and 30: its four lines are sections 1 to 4.
+    // The board has 32 blocks, corners at 0, 8, 16 and 24: its four lines are sections 1 to 4.
+    const int BLOCKS_OF_LINE = 8;
+
     public static int get_block_section(int block_number)
     {
-        return block_number / 10 + 1;
+        return block_number / BLOCKS_OF_LINE + 1;
     }
 
     public static bool is_corner_block(short block_number)
     {
-        return block_number % 10 == 0;
+        return block_number % BLOCKS_OF_LINE == 0;
     }
 
     public static bool is_horizontal_line(short block_number)
