@@ -1,4 +1,233 @@
-// The logged-in user.
+using System.Collections.Generic;
+using MarbleGameServer.BattlePlay.CreditCard;
+using MarbleGameServer.Character;
+using MarbleGameServer.Dice;
+using MarbleGameServer.Item;
+using MarbleGameServer.ReferenceData;
+
+// The logged-in user: account, money, items and the managers of its mails and charges.
 public class CUser
 {
+    public string account_id { get; private set; }
+    public string plchid { get; private set; }
+    public string plappid { get; private set; }
+    public string nickname { get; private set; }
+
+    public long money { get; private set; }
+    public long prev_money { get; private set; }
+    public long star_money { get; private set; }
+    public long heart { get; private set; }
+    public long game_point { get; private set; }
+    public long vip_point { get; private set; }
+    public int account_exp { get; private set; }
+    public short national_flag_idx { get; private set; }
+    public int purchased_count { get; private set; }
+    public int posting_cooltime { get; private set; }
+
+    public Dictionary<ITEM_CATEGORY, CItem> ActiveItems { get; private set; }
+    public CInventory Inventory { get; private set; }
+    public CJewelInventory jewel_inventory { get; private set; }
+    public CMailboxManager mailbox_manager { get; private set; }
+    public CGamePointManager game_point_manager { get; private set; }
+    public CSocialFreeChargeManager social_free_charge_manager { get; private set; }
+
+    List<CCharacter> characters = new List<CCharacter>();
+    List<CUserDice> dices = new List<CUserDice>();
+    List<CCreditCard> creditcards = new List<CCreditCard>();
+    Dictionary<long, CJewel> jewels = new Dictionary<long, CJewel>();   // every jewel: in the inventory or in a dice slot
+
+    public CUser(string account_id, string plchid, string nickname)
+    {
+        this.account_id = account_id;
+        this.plchid = plchid;
+        this.plappid = string.Empty;
+        this.nickname = nickname;
+        ActiveItems = new Dictionary<ITEM_CATEGORY, CItem>();
+        Inventory = new CInventory();
+        jewel_inventory = new CJewelInventory();
+        mailbox_manager = new CMailboxManager();
+        game_point_manager = new CGamePointManager();
+        social_free_charge_manager = new CSocialFreeChargeManager();
+    }
+
+    public void update_starmoney(long star_money)
+    {
+        this.star_money = star_money;
+    }
+
+    public void update_starmoney(CPacketParser parser)
+    {
+        update_starmoney((long)parser.pop());
+    }
+
+    public void update_gamemoney(long money)
+    {
+        prev_money = this.money;
+        this.money = money;
+    }
+
+    public void update_heart(long heart)
+    {
+        this.heart = heart;
+    }
+
+    public void update_game_point(long game_point)
+    {
+        this.game_point = game_point;
+    }
+
+    public void update_vippoint(long vip_point)
+    {
+        this.vip_point = vip_point;
+    }
+
+    public void update_account_exp(int account_exp)
+    {
+        this.account_exp = account_exp;
+    }
+
+    // pops: long game money, long stars, long hearts
+    public void update_user_money(CPacketParser parser)
+    {
+        update_gamemoney((long)parser.pop());
+        update_starmoney((long)parser.pop());
+        update_heart((long)parser.pop());
+    }
+
+    public long get_current_money(CURRENCY_TYPE currency)
+    {
+        switch (currency)
+        {
+            case CURRENCY_TYPE.STAR:
+                return star_money;
+            case CURRENCY_TYPE.HEART:
+                return heart;
+            case CURRENCY_TYPE.GAME_POINT:
+                return game_point;
+        }
+        return money;
+    }
+
+    // Purchases paid for on the device that the server has not yet handed out.
+    public void update_purchased_count(int purchased_count)
+    {
+        this.purchased_count = purchased_count;
+    }
+
+    public bool has_remain_purchase_list()
+    {
+        return purchased_count > 0;
+    }
+
+    public void send_consume_req()
+    {
+        CSingletonMonobehaviour<CBillingManager>.Instance.commit();
+    }
+
+    public void update_posting_cooltime(int remain_cooltime_sec)
+    {
+        posting_cooltime = remain_cooltime_sec;
+    }
+
+    public CItem get_active_item(ITEM_CATEGORY category)
+    {
+        CItem item;
+        ActiveItems.TryGetValue(category, out item);
+        return item;
+    }
+
+    public void change_active_item(ITEM_CATEGORY category, long item_dbid)
+    {
+        ActiveItems[category] = Inventory.find_item_by_dbid(item_dbid);
+    }
+
+    public void add_character(CCharacter character)
+    {
+        characters.RemoveAll(obj => obj.char_idx == character.char_idx);
+        characters.Add(character);
+    }
+
+    public CCharacter find_character(long char_idx)
+    {
+        return characters.Find(obj => obj.char_idx == char_idx);
+    }
+
+    public CCharacter get_active_character()
+    {
+        return find_character(get_active_item(ITEM_CATEGORY.CHARACTER).ItemDBID);
+    }
+
+    public void add_dice(CUserDice dice)
+    {
+        dices.RemoveAll(obj => obj.dice_idx == dice.dice_idx);
+        dices.Add(dice);
+    }
+
+    public CUserDice find_dice(long dice_idx)
+    {
+        return dices.Find(obj => obj.dice_idx == dice_idx);
+    }
+
+    public CUserDice find_dice_by_refid(short refitem_id)
+    {
+        return dices.Find(obj => obj.refitem.id == refitem_id);
+    }
+
+    public CUserDice get_active_dice()
+    {
+        return find_dice(get_active_item(ITEM_CATEGORY.DICE).ItemDBID);
+    }
+
+    public void add_creditcard(CCreditCard card)
+    {
+        creditcards.Add(card);
+    }
+
+    public CJewel find_jewel(long jewel_idx)
+    {
+        CJewel jewel;
+        jewels.TryGetValue(jewel_idx, out jewel);
+        return jewel;
+    }
+
+    public void add_jewel(CJewel jewel)
+    {
+        jewels[jewel.jewel_idx] = jewel;
+    }
+
+    public void add_jewel_to_inventory(CJewel jewel)
+    {
+        add_jewel(jewel);
+        jewel_inventory.remove(jewel.jewel_idx);
+        jewel_inventory.add(jewel);
+    }
+
+    // Takes the jewel out of the user's hands: out of the dice (dice_idx 0: out of the inventory).
+    public void remove_jewel(long dice_idx, long jewel_idx)
+    {
+        jewels.Remove(jewel_idx);
+        jewel_inventory.remove(jewel_idx);
+        CUserDice dice = find_dice(dice_idx);
+        if (dice != null)
+        {
+            dice.remove_jewel(jewel_idx);
+        }
+    }
+
+    public void move_jewel_to_inventory(long jewel_idx, long dice_idx)
+    {
+        CUserDice dice = find_dice(dice_idx);
+        if (dice != null)
+        {
+            dice.remove_jewel(jewel_idx);
+        }
+        add_jewel_to_inventory(find_jewel(jewel_idx));
+    }
+
+    // Whether the inventory holds as many of this stuff as the recipe asks.
+    public bool has_enough_jewel_to_make(RefJewel stuff, RefJewelRecipe recipe)
+    {
+        CJewel jewel = jewel_inventory.get_item_by_refidx(stuff.idx);
+        return jewel != null && jewel.quantity >= recipe.stuff_quantity[recipe.ref_stuffs.IndexOf(stuff)];
+    }
 }
