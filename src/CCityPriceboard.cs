@@ -1,0 +1,45 @@
+using UnityEngine;
+
+// A pooled price board (POPUP_INGAME_CITY_PRICE_BOARD) over one block; a tap chooses that block.
+public class CCityPriceboard : MonoBehaviour, IPriceBoardSlot
+{
+    UILabel price_ui;
+    bool selected;
+    short block_number;
+
+    void Awake()
+    {
+        price_ui = CGameUtility.find_in(gameObject, "Label").GetComponent<UILabel>();
+        CGameUtility.add_button_event(gameObject, gameObject, "on_touch");
+    }
+
+    public void refresh(long price)
+    {
+        price_ui.text = CGameUtility.convert_to_comma(price);
+    }
+
+    public void not_selected()
+    {
+        selected = false;
+    }
+
+    public void set_blocknumber(short block_number)
+    {
+        this.block_number = block_number;
+    }
+
+    public GameObject get_gameobect()
+    {
+        return gameObject;
+    }
+
+    public bool is_selected()
+    {
+        return selected;
+    }
+
+    void on_touch()
+    {
+        CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.BlockControllerUI.on_touch_block(block_number);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// A price board over a block that the block controller can select.
+public interface IPriceBoardSlot
+{
+    GameObject get_gameobect();
+    bool is_selected();
+    void set_blocknumber(short block_number);
+}
