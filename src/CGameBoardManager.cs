@@ -97,14 +97,13 @@ public class CGameBoardManager : CSingletonMonobehaviour<CGameBoardManager>
             resources_loaded = true;
         }
 
-        Citymanager.clear();
-        CityobjectManager.refresh_all();
+        remove_all_cities();
         special_cities.Clear();
         dicegame_manager = new CDiceGameManager();
         CSingleton<CPlaydataDispatcher>.Instance.listen(play_ui);
     }
 
-    // the board of this battle: how its tiles look before any scene dims or lifts them; everyone on the start block
+    // the board of this battle: how its tiles look before any scene dims or lifts them, seen from above
     public void load_everytime()
     {
         tile_materials.Clear();
@@ -114,7 +113,6 @@ public class CGameBoardManager : CSingletonMonobehaviour<CGameBoardManager>
             tile_materials.Add(tile, tile.renderer.material);
             tile_positions.Add(tile, tile.transform.position);
         });
-        CSingleton<CPlayerManager>.Instance.get_players().ForEach(player => player.GetComponent<CPlayerMover>().set_position_to(0));
         BattleCamera.reset();
     }
 
@@ -474,11 +472,11 @@ public class CGameBoardManager : CSingletonMonobehaviour<CGameBoardManager>
         CPlayer player = CSingleton<CPlayerManager>.Instance.get_player((byte)parser.pop());
         BATTLE_PLAYER_STATUS status = (BATTLE_PLAYER_STATUS)(byte)parser.pop();
         byte remain_turn = (byte)parser.pop();
-        float ratio = (float)parser.pop();
+        parser.pop();   // the ratio, for the player's info bar
+        // stunned until the info bar takes the status off
         if (status == BATTLE_PLAYER_STATUS.STUN && remain_turn > 0)
         {
             player.play_animation(ANIMATION_TYPE.SKILL_HIT_STUN);
-            player.start_animation_effect(ANIMATION_TYPE.SKILL_HIT_STUN);
             player.lock_available_animations(ANIMATION_TYPE.SKILL_HIT_STUN);
         }
     }
@@ -547,6 +545,7 @@ public class CGameBoardManager : CSingletonMonobehaviour<CGameBoardManager>
     //--------------------------------------------------------------------------
     // the end
 
+    // the values of GAME_RESULT are the result popup's (CGameResultUI) to read
     public void show_game_result_ui(CPacketParser parser)
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_RESULT, true);

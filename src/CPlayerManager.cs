@@ -73,6 +73,7 @@ public class CPlayerManager
         foreach (CPlayerSlot slot in slots)
         {
             CPlayer player = create_player(slot.refchar_id, slot.player_index);
+            player.transform.localScale = Vector3.one;
             if (!strongboxes.ContainsKey(slot.strongbox_index))
             {
                 strongboxes.Add(slot.strongbox_index, new CStrongBox());
