@@ -15,7 +15,7 @@ namespace MarbleGameServer.BattlePlay.MiniGame
             FIFTH,
         }
 
-        public const byte MAX_ROLL_COUNT = 3;
+        const byte MAX_ROLL_COUNT = 3;
 
         public CDiceGameManager()
         {
