@@ -29,7 +29,7 @@ namespace MarbleGameServer.Character
             {
                 short ref_passive_skill_idx = (short)parser.pop();
                 CHARACTER_STAT passive_stat = (CHARACTER_STAT)(byte)parser.pop();
-                passiveskills.Add(new CPassiveSkill(ref_passive_skill_idx, passive_stat, (short)parser.pop()));
+                passiveskills.Add(new CPassiveSkill(CSingletonMonobehaviour<CGameReferences>.Instance.ref_passive_skills[ref_passive_skill_idx], passive_stat, (short)parser.pop()));
             }
 
             CCharacter character = new CCharacter();
