@@ -23,6 +23,7 @@ public class CCharacterListUI : MonoBehaviour
         slots = new List<CCharItemSlot>();
         shown_items = new List<CItem>();
         count_ui = CGameUtility.find_in(gameObject, "inven_count").AddComponent<CInventoryCountUI>();
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_back"), gameObject, "on_backbutton");
     }
 
     public void refresh()
@@ -104,6 +105,31 @@ public class CCharacterListUI : MonoBehaviour
         else
         {
             ui.get_object(UISTATE.MYROOM_CHARINVEN).GetComponent<CMyroomCharUI>().on_selected_slot(item);
+        }
+    }
+
+    // one step back: material choice, target choice, sell mode, then out of my room with the active character
+    void on_backbutton()
+    {
+        CUIManager ui = CUIManager.get_uimanager();
+        if (ui.get_object(UISTATE.CHARACTER_LEVELUP_PART_SELECT).activeSelf)
+        {
+            CCharacterLevelUpPartSelect.exit();
+            CCharacterLevelUpSelect.enter();
+        }
+        else if (ui.get_object(UISTATE.CHARACTER_LEVELUP_SELECT).activeSelf)
+        {
+            CCharacterLevelUpSelect.exit();
+            CMyroomCharUI.enter();
+        }
+        else if (ui.get_object(UISTATE.CHARACTER_SELL).activeSelf)
+        {
+            ui.set_visible(UISTATE.CHARACTER_SELL, false);
+        }
+        else if (ui.get_object(UISTATE.MYROOM_CHARINVEN).activeSelf)
+        {
+            CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_exit_myroom_req(
+                CSingleton<CUserManager>.Instance.Owner.ActiveItems[ITEM_CATEGORY.CHARACTER].ItemDBID);
         }
     }
 

@@ -12,7 +12,7 @@ public class CMakeJewelUI : MonoBehaviour
     {
         recipe_view = CGameUtility.find_in(gameObject, "jewel_recipe").AddComponent<CJewelRecipeViewUI>();
         making_panel = CGameUtility.find_in(gameObject, "jewel_making").AddComponent<CJewelMakingPanelUI>();
-        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_back"), gameObject, "on_back");
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_back"), gameObject, "on_backbutton");
     }
 
     public static void enter()
@@ -20,9 +20,9 @@ public class CMakeJewelUI : MonoBehaviour
         CUIManager ui = CUIManager.get_uimanager();
         ui.set_visible(UISTATE.MYROOM_DICEINVEN, false);
         ui.set_visible(UISTATE.DICE_ITEM_LIST, false);
+        CUserJewelListInMakeJewelUI.enter();
         ui.set_visible(UISTATE.MAKE_JEWEL_UI, true);
         CUserinfoBarUI.update_title_text("UI_PAGE_TITLE_MAKE_JEWEL");
-        CUserJewelListInMakeJewelUI.enter();
         ui.get_object(UISTATE.MAKE_JEWEL_UI).GetComponent<CMakeJewelUI>().recipe_view.refresh();
     }
 
@@ -37,7 +37,7 @@ public class CMakeJewelUI : MonoBehaviour
         CMessageBoxTwoButtonsWithItem.show_msgbox_sell_jewel(jewel);
     }
 
-    void on_back()
+    void on_backbutton()
     {
         CUIManager.get_uimanager().set_visible(UISTATE.MAKE_JEWEL_UI, false);
         CUIManager.get_uimanager().set_visible(UISTATE.JEWELLIST_IN_MAKE_SHOP, false);
