@@ -73,7 +73,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public AnimationClip clip;
+        public AnimationClip clip = new AnimationClip();
         public float speed = 1.0f;
         public WrapMode wrapMode;
         public float time;
@@ -85,7 +85,7 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-        public AnimationClip clip;
+        public AnimationClip clip = new AnimationClip();
         public WrapMode wrapMode;
         public bool isPlaying { get { return false; } }
 
