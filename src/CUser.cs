@@ -147,6 +147,11 @@ public class CUser
         characters.Add(character);
     }
 
+    public void remove_character(long char_idx)
+    {
+        characters.RemoveAll(obj => obj.char_idx == char_idx);
+    }
+
     public CCharacter find_character(long char_idx)
     {
         return characters.Find(obj => obj.char_idx == char_idx);
@@ -183,11 +188,11 @@ public class CUser
         creditcards.Add(card);
     }
 
+    // A jewel in the inventory or in a dice slot.
     public CJewel find_jewel(long jewel_idx)
     {
         CJewel jewel;
-        jewels.TryGetValue(jewel_idx, out jewel);
-        return jewel;
+        return jewels.TryGetValue(jewel_idx, out jewel) ? jewel : jewel_inventory.get_item(jewel_idx);
     }
 
     public void add_jewel(CJewel jewel)
@@ -207,21 +212,22 @@ public class CUser
     {
         jewels.Remove(jewel_idx);
         jewel_inventory.remove(jewel_idx);
-        CUserDice dice = find_dice(dice_idx);
-        if (dice != null)
-        {
-            dice.remove_jewel(jewel_idx);
-        }
+        takeoff_jewel(dice_idx, jewel_idx);
     }
 
     public void move_jewel_to_inventory(long jewel_idx, long dice_idx)
     {
+        takeoff_jewel(dice_idx, jewel_idx);
+        add_jewel_to_inventory(find_jewel(jewel_idx));
+    }
+
+    void takeoff_jewel(long dice_idx, long jewel_idx)
+    {
         CUserDice dice = find_dice(dice_idx);
         if (dice != null)
         {
-            dice.remove_jewel(jewel_idx);
+            dice.jewel_slots.FindAll(obj => obj.jewel_idx == jewel_idx).ForEach(obj => obj.takeoff());
         }
-        add_jewel_to_inventory(find_jewel(jewel_idx));
     }
 
     // Whether the inventory holds as many of this stuff as the recipe asks.
