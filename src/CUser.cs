@@ -226,7 +226,7 @@ public class CUser
         CUserDice dice = find_dice(dice_idx);
         if (dice != null)
         {
-            dice.jewel_slots.FindAll(obj => obj.jewel_idx == jewel_idx).ForEach(obj => obj.takeoff());
+            dice.jewel_slots.FindAll(obj => obj.jewel_idx == jewel_idx).ForEach(obj => { obj.takeoff(); obj.save(); });
         }
     }
 
