@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using UnityEngine;
+using MarbleGameServer.Dice;
+
+// The jewels a pack gave; from the jewel shop, closing it goes back to the jewel packs.
+public class CCharacterGachaResultUI : MonoBehaviour
+{
+    List<CJewelImgUI> jewel_imgs = new List<CJewelImgUI>();
+    GACHA_RESULT_OPENNING_TYPE openning_type;
+
+    void Awake()
+    {
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_ok"), gameObject, "on_ok");
+    }
+
+    public static void enter(List<CJewel> jewels, GACHA_RESULT_OPENNING_TYPE type)
+    {
+        CUIManager.get_uimanager().set_visible(UISTATE.JEWEL_GACHA_RESULT_UI, true);
+        CUIManager.get_uimanager().get_object(UISTATE.JEWEL_GACHA_RESULT_UI).GetComponent<CCharacterGachaResultUI>().refresh(jewels, type);
+    }
+
+    void refresh(List<CJewel> jewels, GACHA_RESULT_OPENNING_TYPE type)
+    {
+        openning_type = type;
+        while (jewel_imgs.Count < jewels.Count)
+        {
+            jewel_imgs.Add(CGameUtility.find_in(gameObject, string.Format("jewel_{0:D2}", jewel_imgs.Count + 1)).AddComponent<CJewelImgUI>());
+        }
+        for (int i = 0; i < jewel_imgs.Count; ++i)
+        {
+            NGUITools.SetActive(jewel_imgs[i].gameObject, i < jewels.Count);
+            if (i < jewels.Count)
+            {
+                jewel_imgs[i].refresh(jewels[i].refjewel);
+            }
+        }
+    }
+
+    void on_ok()
+    {
+        CUIManager.get_uimanager().set_visible(UISTATE.JEWEL_GACHA_RESULT_UI, false);
+        if (openning_type == GACHA_RESULT_OPENNING_TYPE.JEWEL_GACHA)
+        {
+            CItemShopChar.enter(ITEM_CATEGORY.JEWEL);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// The same detail panel, on the dice shop.
+public class CItemShopDiceDetail : CItemShopCharDetail
+{
+}
