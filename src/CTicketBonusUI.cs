@@ -9,8 +9,8 @@ public class CTicketBonusUI : MonoBehaviour
 
     void Awake()
     {
-        sale_mark = CGameUtility.find_in(gameObject, "img_sale_bg");
-        sale_ui = CGameUtility.find_in(gameObject, "num_sale").GetComponent<UILabel>();
+        sale_mark = CGameUtility.find_in(gameObject, "img_bonus");
+        sale_ui = CGameUtility.find_in(gameObject, "num_bonus").GetComponent<UILabel>();
     }
 
     public void refresh(RefTicket refticket)
