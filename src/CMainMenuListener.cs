@@ -4,8 +4,6 @@ using UnityEngine;
 // The main menu's listener, and the outside-screen replies other listeners register too.
 public class CMainMenuListener : CMsgListener
 {
-    static bool is_shop_layout_made;
-
     public void initialize()
     {
         register_function(PROTOCOL.ENTER_GAME_SERVER_ACK, on_enter_game_server_ack);
@@ -54,15 +52,9 @@ public class CMainMenuListener : CMsgListener
         CSingletonMonobehaviour<CTutorialGuidePageManager>.Instance.show_if_first_entrance(TUTORIAL_GUIDE_PAGE_KEY.TUTO_MAIN);
     }
 
-    // pops nothing; the pack slots of both pack screens are laid out on the first entrance
+    // pops nothing
     public static void on_enter_itemshop_ack(Dictionary<byte, object> data)
     {
-        if (!is_shop_layout_made)
-        {
-            is_shop_layout_made = true;
-            CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().initialize_layout(ITEM_CATEGORY.CHARACTER);
-            CUIManager.get_uimanager().get_object(UISTATE.JEWEL_GACHA_UI).GetComponent<CItemShopChar>().initialize_layout(ITEM_CATEGORY.JEWEL);
-        }
         CItemShopUI.enter_ui();
     }
 

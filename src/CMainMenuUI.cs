@@ -39,6 +39,22 @@ public class CMainMenuUI : MonoBehaviour
         CGameUtility.add_button_event(CGameUtility.find_in(tutorial, "Button_cancel"), gameObject, "on_skip_tutorial");
         GameObject attendance_book = CUIManager.get_uimanager().get_object(UISTATE.POPUP_ATTENDANCE_BOOK);
         CGameUtility.add_button_event(CGameUtility.find_in(attendance_book, "Button_close"), gameObject, "on_close_attendance");
+
+        setup_screens();
+    }
+
+    // the screens reached from here that are set up once: the shop's pack slots and purchase popups, the level-up popups
+    void setup_screens()
+    {
+        CUIManager ui = CUIManager.get_uimanager();
+        ui.get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().initialize_layout(ITEM_CATEGORY.CHARACTER);
+        ui.get_object(UISTATE.JEWEL_GACHA_UI).GetComponent<CItemShopChar>().initialize_layout(ITEM_CATEGORY.JEWEL);
+        ui.get_object(UISTATE.POPUP_INSHOP_CHAR_PURCHASE).GetComponent<CItemShopPurchaseConfirm>().initialize("inshop_char_purchase");
+        ui.get_object(UISTATE.POPUP_INSHOP_DICE_PURCHASE).GetComponent<CItemShopPurchaseConfirm>().initialize("inshop_dice_purchase");
+        ui.get_object(UISTATE.POPUP_INSHOP_EMOTICON_PURCHASE).GetComponent<CItemShopPurchaseConfirm>().initialize("inshop_emoticon_purchase");
+        ui.get_object(UISTATE.LEVELUP_ACCOUNT).GetComponent<CLevelupPopupUI>().initialize(CLevelupPopupUI.LEVELUP_TYPE.ACCOUNT_LEVEL);
+        ui.get_object(UISTATE.LEVELUP_VIP).GetComponent<CLevelupPopupUI>().initialize(CLevelupPopupUI.LEVELUP_TYPE.VIP_LEVEL);
+        ui.get_object(UISTATE.LEVELUP_MAKING).GetComponent<CLevelupPopupUI>().initialize(CLevelupPopupUI.LEVELUP_TYPE.MAKING_LEVEL);
     }
 
     // after the game server's encryption: ask to enter it (the answer, ENTER_GAME_SERVER_ACK, comes to this menu's listener)
