@@ -181,16 +181,22 @@ public class CBattlePlayUI : MonoBehaviour
         chat_ui.show();
     }
 
+    // 배틀룸 화면이 꺼져 있어도(자동 진행, 미니게임) 돌도록 늘 켜져 있는 오브젝트에서 기다린다.
+    private void run_later(float delay, CHelper.Func fn)
+    {
+        CSingletonMonobehaviour<CUIEventManager>.Instance.StartCoroutine(CHelper.waiting_and(delay, fn));
+    }
+
     // 잠시 보여주는 팝업: 보여주는 동안 다음 PLAY_DATA 처리를 미룬다.
     private void show_for_a_while(UISTATE state, float duration)
     {
         CSingleton<CPlaydataDispatcher>.Instance.lock_on();
         CUIManager.get_uimanager().set_visible(state, true);
-        StartCoroutine(CHelper.waiting_and(duration, () =>
+        run_later(duration, () =>
         {
             CUIManager.get_uimanager().set_visible(state, false);
             CSingleton<CPlaydataDispatcher>.Instance.unlock();
-        }));
+        });
     }
 
     // 팝업(state)이 아직 열려 있을 때 시간이 다 되면 그 팝업의 autoselect 가 답한다.
@@ -212,10 +218,10 @@ public class CBattlePlayUI : MonoBehaviour
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_STATUS_MSG, true);
         CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_STATUS_MSG).GetComponent<CIngameStatusPopup>().show(text_id);
-        StartCoroutine(CHelper.waiting_and(NOTICE_DURATION, () =>
+        run_later(NOTICE_DURATION, () =>
         {
             CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_STATUS_MSG, false);
-        }));
+        });
     }
 
     // SHOW_GAME_STATUS_MSG: byte player_index, GAME_STATUS(byte)
@@ -304,7 +310,7 @@ public class CBattlePlayUI : MonoBehaviour
 
     public void on_update_playermoneyinfo(byte player_index, float delay)
     {
-        StartCoroutine(CHelper.waiting_and(delay, () => { refresh_player_money(player_index); }));
+        run_later(delay, () => { refresh_player_money(player_index); });
     }
 
     // GIVE_BONUS_MONEY_ON_TREASURE: byte player_index, long bonus money
@@ -591,14 +597,14 @@ public class CBattlePlayUI : MonoBehaviour
 
         CPopupIngameSystemUI.show(UISTATE.POPUP_PAY_CITY, block_number);
         CPopupIngameSystemUI.show(UISTATE.POPUP_PAY_CITY, tollcost);
-        StartCoroutine(CHelper.waiting_and(NOTICE_DURATION, () =>
+        run_later(NOTICE_DURATION, () =>
         {
             CUIManager.get_uimanager().set_visible(UISTATE.POPUP_PAY_CITY, false);
             if (is_me(player_index))
             {
                 CSingletonMonobehaviour<CBattlePlaydataSender>.Instance.send_finished_pay_tollcost();
             }
-        }));
+        });
     }
 
     // CHOICE_CITY / FOR_TOLLCOST: long money to pay, float sale option ratio

@@ -18,7 +18,7 @@ public class CGameResultUI : MonoBehaviour
 
     // GAME_RESULT: byte n, n × (byte player_index, byte rank, long reward game money),
     //   int prev_account_exp, int current_account_exp, byte is_levelup
-    public void show(CPacketParser parser)
+    public void refresh(CPacketParser parser)
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_RESULT, true);
 
