@@ -13,8 +13,6 @@ public class CBattlePlayUI : MonoBehaviour
     private readonly float NOTICE_DURATION = 2.0f;
     private readonly float ROLL_NUMBER_DURATION = 1.5f;
 
-    private CBattlePlayListener listener;
-
     public byte player_me_index { get; private set; }
     public CBattlePlayerSlot[] player_slots { get; private set; }
     private GameObject[] gift_buttons;
@@ -38,9 +36,6 @@ public class CBattlePlayUI : MonoBehaviour
 
     void Awake()
     {
-        listener = new CBattlePlayListener();
-        listener.initialize(this);
-
         player_slots = new CBattlePlayerSlot[CPlayerManager.MAX_PLAYER];
         gift_buttons = new GameObject[CPlayerManager.MAX_PLAYER];
         for (int i = 0; i < CPlayerManager.MAX_PLAYER; ++i)
@@ -74,12 +69,11 @@ public class CBattlePlayUI : MonoBehaviour
         choice_player_candidates = new List<byte>();
     }
 
-    // 로딩이 끝나 배틀룸에 들어왔다: 배틀 메시지를 받기 시작하고 플레이어 정보를 청한다.
+    // 로딩이 끝나 배틀룸에 들어왔다 (배틀 리스너는 CGameBoardManager.initialize 가 켰다): 플레이어 정보를 청한다.
     // PLAY_DATA: BEGIN_PLAYER_INFO_REQ (서버는 BEGIN_PLAYER_INFO_ACK 로 답한다)
     public void room_entered()
     {
         bought_diceskill_idx = 0;
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
         CSingletonMonobehaviour<CAutoplayUIManager>.Instance.begin();
 
         CPacket packet = CPacket.create(PROTOCOL.PLAY_DATA);
@@ -98,7 +92,6 @@ public class CBattlePlayUI : MonoBehaviour
         {
             CPlayer player = CSingleton<CPlayerManager>.Instance.get_player((byte)parser.pop());
             player.set_playerinfo(parser);
-            player.set_uislot_index(player.PlayerIndex);
         }
 
         for (int i = 0; i < player_slots.Length; ++i)
