@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MarbleGameServer.BattlePlay.MiniGame;
 using UnityEngine;
 using MarbleGameServer;
 using MarbleGameServer.BattlePlay.CreditCard;
@@ -61,6 +62,9 @@ public class CGameReferences : CSingletonMonobehaviour<CGameReferences>
     public Dictionary<STATUS_TYPE, RefCityStatusEffect> ref_citystatus_effects { get; private set; }
     public Dictionary<GAME_STATUS, RefSystemMsg> ref_system_msg { get; private set; }
     public Dictionary<COP_CREDITCARD, RefCreditcardFeature> ref_creditcard_feature { get; private set; }
+    public Dictionary<short, RefCreditCard> ref_creditcards { get; private set; }
+    public Dictionary<short, RefCharSkillOp> ref_charskill_ops { get; private set; }
+    public List<RefDiceLevel> ref_dice_levels { get; private set; }
     public Dictionary<CDiceGameManager.PRIZE_TYPE, RefDiceGamePrize> ref_dicegame_prize { get; private set; }
     public List<RefTutorialScene> ref_tutorial_scenes { get; private set; }
 
@@ -225,6 +229,12 @@ public class CGameReferences : CSingletonMonobehaviour<CGameReferences>
         add_table(loader, "system_msg", param => { var data = new RefSystemMsg(param); ref_system_msg.Add(data.status, data); });
         ref_creditcard_feature = new Dictionary<COP_CREDITCARD, RefCreditcardFeature>();
         add_table(loader, "creditcard_feature", param => { var data = new RefCreditcardFeature(param); ref_creditcard_feature.Add(data.op_credit, data); });
+        ref_creditcards = new Dictionary<short, RefCreditCard>();
+        add_table(loader, "creditcard", param => { var data = new RefCreditCard(param); ref_creditcards.Add(data.idx, data); });
+        ref_charskill_ops = new Dictionary<short, RefCharSkillOp>();
+        add_table(loader, "charskill_op", param => { var data = new RefCharSkillOp(param); ref_charskill_ops.Add(data.idx, data); });
+        ref_dice_levels = new List<RefDiceLevel>();
+        add_table(loader, "dice_level", param => ref_dice_levels.Add(new RefDiceLevel(param)));
         ref_dicegame_prize = new Dictionary<CDiceGameManager.PRIZE_TYPE, RefDiceGamePrize>();
         add_table(loader, "dicegame_prize", param => { var data = new RefDiceGamePrize(param); ref_dicegame_prize.Add(data.prize_type, data); });
         ref_tutorial_scenes = new List<RefTutorialScene>();

@@ -134,9 +134,9 @@ public static class CGameUtility
     // The board has 32 blocks, corners at 0, 8, 16 and 24: its four lines are sections 1 to 4.
     const int BLOCKS_OF_LINE = 8;
 
-    public static int get_block_section(int block_number)
+    public static byte get_block_section(int block_number)
     {
-        return block_number / BLOCKS_OF_LINE + 1;
+        return (byte)(block_number / BLOCKS_OF_LINE + 1);
     }
 
     public static bool is_corner_block(short block_number)
@@ -151,7 +151,7 @@ public static class CGameUtility
 
     public static void set_actioncard_img(RefActionCard card, UISprite card_img, bool make_pixel_perfect)
     {
-        card_img.spriteName = card.resource;
+        card_img.spriteName = card.resource_prefix;
         if (make_pixel_perfect)
         {
             card_img.MakePixelPerfect();

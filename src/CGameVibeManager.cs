@@ -29,7 +29,7 @@ public class CGameVibeManager : CSingletonMonobehaviour<CGameVibeManager>
     }
 
     /// <param name="owner_index">The one who data belongs to</param> <param name="victim_index">The one who data is applied to</param>
-    public void vibe(VIBE_CODES code, byte owner_index, byte victim_index)
+    public void vibe(VIBE_CODES code, byte owner_index = byte.MaxValue, byte victim_index = byte.MaxValue)
     {
         if (!is_available(code))
             return;

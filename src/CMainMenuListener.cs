@@ -19,6 +19,10 @@ public class CMainMenuListener : CMsgListener
         register_function(PROTOCOL.SOCIAL_BEHAVIOUR_ACK, on_social_behaviour_ack);
         register_function(PROTOCOL.NOT_CONSUME_ITEMLIST_ACK, on_not_consume_itemlist_ack);
         register_function(PROTOCOL.PERIOD_EVENT_DATA_ACK, on_period_event_data_ack);
+        register_function(PROTOCOL.MAIL_LIST_ACK, CMailboxManager.on_mail_list_ack);
+        register_function(PROTOCOL.CONTACT_MAIL_ACK, CMailboxManager.on_contact_mail_ack);
+        register_function(PROTOCOL.RANKING_LIST_ACK, CSingletonMonobehaviour<CRankingDataManager>.Instance.on_ranking_list_ack);
+        register_function(PROTOCOL.NATIONAL_RANK_LIST_ACK, CSingleton<CNationalRankManager>.Instance.on_national_rank_list_ack);
     }
 
     static CMainMenuUI get_main_menu()
@@ -61,7 +65,7 @@ public class CMainMenuListener : CMsgListener
     // pops nothing
     public static void on_enter_myroom_ack(Dictionary<byte, object> data)
     {
-        CMyroomUI.enter_ui();
+        CMyroomUI.enter_reserved_page();
     }
 
     // pops: byte n, then n x long dbid of an expired item

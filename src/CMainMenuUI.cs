@@ -103,7 +103,7 @@ public class CMainMenuUI : MonoBehaviour
     }
 
     // the account's values: its money (CUser.update_user_money), short free charges a day, short free charges left today,
-    // byte attendance days stamped, byte 1 if today's stamp is given
+    // byte attendance days stamped, byte 1 if today's stamp is given, the social charges' waits (CSocialFreeChargeManager.pop)
     public void pop_account_data(CPacketParser parser)
     {
         CSingleton<CUserManager>.Instance.Owner.update_user_money(parser);
@@ -111,6 +111,7 @@ public class CMainMenuUI : MonoBehaviour
         free_charge_remain = (short)parser.pop();
         byte days = (byte)parser.pop();
         bool attended = (byte)parser.pop() == 1;
+        CSingleton<CUserManager>.Instance.Owner.social_free_charge_manager.pop(parser);
 
         if (attended && !is_attended_today && CUIManager.get_uimanager().get_object(UISTATE.POPUP_ATTENDANCE_BOOK).activeSelf)
         {

@@ -13,14 +13,15 @@ public class CPacketParser
         return parser;
     }
 
-    public object pop()
+    // The next value; it converts to the type the reader assigns it to.
+    public dynamic pop()
     {
         return data[position++];
     }
 
     public T pop_as<T>()
     {
-        return (T)pop();
+        return (T)data[position++];
     }
 
     public void destroy()

@@ -94,6 +94,16 @@ public class CUIManager : MonoBehaviour
         }
     }
 
+    public void goto_main()
+    {
+        begin_fade(() =>
+        {
+            set_visible_all(false);
+            set_visible(UISTATE.MAIN_MENU, true);
+            get_object(UISTATE.MAIN_MENU).GetComponent<CMainMenuUI>().enter_ui();
+        });
+    }
+
     public void close_all_popups()
     {
         foreach (UISTATE state in new List<UISTATE>(ui_objects.Keys))

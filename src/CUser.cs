@@ -50,6 +50,55 @@ public class CUser
         social_free_charge_manager = new CSocialFreeChargeManager();
     }
 
+    // pops: string nickname, int account_exp, long vip_point, short national_flag_idx,
+    // byte n, n x item (Inventory.add_one_item), the inventory extensions (ext_manager.pop),
+    // byte n, n x character (CCharacter.pop_character_info), byte n, n x dice (CUserDice.pop_diceinfo),
+    // byte n, n x jewel (CJewel.pop_jewelinfo; the ones no dice slot holds are in the inventory),
+    // byte n, n x active item (byte ITEM_CATEGORY, long item dbid)
+    public void pop_account_info(CPacketParser parser)
+    {
+        nickname = (string)parser.pop();
+        account_exp = (int)parser.pop();
+        vip_point = (long)parser.pop();
+        national_flag_idx = (short)parser.pop();
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            Inventory.add_one_item(parser);
+        }
+        Inventory.ext_manager.pop(parser);
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            add_character(CCharacter.pop_character_info(parser));
+        }
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            add_dice(CUserDice.pop_diceinfo(parser));
+        }
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            CJewel jewel = CJewel.pop_jewelinfo(parser);
+            if (dices.Exists(dice => dice.jewel_slots.Exists(slot => slot.jewel_idx == jewel.jewel_idx)))
+            {
+                add_jewel(jewel);
+            }
+            else
+            {
+                add_jewel_to_inventory(jewel);
+            }
+        }
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            ITEM_CATEGORY category = (ITEM_CATEGORY)(byte)parser.pop();
+            ActiveItems[category] = Inventory.find_item_by_dbid((long)parser.pop());
+        }
+    }
+
+    // pops: int count of purchases paid for but not yet handed out
+    public void pop_purchase_list(CPacketParser parser)
+    {
+        update_purchased_count((int)parser.pop());
+    }
+
     public void update_starmoney(long star_money)
     {
         this.star_money = star_money;

@@ -87,6 +87,7 @@ namespace UnityEngine
 
         public AnimationClip clip = new AnimationClip();
         public WrapMode wrapMode;
+        public bool playAutomatically = true;
         public bool isPlaying { get { return false; } }
 
         public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }

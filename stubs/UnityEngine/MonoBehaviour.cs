@@ -23,7 +23,13 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            IEnumerator routine = (IEnumerator)SceneRunner.find_method(GetType(), methodName, null).Invoke(this, null);
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            System.Reflection.MethodInfo m = SceneRunner.find_method(GetType(), methodName, value);
+            IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
             Coroutine c = StartCoroutine(routine);
             c.method_name = methodName;
             return c;

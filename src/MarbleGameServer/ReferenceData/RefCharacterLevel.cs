@@ -11,12 +11,14 @@ namespace MarbleGameServer.ReferenceData
             this.level = short.Parse(param["level"]);
             this.exp = int.Parse(param["exp"]);
             this.cost = int.Parse(param["cost"]);
+            this.stuff_exp = int.Parse(param["stuff_exp"]);
         }
 
         public byte grade { get; private set; }
         public short level { get; private set; }
         public int exp { get; private set; }
         public int cost { get; private set; }
+        public int stuff_exp { get; private set; }   // what a card at this level gives as level-up material
 
         // rows are kept in level order per grade
         public static RefCharacterLevel find_level(byte grade, int exp)

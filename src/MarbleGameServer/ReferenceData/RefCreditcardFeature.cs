@@ -11,9 +11,11 @@ namespace MarbleGameServer.ReferenceData
         {
             this.op_credit = (COP_CREDITCARD)Enum.Parse(typeof(COP_CREDITCARD), param["op_credit"]);
             this.feature_name = param["feature_name"];
+            this.max_ability = short.Parse(param["max_ability"]);
         }
 
         public COP_CREDITCARD op_credit { get; private set; }
         public string feature_name { get; private set; }
+        public short max_ability { get; private set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MarbleGameServer.BattlePlay.MiniGame;
 
 namespace MarbleGameServer.ReferenceData
 {

@@ -8,8 +8,12 @@ namespace MarbleGameServer.ReferenceData
         public RefDiceSkill(Dictionary<string, string> param)
         {
             this.idx = short.Parse(param["idx"]);
+            this.price = long.Parse(param["price"]);
+            this.resource = param["resource"];
         }
 
         public short idx { get; private set; }
+        public long price { get; private set; }
+        public string resource { get; private set; }
     }
 }
