@@ -19,7 +19,7 @@ public class CGamePolicyManager : CSingletonMonobehaviour<CGamePolicyManager>
     {
         PlayerPrefs.SetString(CONFIRMED_KEY, version);
         PlayerPrefs.Save();
-        CUIManager.get_uimanager().get_object(UISTATE.LOGIN).GetComponent<CLoginUI>().sign_in();
+        CUIManager.get_uimanager().get_object(UISTATE.LOGIN).GetComponent<CLoginUI>().loading_completed();
     }
 
     public void show_policy_detail(int license_type)

@@ -93,6 +93,8 @@ namespace UnityEngine
             {
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             }
+            // NGUI widgets carry box colliders
+            if (placeholder && type == typeof(Collider)) return AddComponent(typeof(BoxCollider));
             if (placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
             return null;
         }
