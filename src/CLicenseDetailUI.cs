@@ -34,10 +34,10 @@ public class CLicenseDetailUI : MonoBehaviour
         switch (license_type)
         {
             case LICENSE_TYPE.EULA:
-                title_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["TERMS_OF_SERVICE_PP_SEE_ENTIRE_TITLE"].text_format;
+                title_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["TERMS_OF_SERVICE_EULA_SEE_ENTIRE_TITLE"].text_format;
                 break;
             case LICENSE_TYPE.PRIVACY:
-                title_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["TERMS_OF_SERVICE_EULA_SEE_ENTIRE_TITLE"].text_format;
+                title_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["TERMS_OF_SERVICE_PP_SEE_ENTIRE_TITLE"].text_format;
                 break;
         }
     }

@@ -73,6 +73,7 @@ public class CLoginListener : CMsgListener
         }
         else
         {
+            certify_key = string.Empty;
             pp.destroy();
             //-로그인 창에서 띄우는 메시지..
             CUIManager.get_uimanager().get_object(UISTATE.LOGIN).GetComponent<CLoginUI>().on_failed_from_server(errorcode);

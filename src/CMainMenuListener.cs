@@ -46,6 +46,13 @@ public class CMainMenuListener : CMsgListener
         CUIManager.get_uimanager().set_visible(UISTATE.MAIN_MENU, true);
         main_menu.enter_ui();
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.heart_reset_time_req();
+        // the device registers for pushes once
+        CDeviceManager device = CSingleton<CDeviceManager>.Instance;
+        if (!device.is_device_id_saved())
+        {
+            CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_device_id(device.get_os_type(), device.get_registration_id_for_push(), device.get_locale());
+            device.device_id_saved();
+        }
     }
 
     // pops nothing: the tutorial is not offered again

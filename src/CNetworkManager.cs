@@ -199,6 +199,11 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
                             break;
                         case USER_CERTIFY_STATE.TRY_TO_LOGIN:       // 로그인 서버 -> 게임서버로 끊기는 시점
                             {
+                                if (CLoginListener.certify_key.Length == 0)     // the login server refused: back to the title
+                                {
+                                    move_to_title();
+                                    break;
+                                }
                                 user_state = USER_CERTIFY_STATE.TRY_TO_CONNECT_GAMESERVER;
                                 CSingletonMonobehaviour<CNetworkManager>.Instance.connect(gameserver_ip, gameserver_port.ToString());
                             }

@@ -176,6 +176,11 @@ public class CUIManager : MonoBehaviour
                 obj.AddComponent(script);
             }
         }
+        if (state == UISTATE.POPUP_DISCONNECT_SERVER)
+        {
+            // the prefab's OK button takes the player back to the title
+            CGameUtility.add_button_event(CGameUtility.find_in(obj, "Button_ok"), CSingletonMonobehaviour<CNetworkManager>.Instance.gameObject, "move_to_title");
+        }
         obj.SetActive(false);
         return obj;
     }

@@ -70,6 +70,7 @@ public partial class CGameServer : IPeerServer
             Debug.Log("[server] no answer to " + (PROTOCOL)code);
             return;
         }
+        Debug.Log("[server] " + (PROTOCOL)code + (session.account == null ? "" : " from " + session.account.account_id));
         handler(session, CPacketParser.create(parameters));
     }
 

@@ -1,5 +1,5 @@
 // The start (stands in for the Unity player): builds the scenes the game expects, runs frames, and
-// carries out the typed commands (tap, type, wait, show, quit) on the running scene.
+// carries out the typed commands (tap, type, key, wait, show, quit) on the running scene.
 using System;
 using System.IO;
 using System.Text;
@@ -73,11 +73,20 @@ public class CHost
             case "show":
                 show(output);
                 return output.ToString();
+            case "key":
+                KeyCode key;
+                if (words.Length < 2 || !Enum.TryParse(words[1], out key))
+                {
+                    output.AppendLine("usage: key KEYNAME (e.g. key Escape)");
+                    return output.ToString();
+                }
+                Input.press_key(key);
+                break;
             case "quit":
                 quit_requested = true;
                 return output.ToString();
             default:
-                output.AppendLine("unknown command: " + words[0] + " (tap PATH, type PATH TEXT, wait SECONDS, show, quit)");
+                output.AppendLine("unknown command: " + words[0] + " (tap PATH, type PATH TEXT, key KEYNAME, wait SECONDS, show, quit)");
                 return output.ToString();
         }
         SceneRunner.run_seconds(SECONDS_PER_COMMAND);

@@ -6,6 +6,13 @@ public static class Program
     public static void Main(string[] args)
     {
         CHost host = CHost.start();
+        // the server stand-in's settings
+        string value = Environment.GetEnvironmentVariable("MARBLE_CLIENT_VERSION");
+        if (!string.IsNullOrEmpty(value)) host.server.client_version = int.Parse(value);
+        value = Environment.GetEnvironmentVariable("MARBLE_LOGGED_ON");
+        if (!string.IsNullOrEmpty(value)) host.server.logged_on_elsewhere.UnionWith(value.Split(','));
+        value = Environment.GetEnvironmentVariable("MARBLE_DROP_AFTER");
+        if (!string.IsNullOrEmpty(value)) host.server.drop_after = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         host.execute("wait 1");
         string line;
         while (!host.quit_requested && !UnityEngine.Application.quit_requested && (line = Console.ReadLine()) != null)

@@ -109,6 +109,7 @@ namespace UnityEngine
         {
             this.url = url;
             string file = local_path(url);
+            Debug.Log("[web] " + url + (file != null && File.Exists(file) ? "" : " 404"));
             if (file == null || !File.Exists(file))
             {
                 error = "404 Not Found";
