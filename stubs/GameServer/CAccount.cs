@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MarbleGameServer.ReferenceData;
 
-public class CAccount
+public partial class CAccount
 {
     public class CServerItem
     {
@@ -76,7 +76,13 @@ public class CAccount
         }
         inventory_slots[ITEM_CATEGORY.CHARACTER] = 20;
         inventory_slots[ITEM_CATEGORY.JEWEL] = 30;
+        seed_social();
+        seed_battle();
     }
+
+    // Each area's part of a new account, in a file of its own.
+    partial void seed_social();
+    partial void seed_battle();
 
     public long new_dbid()
     {

@@ -45,7 +45,22 @@ public partial class CGameServer : IPeerServer
         handlers[PROTOCOL.GATEWAY_LOGINSERVER_INFO_REQ] = on_gateway_loginserver_info_req;
         handlers[PROTOCOL.LOGIN_REQ] = on_login_req;
         register_game_handlers();
+        register_account_handlers();
+        register_shop_handlers();
+        register_myroom_handlers();
+        register_social_handlers();
+        register_battle_handlers();
     }
+
+    // Each area's requests, in a file of its own.
+    partial void register_account_handlers();
+    partial void register_shop_handlers();
+    partial void register_myroom_handlers();
+    partial void register_social_handlers();
+    partial void register_battle_handlers();
+
+    // What an area does once a frame (a battle's turns, ...).
+    event Action frame_handlers;
 
     void IPeerServer.on_connect(PhotonPeer peer, string address)
     {
@@ -74,9 +89,13 @@ public partial class CGameServer : IPeerServer
         handler(session, CPacketParser.create(parameters));
     }
 
-    // Runs once a frame: cuts the line when the setting says so.
+    // Runs once a frame: the areas' work, and cutting the line when the setting says so.
     public void update()
     {
+        if (frame_handlers != null)
+        {
+            frame_handlers();
+        }
         foreach (CSession session in new List<CSession>(sessions.Values))
         {
             if (drop_after >= 0 && session.address == GAME_SERVER && Time.time - session.entered_at >= drop_after)
@@ -87,9 +106,16 @@ public partial class CGameServer : IPeerServer
         }
     }
 
+    // A reply to the session's request.
     static void send(CSession session, PROTOCOL protocol, params object[] values)
     {
         session.peer.answer((byte)protocol, pack(values));
+    }
+
+    // A message the server sends by itself (a battle's PLAY_DATA, a new mail, ...).
+    static void push(CSession session, PROTOCOL protocol, params object[] values)
+    {
+        session.peer.notify((byte)protocol, pack(values));
     }
 
     // The values in order, enums as their underlying type, as CPacket sends them.
