@@ -26,8 +26,8 @@ public class ConnectionTests
     [Fact]
     public void main_menu_asks_for_maintenance_and_heart_reset_and_registers_the_device()
     {
-        CGameRun run = new CGameRun().login("tester1").play();
-        Assert.Contains("[server] SERVER_MAINTENANCE_INFO_REQ from tester1", run.log);
+        CGameRun run = new CGameRun().set("MARBLE_MAINTENANCE", "1").login("tester1").then("show").play();
+        Assert.Contains("SERVER_MAINTENANCE_UI", run.shows[0]);
         Assert.Contains("[server] HEART_RESET_ESTIMATED_TIME_REQ from tester1", run.log);
         Assert.Contains("[server] REGISTER_DEVICE_ID from tester1", run.log);
     }

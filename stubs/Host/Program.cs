@@ -11,6 +11,8 @@ public static class Program
         if (!string.IsNullOrEmpty(value)) host.server.client_version = int.Parse(value);
         value = Environment.GetEnvironmentVariable("MARBLE_LOGGED_ON");
         if (!string.IsNullOrEmpty(value)) host.server.logged_on_elsewhere.UnionWith(value.Split(','));
+        value = Environment.GetEnvironmentVariable("MARBLE_MAINTENANCE");
+        if (!string.IsNullOrEmpty(value)) host.server.maintenance_flag = byte.Parse(value);
         value = Environment.GetEnvironmentVariable("MARBLE_DROP_AFTER");
         if (!string.IsNullOrEmpty(value)) host.server.drop_after = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         host.execute("wait 1");
