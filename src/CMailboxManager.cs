@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MarbleGameServer.Community;
+using MarbleGameServer.Dice;
 
 // The owner's mails: the list the server last sent, plus the mails that arrived since, less those taken.
 public class CMailboxManager
@@ -59,7 +60,8 @@ public class CMailboxManager
 
     // CONTACT_MAIL_ACK reads: int ERROR_CODE; on OK: byte count, count x long mail_idx (the mails taken or removed),
     // long star_money, long game_money, long heart (the owner's amounts after them),
-    // byte item_count, item_count x item (as Inventory.add_one_item reads it). Then redraws the mailbox of those mails.
+    // byte item_count, item_count x item (as Inventory.add_one_item reads it), byte jewel_count, jewel_count x jewel
+    // (CJewel.pop_jewelinfo: the stuff's stack in the inventory after it; none left at 0). Then redraws the mailbox of those mails.
     public static void on_contact_mail_ack(Dictionary<byte, object> data)
     {
         CPacketParser parser = CPacketParser.create(data);
@@ -93,6 +95,15 @@ public class CMailboxManager
         for (byte i = 0; i < item_count; ++i)
         {
             owner.Inventory.add_one_item(parser);
+        }
+        byte jewel_count = (byte)parser.pop();
+        for (byte i = 0; i < jewel_count; ++i)
+        {
+            CJewel jewel = CJewel.pop_jewelinfo(parser);
+            if (jewel.quantity > 0)
+                owner.add_jewel_to_inventory(jewel);
+            else
+                owner.remove_jewel(0, jewel.jewel_idx);
         }
         parser.destroy();
 

@@ -141,6 +141,7 @@ public class CMainMenuListener : CMsgListener
                 break;
             case SOCIAL_BEHAVIOUR_TYPE.GIVE_HEART:
                 string user_id = (string)parser.pop();
+                CSingleton<CUserManager>.Instance.Owner.game_point_manager.add_given_user(user_id);
                 foreach (CRankingListUI list in CUIManager.get_uimanager().get_object(UISTATE.SOCIAL_RANK_PAGE).GetComponents<CRankingListUI>())
                 {
                     list.refresh_user_slot(user_id);

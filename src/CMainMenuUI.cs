@@ -149,12 +149,12 @@ public class CMainMenuUI : MonoBehaviour
 
     void on_mail()
     {
-        CMailBoxUI.show();
+        CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_mail_list_req(REQ_TYPE.MAILBOX);
     }
 
     void on_friend_battle_mail()
     {
-        CFriendBattleMailBoxUI.show();
+        CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_mail_list_req(REQ_TYPE.FRIEND_BATTLE_MAILBOX);
     }
 
     void on_rank()

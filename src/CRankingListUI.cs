@@ -12,7 +12,7 @@ public class CRankingListUI : MonoBehaviour
 	private CScrollItemSlot scroll_type = null;
 
 	public void initialize<T>(string item_obj_name, string scroll_area_name, string slot_prefix, string slot_me_name) where T : CScrollItemSlot {
-		UIDraggablePanel draggable_panel = CGameUtility.find_in(this.gameObject, "Panel_scroll_area_user_list").GetComponent<UIDraggablePanel>();
+		UIDraggablePanel draggable_panel = CGameUtility.find_in(this.gameObject, scroll_area_name).GetComponent<UIDraggablePanel>();
 		draggable_panel.on_dragging_finished_callback = this.on_dragging_finished<T>;
 
 		this.list_common = this.gameObject.AddComponent<CScrollListCommon>();
@@ -69,7 +69,7 @@ public class CRankingListUI : MonoBehaviour
 	private void refresh_on_scroll<T>(List<CRankingSlotData> paged_list, CRankingSlotData rank_me, bool include_owner) where T : CScrollItemSlot {
 		CSalesDeskMaker.make_social_ranking<T>(paged_list, this.list_common.scrolllist, USER_COUNT_OF_PAGE, include_owner);
 
-    	if(this.rank_slot_me != null) {
+    	if(this.rank_slot_me != null && rank_me != null) {
         	this.rank_slot_me.refresh(rank_me);
         }
 	}

@@ -81,7 +81,6 @@ public class CRankingSlot : CScrollItemSlot
 			NGUITools.SetActive(num_grade.gameObject, true);
 		}
 		num_grade.text = rank.rank;
-		NGUITools.SetActive(num_grade.gameObject, true);
 		
 		CHeartInFriendSlotUI like_button_	= gameObject.GetComponent<CHeartInFriendSlotUI>();
 		if( like_button_ != null )
@@ -124,7 +123,7 @@ public class CRankingSlot : CScrollItemSlot
 
 			NGUITools.SetActive( img_rest, false );
 
-			NGUITools.SetActive( button_vs, true );
+			NGUITools.SetActive( button_vs, CSingleton<CUserManager>.Instance.Owner.account_id != rank.user_id );
 		}
 	}
 

@@ -77,6 +77,8 @@ public class CSocialRankUI : MonoBehaviour {
 		national_rank_ui.hide();
 		rank_type  = RANK_TYPE.NATIONAL_WORLD_RANK;
 		refresh_ranking_title(rank_type);
+		CSingletonMonobehaviour<CRankingDataManager>.Instance.load_one_ranking(0);
+		CSingleton<CNationalRankManager>.Instance.first_rank_list_req();
 	}
 
 	private void refresh_ranking_title(RANK_TYPE type) {
@@ -227,6 +229,7 @@ public class CSocialRankUI : MonoBehaviour {
 	private void initialize() {
 		only_show_social_rank_type = new List<GameObject>();
 		only_show_social_rank_type.Add(CGameUtility.find_in(gameObject, "button_friend_invite"));
+		only_show_social_rank_type[0].AddComponent<CSocialInviteButton>();
 		only_show_social_rank_type.Add(CGameUtility.find_in(gameObject, "button_friend_invite_left"));
 		only_show_social_rank_type.Add(CGameUtility.find_in(gameObject, "button_friend_invite_right"));
 
