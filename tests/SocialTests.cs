@@ -115,6 +115,7 @@ public class SocialTests
             "tap " + WORLD_ROW + "/Button_heart", "tap SOCIAL_RANK_PAGE/button_friend_invite/Button_heart", "show").play();
         Assert.Contains("Button_heart\n            img_heart [b_friend2]", row(run.shows[0], "Ari"));
         Assert.Equal(1, count(run.log, "[server] SOCIAL_BEHAVIOUR_REQ"));
+        Assert.DoesNotContain("no object at", run.output);
         Assert.Contains("Button_heart\n            img_heart [b_friend2]", row(run.shows[1], "Ari"));
     }
 }

@@ -89,9 +89,7 @@ public partial class CGameServer
                     // a stuff is a jewel: it joins the stack of its kind
                     if (CSingletonMonobehaviour<CGameReferences>.Instance.ref_jewels.ContainsKey(obj.ref_item_idx))
                     {
-                        CAccount.CServerJewel jewel = account.jewels.Find(j => j.refidx == obj.ref_item_idx);
-                        if (jewel == null)
-                            jewel = account.add_jewel(obj.ref_item_idx, 0);
+                        CAccount.CServerJewel jewel = account.jewels.Find(j => j.refidx == obj.ref_item_idx) ?? account.add_jewel(obj.ref_item_idx, 0);
                         ++jewel.quantity;
                         jewels.Add(jewel);
                     }
@@ -136,7 +134,7 @@ public partial class CGameServer
                 SOCIAL_MESSAGE_TYPE message_type = (SOCIAL_MESSAGE_TYPE)(byte)request.pop();
                 List<DateTime> today = account.postings.Where(obj => obj.Key == message_type && obj.Value.Date == DateTime.Now.Date).Select(obj => obj.Value).ToList();
                 int cooltime = today.Count == 0 ? 0 : Math.Max(0, (int)(today.Max().AddSeconds(POSTING_COOLTIME_SEC) - DateTime.Now).TotalSeconds);
-                send(session, PROTOCOL.SOCIAL_BEHAVIOUR_ACK, type, message_type, (short)(DAILY_POSTING_MAX - today.Count), cooltime);
+                send(session, PROTOCOL.SOCIAL_BEHAVIOUR_ACK, type, message_type, (short)Math.Max(0, DAILY_POSTING_MAX - today.Count), cooltime);
                 break;
             case SOCIAL_BEHAVIOUR_TYPE.INVITATION_REQ:
                 // the invitation goes to the player through Band
