@@ -410,7 +410,7 @@ public class CBattlePlayListener : CMsgListener
                         byte alliance_index = (byte)parser.pop();
                         byte strongbox_index = (byte)parser.pop();
 
-                        citymanager.add(number, alliance_index, strongbox_index);
+                        citymanager.add(number, strongbox_index, alliance_index);
                         CCity city = citymanager.get_cityinfo(number);
 
                         byte block_count = (byte)parser.pop();
@@ -740,7 +740,7 @@ public class CBattlePlayListener : CMsgListener
                         byte player_index = (byte)parser.pop();
                         long money = (long)parser.pop();
                         long assets = (long)parser.pop();
-                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, money, assets);
+                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, 0, money);
                         play_ui.refresh_player_money(player_index);
                     }
                 }

@@ -94,6 +94,7 @@ public class CBattlePlayUI : MonoBehaviour
             player.set_playerinfo(parser);
         }
 
+        set_visible(true);
         for (int i = 0; i < player_slots.Length; ++i)
         {
             NGUITools.SetActive(player_slots[i].transform.parent.gameObject, false);
@@ -108,8 +109,6 @@ public class CBattlePlayUI : MonoBehaviour
             CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.POPUP_INGAME_PLAYER_DETAIL_INFO_01 + player.ui_slot_index))
                 .GetComponent<CPopupIngamePlayerInfoUI>().initialize(player.ui_slot_index);
         });
-
-        set_visible(true);
     }
 
     // BATTLE_START: 값 없음

@@ -10,7 +10,6 @@ public class CCityPriceboard : MonoBehaviour, IPriceBoardSlot
     void Awake()
     {
         price_ui = CGameUtility.find_in(gameObject, "Label").GetComponent<UILabel>();
-        CGameUtility.add_button_event(gameObject, gameObject, "on_touch");
     }
 
     public void refresh(long price)
@@ -38,7 +37,8 @@ public class CCityPriceboard : MonoBehaviour, IPriceBoardSlot
         return selected;
     }
 
-    void on_touch()
+    // NGUI's click on the board itself: the pool's copies of the board would double a button message added in Awake
+    void OnClick()
     {
         CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.BlockControllerUI.on_touch_block(block_number);
     }

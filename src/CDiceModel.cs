@@ -120,7 +120,7 @@ public class CDiceModel
         {
             for (int i = 0; i < final_rotations.Count; ++i)
             {
-                sides[i].transform.rotation = final_rotations[1];
+                sides[i].transform.rotation = final_rotations[i];
             }
         }
     }

@@ -548,7 +548,7 @@ public class CGameBoardManager : CSingletonMonobehaviour<CGameBoardManager>
     // the values of GAME_RESULT are the result popup's (CGameResultUI) to read
     public void show_game_result_ui(CPacketParser parser)
     {
-        CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_RESULT, true);
+        CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_RESULT).GetComponent<CGameResultUI>().refresh(parser);
     }
 
     // the game result is up: nothing on the board waits for a touch or plays any more

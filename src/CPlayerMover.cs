@@ -261,7 +261,7 @@ public class CPlayerMover : MonoBehaviour {
 		Vector3 pos = gameObject.transform.position;
 		CPlayer player = gameObject.GetComponent< CPlayer >();
 
-		pos = this.calc_sorted_position( block_object, player.PlayerIndex, ( short )0 );
+		pos = this.calc_sorted_position( block_object, player.PlayerIndex, ( short )current_cell );
 		// NOTE: no need this line but FROM DESIGNER, each player must be floating height about CELL_HEIGHT
 		// so this code remain until this feature is removed
 		pos.y = CELL_HEIGHT;

@@ -181,7 +181,7 @@ public class CPrizeBoxUI : MonoBehaviour {
             string text = string.Empty;
             switch(CExtraDatas.game_reward_currency_type) {
             case CURRENCY_TYPE.STAR: text = "UI_REWARD_GATCHA_STAR_LACK"; break;
-            case CURRENCY_TYPE.GAME_MONEY: text = "UI_REWARD_GATCHA_STAR_LACK"; break;
+            case CURRENCY_TYPE.GAME_MONEY: text = "UI_REWARD_GATCHA_GAMEMONEY_LACK"; break;
             case CURRENCY_TYPE.HEART: text = "UI_HEARTSHOP_NOT_ENOUGH_HEART_TITLE"; break;
             }
             CMessageBoxOneButton.show_msgbox(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[text].text_format, false);

@@ -67,7 +67,7 @@ public class CResourceLoader
         });
     }
 
-    // the board of map_code from its bundle: its tiles (children named after the blocks' resources)
+    // the board of map_code from its bundle: its tiles (children named after their road and block number, main_00, ...)
     // and its buildings ({map_code}_{feature}{grade:D2}, a grade per building slot)
     public IEnumerator load_board(string map_code)
     {
@@ -86,7 +86,7 @@ public class CResourceLoader
             block_set.create(kvp.Key);
             foreach (RefBlock block in kvp.Value.OrderBy(obj => obj.number))
             {
-                GameObject tile = board.transform.Find(block.resource).gameObject;
+                GameObject tile = board.transform.Find(string.Format("{0}_{1:D2}", kvp.Key, block.number)).gameObject;
                 tile.AddComponent<CObjectCustomData>().index = block.number;
                 block_set.add_tile(kvp.Key, tile, block.number);
             }

@@ -43,6 +43,10 @@ public class CHost
                 main.AddComponent<CDownloadManager>();
                 main.AddComponent<CNetworkStateChecker>();
                 main.AddComponent<CGameMain>();
+                GameObject main_camera = new GameObject("Main Camera");
+                main_camera.tag = "MainCamera";
+                main_camera.AddComponent<Camera>();
+                main_camera.AddComponent<CSmoothFollow>();
                 break;
         }
     }
@@ -97,19 +101,29 @@ public class CHost
     public static GameObject find(string path)
     {
         string[] names = path.Split('/');
+        int root_nth = nth(ref names[0]);
         foreach (GameObject root in SceneRunner.root_objects)
         {
-            if (root.name != names[0] || root == null) continue;
+            if (root.name != names[0] || root == null || --root_nth > 0) continue;
             Transform current = root.transform;
             for (int i = 1; i < names.Length && current != null; ++i)
             {
+                int child_nth = nth(ref names[i]);
                 Transform next = null;
-                foreach (Transform child in current) if (child.name == names[i] && child != null) { next = child; break; }
+                foreach (Transform child in current) if (child.name == names[i] && child != null && --child_nth == 0) { next = child; break; }
                 current = next;
             }
             if (current != null) return current.gameObject;
         }
         return null;
+    }
+
+    // "name#N" in a path: the N-th object of that name (from 1), for objects made from one prefab
+    static int nth(ref string name)
+    {
+        string[] parts = name.Split('#');
+        name = parts[0];
+        return parts.Length > 1 ? int.Parse(parts[1]) : 1;
     }
 
     static GameObject find_active(string[] words, StringBuilder output)
@@ -145,13 +159,13 @@ public class CHost
         else input.text = words.Length > 2 ? words[2] : "";
     }
 
-    // The renderer's stand-in: every active UI root and its active children, with what they show.
+    // The renderer's stand-in: every active UI root (and copy of one) and its active children, with what they show.
     static void show(StringBuilder output)
     {
         output.AppendLine("scene " + SceneRunner.loaded_level);
         foreach (GameObject root in SceneRunner.root_objects)
         {
-            if (root.activeInHierarchy && Enum.IsDefined(typeof(UISTATE), root.name)) show(root, 0, output);
+            if (root.activeInHierarchy && Enum.IsDefined(typeof(UISTATE), root.name.Replace("(Clone)", ""))) show(root, 0, output);
         }
     }
 

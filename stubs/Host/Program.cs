@@ -13,6 +13,10 @@ public static class Program
         if (!string.IsNullOrEmpty(value)) host.server.logged_on_elsewhere.UnionWith(value.Split(','));
         value = Environment.GetEnvironmentVariable("MARBLE_DROP_AFTER");
         if (!string.IsNullOrEmpty(value)) host.server.drop_after = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+        value = Environment.GetEnvironmentVariable("MARBLE_BATTLE_MONEY");
+        if (!string.IsNullOrEmpty(value)) host.server.battle_money = long.Parse(value);
+        value = Environment.GetEnvironmentVariable("MARBLE_BATTLE_TURNS");
+        if (!string.IsNullOrEmpty(value)) host.server.battle_turns = int.Parse(value);
         host.execute("wait 1");
         string line;
         while (!host.quit_requested && !UnityEngine.Application.quit_requested && (line = Console.ReadLine()) != null)

@@ -90,7 +90,17 @@ namespace UnityEngine
         public bool playAutomatically = true;
         public bool isPlaying { get { return false; } }
 
-        public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
+        // a blank placeholder has the clips that the code names, as the missing prefab would have had them
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s;
+                if (!states.TryGetValue(name, out s) && gameObject.placeholder) AddClip(new AnimationClip(), name);
+                states.TryGetValue(name, out s);
+                return s;
+            }
+        }
 
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
         public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { name = newName, clip = clip }; }
