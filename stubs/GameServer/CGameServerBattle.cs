@@ -56,7 +56,7 @@ public partial class CGameServer
     // What a battle waits for: a message of the client, or its own time (an opponent's move).
     enum WAIT
     {
-        NONE, PLAYER_INFO, ORDER_CARD, ROLL, MOVED, BUY, PAY_TOLL, SELL, RESULT, PRIZE
+        NONE, ORDER_CARD, ROLL, MOVED, BUY, PAY_TOLL, SELL, RESULT, PRIZE
     }
 
     class CBattle
@@ -76,7 +76,6 @@ public partial class CGameServer
         public List<byte> order = new List<byte>();
         public int turn_of = -1;
         public short round;
-        public short fixed_roll;               // the GM's next roll, 0: none
         public long toll;                      // owed by the player at turn while selling
         public byte[] prize_boxes;             // the prize index behind each box, 0xff once opened
         public List<object[]> prizes;
@@ -215,9 +214,14 @@ public partial class CGameServer
 
     void run_battles()
     {
-        foreach (CBattle battle in battles.Values.ToList())
+        foreach (KeyValuePair<CSession, CBattle> pair in battles.ToList())
         {
-            if (battle.due_action != null && Time.time >= battle.due_time)
+            CBattle battle = pair.Value;
+            if (!sessions.ContainsValue(pair.Key))
+            {
+                battles.Remove(pair.Key);
+            }
+            else if (battle.due_action != null && Time.time >= battle.due_time)
             {
                 Action action = battle.due_action;
                 battle.due_action = null;

@@ -39,7 +39,7 @@ public partial class CGameServer
                 request.pop();
                 if (battle.waiting == WAIT.ROLL)
                 {
-                    roll(session, battle, (byte)request.pop());
+                    roll(session, battle, (byte)request.pop(), 0);
                 }
                 break;
             case PLAY_DATA_TYPE.GM_CHEAT_COMMAND_REQ:
@@ -47,8 +47,7 @@ public partial class CGameServer
                 request.pop();
                 if (battle.waiting == WAIT.ROLL)
                 {
-                    battle.fixed_roll = (short)request.pop();
-                    roll(session, battle, 0);
+                    roll(session, battle, 0, (short)request.pop());
                 }
                 break;
             case PLAY_DATA_TYPE.FINISHED_BEHAVIOUR:
@@ -199,7 +198,7 @@ public partial class CGameServer
             battle.waiting = WAIT.ROLL;
             return;
         }
-        later(battle, OPPONENT_TIME, () => roll(session, battle, 0));
+        later(battle, OPPONENT_TIME, () => roll(session, battle, 0, 0));
     }
 
     void end_turn(CSession session, CBattle battle)
@@ -209,22 +208,21 @@ public partial class CGameServer
     }
 
     // Two dice. A held gauge (percentage above 0) aims at a total, 2 at the left end to 12 at the right: the second
-    // die comes as near it as it can (normal control; accuracy control when it is met). The GM's fixed number is met.
+    // die comes as near it as it can (normal control; accuracy control when it is met). The GM's fixed number (above 0) is met.
     // ROLL_DICE_NOTIFY: byte player, byte n, n x short die, short dice skill, byte skill used, byte normal control,
     // byte accuracy control; the salary when passing the start (UPDATE_PLAYER_MONEYINFO, shown when the player
     // passes it), then MOVING: byte player, byte steps, short need time, LOAD_TYPE byte, short position, short tile.
-    void roll(CSession session, CBattle battle, byte percentage)
+    void roll(CSession session, CBattle battle, byte percentage, short fixed_number)
     {
         CBattlePlayer player = current_player(battle);
         short first = (short)battle.random.Next(1, 7);
         short second = (short)battle.random.Next(1, 7);
         byte normal_control = 0;
         byte accuracy_control = 0;
-        if (battle.fixed_roll > 0)
+        if (fixed_number > 0)
         {
-            first = (short)Math.Min(6, Math.Max(1, battle.fixed_roll - 1));
-            second = (short)Math.Max(0, battle.fixed_roll - first);
-            battle.fixed_roll = 0;
+            first = (short)Math.Min(6, Math.Max(1, fixed_number - 1));
+            second = (short)Math.Max(0, fixed_number - first);
         }
         else if (percentage > 0)
         {
