@@ -17,7 +17,6 @@ public partial class CGameServer
     public int battle_turns = 20;
 
     const float MATCHING_TIME = 2.0f;
-    const float PRIZE_CHANCE_MONEY = 0.6f;
 
     Dictionary<CSession, CBattle> battles = new Dictionary<CSession, CBattle>();
 

@@ -148,7 +148,7 @@ public partial class CGameServer
         choose_card(session, battle, battle.players[0], slot);
     }
 
-    // a player takes a card (0xff: the first free one); opponents take theirs after the player
+    // a player takes a card (0xff or a taken one: the first free one); opponents take one of the others after the player
     void choose_card(CSession session, CBattle battle, CBattlePlayer player, byte slot)
     {
         List<byte> free = Enumerable.Range(0, battle.players.Count).Select(obj => (byte)obj)
@@ -159,7 +159,8 @@ public partial class CGameServer
         CBattlePlayer next = battle.players.Find(obj => obj.card == 0xff);
         if (next != null)
         {
-            later(battle, TURN_GAP, () => choose_card(session, battle, next, free[battle.random.Next(1, free.Count)]));
+            free.Remove(player.card);
+            later(battle, TURN_GAP, () => choose_card(session, battle, next, free[battle.random.Next(free.Count)]));
             return;
         }
         battle.order = battle.players.OrderBy(obj => battle.card_orders[obj.card]).Select(obj => obj.index).ToList();
@@ -377,29 +378,22 @@ public partial class CGameServer
     //--------------------------------------------------------------------------
     // tolls
 
-    long toll_of(CBattle battle, short block)
+    // a cost of each building on the block (RefBlock.get_tollcost, get_buycost), summed at the grade's price
+    long built_cost(CBattle battle, short block, Func<short, byte, long> cost)
     {
-        RefBlock refblock = battle.blocks[block];
         byte[] built = built_of(battle, block);
-        long toll = 0;
+        long sum = 0;
         for (byte i = 0; i < built.Length; ++i)
         {
-            toll += built[i] == 1 ? refblock.get_tollcost(battle.grade.id, i) : 0;
+            sum += built[i] == 1 ? cost(battle.grade.id, i) : 0;
         }
-        return toll;
+        return sum;
     }
 
     // what the city was bought for
     long city_worth(CBattle battle, short block)
     {
-        RefBlock refblock = battle.blocks[block];
-        byte[] built = built_of(battle, block);
-        long worth = 0;
-        for (byte i = 0; i < built.Length; ++i)
-        {
-            worth += built[i] == 1 ? refblock.get_buycost(battle.grade.id, i) : 0;
-        }
-        return worth;
+        return built_cost(battle, block, battle.blocks[block].get_buycost);
     }
 
     List<short> cities_of(CBattle battle, CBattlePlayer player)
@@ -411,7 +405,7 @@ public partial class CGameServer
     // once it has shown it; an opponent pays when the popup is over.
     void ask_toll(CSession session, CBattle battle, CBattlePlayer player, RefBlock block)
     {
-        battle.toll = toll_of(battle, block.number);
+        battle.toll = built_cost(battle, block.number, block.get_tollcost);
         push_play(session, PLAY_DATA_TYPE.ARRIVED_OTHERPLAYER_CITY, player.index, block.number, battle.toll);
         if (player.account != null)
         {
