@@ -51,6 +51,7 @@ public class CCharacterListUI : MonoBehaviour
         for (int i = slots.Count; i < shown_items.Count; ++i)
         {
             GameObject obj = CGameUtility.clone(slot_original);
+            obj.name = string.Format("char_slot_{0:D2}", i + 1);
             NGUITools.SetActive(obj, true);
             CCharItemSlot slot = obj.AddComponent<CCharItemSlot>();
             slot.callback_on_touch = on_touch_slot;

@@ -52,6 +52,7 @@ public class CGameMain : MonoBehaviour
                 CResourceLoader.get_loader().add_bundle(filename, bundle);
             }));
         }
+        CSingletonMonobehaviour<CCharacterViewManager>.Instance.initialize();
         login_ui.loading_completed();
     }
 

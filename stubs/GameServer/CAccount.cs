@@ -78,11 +78,13 @@ public partial class CAccount
         inventory_slots[ITEM_CATEGORY.JEWEL] = 30;
         seed_social();
         seed_battle();
+        seed_myroom();
     }
 
     // Each area's part of a new account, in a file of its own.
     partial void seed_social();
     partial void seed_battle();
+    partial void seed_myroom();
 
     public long new_dbid()
     {
