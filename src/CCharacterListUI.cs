@@ -36,6 +36,11 @@ public class CCharacterListUI : MonoBehaviour
         show(obj => !RefCharacterUpgrade.is_maxlevel(obj.grade, RefCharacterLevel.find_level(obj.grade, obj.exp_level).level));
     }
 
+    public void filter_classup()
+    {
+        show(CCharacterClassUpUI.can_be_stuff);
+    }
+
     // the materials a target can take: every other card
     public void filter_when_levelup(CCharacter target)
     {
@@ -99,6 +104,10 @@ public class CCharacterListUI : MonoBehaviour
         {
             ui.get_object(UISTATE.CHARACTER_LEVELUP_SELECT).GetComponent<CCharacterLevelUpSelect>().on_selected_slot(item);
         }
+        else if (ui.get_object(UISTATE.CHARACTER_CLASSUP).activeSelf || ui.get_object(UISTATE.CHARACTER_MIX).activeSelf)
+        {
+            ui.get_object(ui.get_object(UISTATE.CHARACTER_MIX).activeSelf ? UISTATE.CHARACTER_MIX : UISTATE.CHARACTER_CLASSUP).GetComponent<CCharacterClassUpUI>().on_selected_slot(item);
+        }
         else if (ui.get_object(UISTATE.CHARACTER_SELL).activeSelf)
         {
             CMessageBoxTwoButtonsWithItem.show_msgbox_sell_character(CSingleton<CUserManager>.Instance.Owner.find_character(item.ItemDBID));
@@ -109,7 +118,7 @@ public class CCharacterListUI : MonoBehaviour
         }
     }
 
-    // one step back: material choice, target choice, sell mode, then out of my room with the active character
+    // one step back: material choice, target choice, class up or mix, sell mode, then out of my room with the active character
     void on_backbutton()
     {
         CUIManager ui = CUIManager.get_uimanager();
@@ -121,6 +130,11 @@ public class CCharacterListUI : MonoBehaviour
         else if (ui.get_object(UISTATE.CHARACTER_LEVELUP_SELECT).activeSelf)
         {
             CCharacterLevelUpSelect.exit();
+            CMyroomCharUI.enter();
+        }
+        else if (ui.get_object(UISTATE.CHARACTER_CLASSUP).activeSelf || ui.get_object(UISTATE.CHARACTER_MIX).activeSelf)
+        {
+            CCharacterClassUpUI.exit();
             CMyroomCharUI.enter();
         }
         else if (ui.get_object(UISTATE.CHARACTER_SELL).activeSelf)

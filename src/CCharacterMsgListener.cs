@@ -12,6 +12,7 @@ public static class CCharacterMsgListener
     //   LEVELUP: long game money, CCharacter.pop_character_info (the target after), int added exp,
     //            byte n, n x long char_idx of the spent materials
     //   SELL:    long char_idx, long game money
+    //   CLASSUP, MIX: byte n, n x long char_idx of the cards given up, CCharacter.pop_character_info (the made card)
     public static void on_character_card_behaviour_ack(Dictionary<byte, object> data)
     {
         CPacketParser parser = CPacketParser.create(data);
@@ -29,6 +30,10 @@ public static class CCharacterMsgListener
                     break;
                 case CHARACTER_CARD_BEHAVIOUR_TYPE.SELL:
                     on_sell(parser);
+                    break;
+                case CHARACTER_CARD_BEHAVIOUR_TYPE.CLASSUP:
+                case CHARACTER_CARD_BEHAVIOUR_TYPE.MIX:
+                    on_classup(parser);
                     break;
             }
             CUserinfoBarUI.force_refresh();
@@ -95,6 +100,19 @@ public static class CCharacterMsgListener
 
         CUIManager.get_uimanager().set_visible(UISTATE.CHARACTER_SELL, false);
         CUIManager.get_uimanager().get_object(UISTATE.MYROOM_CHARINVEN).GetComponent<CMyroomCharUI>().show();
+    }
+
+    static void on_classup(CPacketParser parser)
+    {
+        CUser owner = CSingleton<CUserManager>.Instance.Owner;
+        for (byte n = (byte)parser.pop(); n > 0; --n)
+        {
+            remove_character(owner, (long)parser.pop());
+        }
+        CCharacter made = CCharacter.pop_character_info(parser);
+        owner.add_character(made);
+        owner.Inventory.add(new CItem(made.char_idx, 1, made.refitem.id, TimeSpan.MinValue));
+        CCharacterClassUpResultUI.show(made);
     }
 
     static void remove_character(CUser owner, long char_idx)

@@ -1,5 +1,5 @@
 // Stand-in for the game server's my room: entering and leaving it, the active items, and the
-// character cards (level-up, sell), answered from the account and the reference data.
+// character cards (level-up, sell, class up and mix), answered from the account and the reference data.
 using System.Collections.Generic;
 using System.Linq;
 using MarbleGameServer.ReferenceData;
@@ -56,23 +56,33 @@ public partial class CGameServer
             case CHARACTER_CARD_BEHAVIOUR_TYPE.SELL:
                 values[1] = sell_character(session.account, (long)request.pop(), values);
                 break;
+            case CHARACTER_CARD_BEHAVIOUR_TYPE.CLASSUP:
+            case CHARACTER_CARD_BEHAVIOUR_TYPE.MIX:
+                values[1] = classup_character(session.account, type, request, values);
+                break;
         }
         send(session, PROTOCOL.CHARACTER_CARD_BEHAVIOUR_ACK, values.ToArray());
     }
 
-    // long target, byte n, n x long material: the materials' experience is added, their cost taken
+    // byte n, n x long char_idx: the account's cards, null for one it hasn't, the active one or the excluded one
+    static List<CAccount.CServerCharacter> pop_stuffs(CAccount account, CPacketParser request, long excluded_idx)
+    {
+        List<CAccount.CServerCharacter> stuffs = new List<CAccount.CServerCharacter>();
+        for (byte n = (byte)request.pop(); n > 0; --n)
+        {
+            long idx = (long)request.pop();
+            stuffs.Add(account.characters.Find(obj => obj.idx == idx && idx != excluded_idx && idx != account.active_items[ITEM_CATEGORY.CHARACTER]));
+        }
+        return stuffs;
+    }
+
+    // long target, then the materials: their experience is added, their cost taken
     static ERROR_CODE levelup_character(CAccount account, CPacketParser request, List<object> values)
     {
         long target_idx = (long)request.pop();
         CAccount.CServerCharacter target = account.characters.Find(obj => obj.idx == target_idx);
-        List<CAccount.CServerCharacter> stuffs = new List<CAccount.CServerCharacter>();
-        byte count = (byte)request.pop();
-        for (byte i = 0; i < count; ++i)
-        {
-            long idx = (long)request.pop();
-            stuffs.Add(account.characters.Find(obj => obj.idx == idx && obj != target));
-        }
-        if (target == null || count == 0 || stuffs.Contains(null))
+        List<CAccount.CServerCharacter> stuffs = pop_stuffs(account, request, target_idx);
+        if (target == null || stuffs.Count == 0 || stuffs.Contains(null) || stuffs.Distinct().Count() != stuffs.Count)
         {
             return ERROR_CODE.SHOPERR_INVALID_ITEM;
         }
@@ -93,9 +103,39 @@ public partial class CGameServer
         values.Add(account.money);
         CAccount.write_character(target, values);
         values.Add(added_exp);
-        values.Add(count);
-        stuffs.ForEach(obj => values.Add(obj.idx));
+        write_stuffs(stuffs, values);
         return ERROR_CODE.SUCCESS;
+    }
+
+    System.Random mix_random = new System.Random();
+
+    // the cards given up: two at the top level of one grade, below the top grade, make a card of the
+    // next grade; of their own character for class up (both the same), of a drawn one for mix
+    ERROR_CODE classup_character(CAccount account, CHARACTER_CARD_BEHAVIOUR_TYPE type, CPacketParser request, List<object> values)
+    {
+        List<CAccount.CServerCharacter> stuffs = pop_stuffs(account, request, 0);
+        if (stuffs.Count != 2 || stuffs.Contains(null) || stuffs[0] == stuffs[1] || stuffs[0].grade != stuffs[1].grade
+            || !references.ref_character_upgrade.ContainsKey((byte)(stuffs[0].grade + 1))
+            || stuffs.Exists(obj => !RefCharacterUpgrade.is_maxlevel(obj.grade, RefCharacterLevel.find_level(obj.grade, obj.exp).level))
+            || (type == CHARACTER_CARD_BEHAVIOUR_TYPE.CLASSUP && stuffs[0].refid != stuffs[1].refid))
+        {
+            return ERROR_CODE.SHOPERR_INVALID_ITEM;
+        }
+        short refid = type == CHARACTER_CARD_BEHAVIOUR_TYPE.CLASSUP ? stuffs[0].refid
+            : references.characters_list[mix_random.Next(references.characters_list.Count)].id;
+        stuffs.ForEach(obj => remove_character(account, obj));
+        CAccount.CServerCharacter made = account.add_character(refid);
+        made.grade = (byte)(stuffs[0].grade + 1);
+
+        write_stuffs(stuffs, values);
+        CAccount.write_character(made, values);
+        return ERROR_CODE.SUCCESS;
+    }
+
+    static void write_stuffs(List<CAccount.CServerCharacter> stuffs, List<object> values)
+    {
+        values.Add((byte)stuffs.Count);
+        stuffs.ForEach(obj => values.Add(obj.idx));
     }
 
     // long char_idx: the card is refunded at its grade's price; the active one can't be sold
