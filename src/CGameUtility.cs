@@ -29,6 +29,11 @@ public static class CGameUtility
         { CURRENCY_TYPE.STAR, "ms_icon_star" },
         { CURRENCY_TYPE.HEART, "ms_icon_heart" },
         { CURRENCY_TYPE.GAME_POINT, "ms_icon_point" },
+        // my room's names: game money (gold, money, a jewel's refund) and stars (ruby)
+        { CURRENCY_TYPE.GOLD, "ms_icon_coin" },
+        { CURRENCY_TYPE.MONEY, "ms_icon_coin" },
+        { CURRENCY_TYPE.JEWEL, "ms_icon_coin" },
+        { CURRENCY_TYPE.RUBY, "ms_icon_star" },
     };
 
     // A child at any depth, by name (made on demand under a blank prefab).

@@ -1,7 +1,7 @@
 using UnityEngine;
 using MarbleGameServer.Dice;
 
-// The jewel popup of the dice room: an inventory jewel can be put into the shown dice;
+// The jewel popup of the dice room: an inventory jewel can be put into the shown dice or broken into stuff;
 // a jewel saved in the dice can be returned to the inventory or removed, each for a price.
 public class CJewelEquipUI : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public class CJewelEquipUI : MonoBehaviour
     GameObject equip_button;
     GameObject return_button;
     GameObject remove_button;
+    GameObject break_button;
 
     void Awake()
     {
@@ -21,6 +22,8 @@ public class CJewelEquipUI : MonoBehaviour
         equip_button = CGameUtility.find_in(gameObject, "Button_equip");
         return_button = CGameUtility.find_in(gameObject, "Button_return");
         remove_button = CGameUtility.find_in(gameObject, "Button_remove");
+        break_button = CGameUtility.find_in(gameObject, "Button_break");
+        CGameUtility.add_button_event(break_button, gameObject, "on_break");
         CGameUtility.add_button_event(equip_button, gameObject, "on_equip");
         CGameUtility.add_button_event(return_button, gameObject, "on_return");
         CGameUtility.add_button_event(remove_button, gameObject, "on_remove");
@@ -34,24 +37,45 @@ public class CJewelEquipUI : MonoBehaviour
         img_ui.refresh(jewel.refjewel);
         option_ui.refresh(jewel);
         NGUITools.SetActive(equip_button, dice_idx == 0);
+        NGUITools.SetActive(break_button, dice_idx == 0);
         NGUITools.SetActive(return_button, dice_idx != 0);
         NGUITools.SetActive(remove_button, dice_idx != 0);
     }
 
+    // a jewel put into a slot leaves the inventory (until the slots are saved, restore_not_saved_jewel_slots brings it back)
     void on_equip()
     {
-        CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().jewels_ui.equip(jewel);
+        CMyroomDiceUI dice_ui = CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>();
+        dice_ui.jewels_ui.equip(jewel);
+        if (dice_ui.jewels_ui.client_jewel_slots.Exists(obj => obj.jewel_idx == jewel.jewel_idx))
+        {
+            CSingleton<CUserManager>.Instance.Owner.jewel_inventory.remove(jewel.jewel_idx);
+            dice_ui.refresh_user_jewels();
+        }
         hide();
     }
 
     void on_return()
     {
-        CMessageBoxTwoButtonsWithPrice.show_msgbox_by_textcode("UI_JEWEL_PICK_OUT_TEXT", CURRENCY_TYPE.STAR, CExtraDatas.cost_jewel_return_to_inven, () =>
+        CMessageBoxTwoButtonsWithItem.show_msgbox<CContent_JewelReturntoInven>(CMessageBoxTwoButtonsWithItem.CONTENT_TYPE.JEWEL_RETURN_TO_INVEN, () =>
         {
+            if (CSingleton<CUserManager>.Instance.Owner.star_money < CExtraDatas.cost_jewel_return_to_inven)
+            {
+                CMessageBoxUtil.show_charge_star();
+                return;
+            }
             CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().restore_not_saved_jewel_slots();
             CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_move_jewel_to_inven(dice_idx, jewel.jewel_idx);
             hide();
-        });
+        }).refresh(jewel.refjewel, CExtraDatas.cost_jewel_return_to_inven);
+    }
+
+    void on_break()
+    {
+        CMessageBoxTwoButtonsWithItem.show_msgbox<CBreakJewelContents>(CMessageBoxTwoButtonsWithItem.CONTENT_TYPE.BREAK_JEWEL, () =>
+        {
+            CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_breakdown_jewel_req(jewel.jewel_idx);
+        }).refresh(jewel);
     }
 
     void on_remove()

@@ -27,6 +27,7 @@ public class CJewelsInDiceUI : MonoBehaviour
         backup_jewel_inventory = new CJewelInventory();
         title_ui = CGameUtility.find_in(this.gameObject,
                                         "text_dice").GetComponent<UILabel>();
+        CGameUtility.add_button_event(CGameUtility.find_in(this.gameObject, "Button_save"), this.gameObject, "on_save");
     }
 
     public void hide_all_selected_icon()
@@ -110,9 +111,6 @@ public class CJewelsInDiceUI : MonoBehaviour
         if (!selected_dice.overwrite_slots(client_jewel_slots)) {
             Debug.LogError("Failed to update db slot. Each slot count is different.");
         }
-        client_jewel_slots.ForEach(obj => {
-            obj.save();
-        });
         refresh_jewel_slots(selected_dice.jewel_slots);
     }
 

@@ -27,6 +27,7 @@ public class CMakeJewelResultUI : MonoBehaviour
         result.img_ui.refresh(jewel.refjewel);
         result.info_ui.refresh(jewel);
         result.stuffs_ui.refresh(refrecipe);
+        CUserinfoBarUI.force_refresh();
     }
 
     public static void exit()

@@ -16,6 +16,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         SELL_JEWEL             =  8,
         SELL_CHARACTER         =  9,
         NOT_USED               = 10,
+        BREAK_JEWEL            = 11,  // 쥬얼을 재료로 부수기
     };
     Dictionary<CONTENT_TYPE, GameObject> contents;
     
@@ -38,6 +39,8 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         this.contents.Add(CONTENT_TYPE.MAKE_STUFF           , CGameUtility.find_in(common_obj, "dice_stuff_make"));
         this.contents.Add(CONTENT_TYPE.NOT_USED             , CGameUtility.find_in(common_obj, "dice_jewel_remove"));
         this.contents.Add(CONTENT_TYPE.SELL_CHARACTER       , CGameUtility.find_in(common_obj, "char_delete"));
+        this.contents.Add(CONTENT_TYPE.JEWEL_RETURN_TO_INVEN, CGameUtility.find_in(common_obj, "dice_jewel_return"));
+        this.contents.Add(CONTENT_TYPE.BREAK_JEWEL          , CGameUtility.find_in(common_obj, "dice_jewel_break"));
        
         
         this.contents[CONTENT_TYPE.BUY_CHARACTER]        .AddComponent<CContent_BuyCharacter>();
@@ -48,6 +51,9 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         this.contents[CONTENT_TYPE.REMOVE_JEWEL]         .AddComponent<CContent_RemoveJewel>();
         this.contents[CONTENT_TYPE.SELL_JEWEL]           .AddComponent<CContent_SellJewel>();
         this.contents[CONTENT_TYPE.SELL_CHARACTER]       .AddComponent<CContent_SellCharacter>();
+        this.contents[CONTENT_TYPE.JEWEL_RETURN_TO_INVEN].AddComponent<CContent_JewelReturntoInven>();
+        this.contents[CONTENT_TYPE.MAKE_STUFF]           .AddComponent<CStuffMakeContents>();
+        this.contents[CONTENT_TYPE.BREAK_JEWEL]          .AddComponent<CBreakJewelContents>();
     }
     
     public MonoBehaviour show<T>(CONTENT_TYPE content_type) where T : MonoBehaviour {
@@ -61,6 +67,14 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         return (MonoBehaviour)this.contents[content_type].GetComponent<T>();
     }
     
+    // The box with one content to fill; OK runs on_ok.
+    public static T show_msgbox<T>(CONTENT_TYPE content_type, CMessageBoxCommon.FuncToucn on_ok) where T : MonoBehaviour {
+        CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM, true);
+        CMessageBoxTwoButtonsWithItem msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM).GetComponent<CMessageBoxTwoButtonsWithItem>();
+        msgbox.GetComponent<CMessageBoxCommon>().set_ok_listerner(on_ok);
+        return (T)msgbox.show<T>(content_type);
+    }
+
     public static void show_msgbox_buy_character(MarbleGameServer.ReferenceData.RefCharacterGacha refgacha) {
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM, true);
         CMessageBoxTwoButtonsWithItem msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM).GetComponent<CMessageBoxTwoButtonsWithItem>();

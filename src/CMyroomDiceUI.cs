@@ -11,6 +11,7 @@ public class CMyroomDiceUI : MonoBehaviour
     {
         CHANGE_DICE = 0,
         EXIT_DICE_PAGE = 1,
+        SAVE_BUTTON = 2,
     }
 
     public CJewelsInDiceUI jewels_ui { get; private set; }
@@ -22,7 +23,7 @@ public class CMyroomDiceUI : MonoBehaviour
 
     RefItem current_refitem;
     RefItem next_refitem;
-    SAVE_DICE_SLOT_REASON save_reason;
+    SAVE_DICE_SLOT_REASON save_reason = SAVE_DICE_SLOT_REASON.SAVE_BUTTON;
     USER_DICE_STATE dice_state;
     int levelup_cost;
 
@@ -160,15 +161,18 @@ public class CMyroomDiceUI : MonoBehaviour
                     CSingleton<CUserManager>.Instance.Owner.get_active_item(ITEM_CATEGORY.DICE).ItemDBID);
                 break;
         }
+        // the save button of the jewel slots sends without a reason
+        save_reason = SAVE_DICE_SLOT_REASON.SAVE_BUTTON;
     }
 
-    // a jewel put in since the last save comes out for free; a saved one can only be removed or returned, for a price
+    // a jewel put in since the last save comes back to the inventory for free; a saved one can only be removed or returned, for a price
     public void on_takeoff_jewel(byte slot_number, long jewel_idx)
     {
         CJewelSlot slot = jewels_ui.selected_dice.jewel_slots.Find(obj => obj.slot_number == slot_number);
         if (slot.modify_state == CDiceJewelSlotUI.SLOT_MODIFY_STATE.CLIENT_SLOT_BEFORE_SAVE)
         {
             jewels_ui.takeoff(slot_number, jewel_idx);
+            CSingleton<CUserManager>.Instance.Owner.add_jewel_to_inventory(CSingleton<CUserManager>.Instance.Owner.find_jewel(jewel_idx));
             refresh_user_jewels();
         }
         else

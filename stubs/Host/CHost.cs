@@ -131,6 +131,8 @@ public class CHost
     {
         GameObject target = find_active(words, output);
         if (target == null) return;
+        // a switched-off collider takes no touch
+        if (Array.Exists(target.GetComponents<Collider>(), c => !c.enabled)) { output.AppendLine(words[1] + " takes no touch"); return; }
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
