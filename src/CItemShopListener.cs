@@ -133,6 +133,7 @@ public class CItemShopListener : CMsgListener
 			CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_succeeded_remove_jewel();
 			break;
 		case DICE_JEWEL_BEHAVIOUR.GACHA_JEWEL_STUFFS:
+		case DICE_JEWEL_BEHAVIOUR.MAKE_STUFF:
 			List<RefItem> obtains = on_gacha_jewel_stuffs_ack(verifier);
 			CUIManager.get_uimanager().get_object(UISTATE.POPUP_JEWEL_STUFF_GACHA).GetComponent<CPopupJewelStuffGacha>().show_result(obtains);
 			break;
@@ -358,9 +359,20 @@ public class CItemShopListener : CMsgListener
 		{
 			item.overwrite_quantity(quantity);
 		}
+		sync_stuff_jewel(owner, item_idx, quantity);
 
 		RefStuff refstuff = CSingletonMonobehaviour<CGameReferences>.Instance.ref_stuffs.Find(delegate(RefStuff obj) { return (obj.idx == item.Refitem.id); });
 		return refstuff;
+	}
+
+	// a stuff is also a jewel of the inventory (what recipes count): its stack takes the new quantity
+	private static void sync_stuff_jewel(CUser owner, long item_idx, int quantity)
+	{
+		CJewel stuff = owner.jewel_inventory.get_item(item_idx);
+		if (stuff != null)
+		{
+			stuff.overwirte_quantity((short)quantity);
+		}
 	}
 
 	public static List<RefItem> on_gacha_jewel_stuffs_ack(CPacketParser parser)
@@ -392,6 +404,7 @@ public class CItemShopListener : CMsgListener
 				CItem inven_item = new CItem (item_idx, temp_quantity, refitem_id, TimeSpan.MinValue);
 				owner.Inventory.add(inven_item);
 			}
+			sync_stuff_jewel(owner, item_idx, temp_quantity);
 		}
 
 		return obtained_itemlist;

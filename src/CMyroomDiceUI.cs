@@ -218,8 +218,10 @@ public class CMyroomDiceUI : MonoBehaviour
         ui.refresh_user_jewels();
     }
 
+    // a bought dice: its purchase popup closes
     public void refresh_dice(RefItem refitem)
     {
+        CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INSHOP_DICE_PURCHASE, false);
         show_dice(refitem);
     }
 }

@@ -34,8 +34,13 @@ public class CPopupJewelStuffGacha : MonoBehaviour
         }
     }
 
+    // the workshop counts the new stuffs
     public void on_backbutton()
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_JEWEL_STUFF_GACHA, false);
+        if (CUIManager.get_uimanager().get_object(UISTATE.MAKE_JEWEL_UI).activeSelf)
+        {
+            CMakeJewelUI.enter();
+        }
     }
 }

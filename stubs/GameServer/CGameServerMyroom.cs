@@ -315,7 +315,7 @@ public partial class CGameServer
     }
 
     // stuffs for the stars of a draw: a draw gives STUFF_GACHA_COUNT drawn kinds, making gives one of the asked
-    // kind; long game money, long stars, byte n, n x short stuff id given, byte m, m x (long jewel_idx,
+    // kind; long game money, long stars, long hearts, byte n, n x short stuff id given, byte m, m x (long jewel_idx,
     // int quantity, short refitem id) of the stacks they went to
     void give_stuffs(CAccount account, short made_idx, List<object> values)
     {
@@ -333,7 +333,7 @@ public partial class CGameServer
             given.Clear();
         }
         List<CAccount.CServerJewel> stacks = given.Select(idx => add_to_inventory(account, idx, 1)).Distinct().ToList();
-        values.AddRange(new object[] { account.money, account.star, (byte)given.Count });
+        values.AddRange(new object[] { account.money, account.star, account.heart, (byte)given.Count });
         given.ForEach(idx => values.Add(idx));
         values.Add((byte)stacks.Count);
         stacks.ForEach(obj => values.AddRange(new object[] { obj.idx, (int)obj.quantity, obj.refidx }));
