@@ -43,6 +43,8 @@ public class CDiceItemSlotLockedUI : MonoBehaviour
 
         NGUITools.SetActive(this.gray_cover, true);
         NGUITools.SetActive(this.level_sprite, true);
+        NGUITools.SetActive(this.level_ui.gameObject, true);
+        NGUITools.SetActive(this.info_ui.gameObject, true);
     }
 
     public void refresh_unlock_level_limit(RefItem refitem)
