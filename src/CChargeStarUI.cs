@@ -77,10 +77,10 @@ public class CChargeStarUI : MonoBehaviour
         CJewelEquipUI.hide();
 
         list_common.set_visible(false);
+        int index = 0;
         list_common.scrolllist.ActiveItemSlots.ForEach(obj =>
         {
             CScrollListPage page = obj.GetComponent<CScrollListPage>();
-            int index = 0;
             page.get_slots().ForEach(slot =>
             {
                 slot.refresh_generic_slot<RefTicket>(ticket_info[index]);

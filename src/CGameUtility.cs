@@ -29,6 +29,8 @@ public static class CGameUtility
         { CURRENCY_TYPE.STAR, "ms_icon_star" },
         { CURRENCY_TYPE.HEART, "ms_icon_heart" },
         { CURRENCY_TYPE.GAME_POINT, "ms_icon_point" },
+        { CURRENCY_TYPE.MONEY, "ms_icon_star" },    // the paid money: stars
+        { CURRENCY_TYPE.CASH, "ms_icon_cash" },
     };
 
     // A child at any depth, by name (made on demand under a blank prefab).

@@ -30,13 +30,14 @@ public class CHeartResetTimeManager : CSingletonMonobehaviour<CHeartResetTimeMan
 		{
 			if (this.span.Ticks <= 0)
 			{
+				CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_finished_heart_charging_time();
 				CSingletonMonobehaviour<COutsidePacketSender>.Instance.heart_reset_time_req();
 				break;
 			}
 
 			this.span = this.span.Subtract(this.gap_span);
 			
-			yield return new WaitForSeconds(30);
+			yield return new WaitForSeconds(1);
 		}
 	}
 }

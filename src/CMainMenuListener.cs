@@ -94,6 +94,12 @@ public class CMainMenuListener : CMsgListener
         get_main_menu().pop_account_data(parser);
         parser.destroy();
         CUserinfoBarUI.force_refresh();
+        // a social charge starts its cool time
+        GameObject social_charge = CUIManager.get_uimanager().get_object(UISTATE.SOCIAL_FREE_CHARGE);
+        if (social_charge.activeSelf)
+        {
+            social_charge.GetComponent<CSocialFreeChargeUI>().refresh();
+        }
     }
 
     // pops: byte SYSTEM_MESSAGE_TYPE; NOTIFY_FRIEND_BATTLE_RECEIVED: the invitation mail (mailbox_manager.add_from_msg)

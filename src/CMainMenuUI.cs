@@ -8,6 +8,8 @@ public class CMainMenuUI : MonoBehaviour
     CMainMenuListener listener;
     CMainMenuActiveCharacterUI active_character_ui;
     CMainCardpackDiscountUI cardpack_discount_ui;
+    CMyInfoUI my_info_ui;
+    CMailCountUI mail_count_ui;
     List<CAttendanceSlotUI> attendance_slots = new List<CAttendanceSlotUI>();
 
     bool is_tutorial_cleared;
@@ -23,6 +25,10 @@ public class CMainMenuUI : MonoBehaviour
 
         active_character_ui = CGameUtility.find_in(gameObject, "active_char").AddComponent<CMainMenuActiveCharacterUI>();
         cardpack_discount_ui = CGameUtility.find_in(gameObject, "event_cardpack").AddComponent<CMainCardpackDiscountUI>();
+        my_info_ui = CGameUtility.find_in(gameObject, "my_info").AddComponent<CMyInfoUI>();
+        GameObject mail_count = CGameUtility.find_in(gameObject, "mail_count");
+        mail_count_ui = mail_count.AddComponent<CMailCountUI>();
+        mail_count_ui.initialize(CGameUtility.find_in(mail_count, "num_mail").GetComponent<UILabel>(), CGameUtility.find_in(mail_count, "bg_mail"));
 
         string[,] buttons = {
             { "Button_start", "on_start" }, { "Button_shop", "on_shop" }, { "Button_char", "on_char" }, { "Button_dice", "on_dice" },
@@ -73,7 +79,12 @@ public class CMainMenuUI : MonoBehaviour
         CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
         CUserinfoBarUI.force_refresh();
         CUserinfoBarUI.update_title_text("UI_PAGE_TITLE_MAIN");
-        active_character_ui.refresh(CSingleton<CUserManager>.Instance.Owner.get_active_character());
+        CUser owner = CSingleton<CUserManager>.Instance.Owner;
+        active_character_ui.refresh(owner.get_active_character());
+        CRankingSlotData me = new CRankingSlotData(owner.account_id, owner.nickname, string.Empty, CRankingSlotData.SLOT_USER_TYPE.ME);
+        me.update_level(RefLevel.find_level(owner.account_exp).level);
+        my_info_ui.refresh(me);
+        mail_count_ui.refresh_mailcount(owner.mailbox_manager.mail_count);
         cardpack_discount_ui.refresh_for_main();
 
         CUIManager.get_uimanager().set_visible(UISTATE.TUTORIAL_ENTRANCE, !is_tutorial_cleared);

@@ -13,6 +13,7 @@ public static class CMessageBoxUtil
 		CMessageBoxTwoButtons.show_msgbox_by_textcode("UI_NOT_ENOUGH_STAR", ()=>
        	{
 			CUIManager.get_uimanager().close_all_popups();
+			CUserCurrencyViewUI.show_charge_star();
        	});
 	}
 

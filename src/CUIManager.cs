@@ -222,7 +222,7 @@ public class CUIManager : MonoBehaviour
     {
         foreach (UISTATE state in new List<UISTATE>(ui_objects.Keys))
         {
-            if (state.ToString().StartsWith("POPUP_"))
+            if (state.ToString().StartsWith("POPUP_") && state != UISTATE.POPUP_GAME_MAIN_BAR)   // the info bar stays
             {
                 set_visible(state, false);
             }

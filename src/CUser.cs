@@ -22,6 +22,7 @@ public class CUser
     public int account_exp { get; private set; }
     public short national_flag_idx { get; private set; }
     public int purchased_count { get; private set; }
+    int remain_purchase_count;    // purchases paid for, not yet handed out
     public int posting_cooltime { get; private set; }
 
     public Dictionary<ITEM_CATEGORY, CItem> ActiveItems { get; private set; }
@@ -96,7 +97,7 @@ public class CUser
     // pops: int count of purchases paid for but not yet handed out
     public void pop_purchase_list(CPacketParser parser)
     {
-        update_purchased_count((int)parser.pop());
+        remain_purchase_count = (int)parser.pop();
     }
 
     public void update_starmoney(long star_money)
@@ -157,15 +158,16 @@ public class CUser
         return money;
     }
 
-    // Purchases paid for on the device that the server has not yet handed out.
+    // Star purchases made so far.
     public void update_purchased_count(int purchased_count)
     {
         this.purchased_count = purchased_count;
     }
 
+    // Purchases paid for on the device that the server has not yet handed out.
     public bool has_remain_purchase_list()
     {
-        return purchased_count > 0;
+        return remain_purchase_count > 0;
     }
 
     public void send_consume_req()

@@ -169,6 +169,7 @@ public partial class CAccount
     // As CMainMenuUI.pop_account_data reads it.
     public void write_account_data(List<object> values)
     {
-        values.AddRange(new object[] { money, star, heart, free_charge_max, free_charge_remain, attendance_days, (byte)(attended_today ? 1 : 0), (byte)0 });
+        values.AddRange(new object[] { money, star, heart, free_charge_max, free_charge_remain, attendance_days, (byte)(attended_today ? 1 : 0) });
+        write_social_charge_waits(values);
     }
 }

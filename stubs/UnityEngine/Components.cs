@@ -90,7 +90,15 @@ namespace UnityEngine
         public bool playAutomatically = true;
         public bool isPlaying { get { return false; } }
 
-        public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
+        // on a placeholder, a clip asked for is there, as the missing prefab would have carried it
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.ContainsKey(name) && gameObject.placeholder) AddClip(new AnimationClip(), name);
+                AnimationState s; states.TryGetValue(name, out s); return s;
+            }
+        }
 
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
         public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { name = newName, clip = clip }; }
