@@ -3,7 +3,7 @@ using UnityEngine;
 using MarbleGameServer.Character;
 using MarbleGameServer.Dice;
 
-// The characters or jewels a pack gave; from the jewel shop, closing it goes back to the jewel packs.
+// The characters or jewels a pack gave; from a shop, closing it goes back to its packs.
 public class CCharacterGachaResultUI : MonoBehaviour
 {
     List<CJewelImgUI> jewel_imgs = new List<CJewelImgUI>();
@@ -64,6 +64,10 @@ public class CCharacterGachaResultUI : MonoBehaviour
         if (openning_type == GACHA_RESULT_OPENNING_TYPE.JEWEL_GACHA)
         {
             CItemShopChar.enter(ITEM_CATEGORY.JEWEL);
+        }
+        else if (CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).activeSelf)
+        {
+            CItemShopChar.enter(ITEM_CATEGORY.CHARACTER);
         }
     }
 }

@@ -31,6 +31,9 @@ public static class CGameUtility
         { CURRENCY_TYPE.GAME_POINT, "ms_icon_point" },
         { CURRENCY_TYPE.MONEY, "ms_icon_star" },    // the paid money: stars
         { CURRENCY_TYPE.CASH, "ms_icon_cash" },
+        { CURRENCY_TYPE.GOLD, "ms_icon_coin" },     // the older names of game money and stars
+        { CURRENCY_TYPE.RUBY, "ms_icon_star" },
+        { CURRENCY_TYPE.JEWEL, "ms_icon_jewel" },
     };
 
     // A child at any depth, by name (made on demand under a blank prefab).

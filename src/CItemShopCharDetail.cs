@@ -19,6 +19,7 @@ public class CItemShopCharDetail : MonoBehaviour
         price_ui = CGameUtility.find_in(detail_root, "num_price").GetComponent<UILabel>();
         currency_icon = CGameUtility.find_in(detail_root, "img_cost").AddComponent<CCurrencyIconUI>();
         CGameUtility.add_button_event(CGameUtility.find_in(detail_root, "Button_purchase"), gameObject, "on_purchase");
+        NGUITools.SetActive(detail_root, false);
     }
 
     public void enter_ui(RefItem refitem)

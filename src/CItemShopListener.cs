@@ -49,6 +49,7 @@ public class CItemShopListener : CMsgListener
 		register_function(PROTOCOL.SHOP_COOLTIME_INFO_ACK, new RecvFunc(on_shop_cooltime_info_ack));
 		register_function(PROTOCOL.NOT_CONSUME_ITEMLIST_ACK, new RecvFunc(CMainMenuListener.on_not_consume_itemlist_ack));
 		register_function(PROTOCOL.PERIOD_EVENT_DATA_ACK, new RecvFunc(CMainMenuListener.on_period_event_data_ack));
+		register_function(PROTOCOL.OPEN_CREDITCARD_PACK_ACK, new RecvFunc(on_open_starcard_ack));
 	}
 	
 	public static void exit_itemshop()
@@ -550,7 +551,7 @@ public class CItemShopListener : CMsgListener
 		{
 			bought_price = bought_item.Refitem.sell_by_point.ToString();
 			FlurryEvent.purchase_heart_shop_param name_param = FlurryEvent.purchase_heart_shop_param.GameMoney;
-			FlurryEvent.purchase_heart_shop_param price_param = FlurryEvent.purchase_heart_shop_param.GameMoney;
+			FlurryEvent.purchase_heart_shop_param price_param = FlurryEvent.purchase_heart_shop_param.HeartForGameMoney;
 			switch (bought_item.Refitem.category) {
 			case ITEM_CATEGORY.CHARACTER:
 				name_param = FlurryEvent.purchase_heart_shop_param.CharacterName;
@@ -651,6 +652,9 @@ public class CItemShopListener : CMsgListener
 			break;
 		case CURRENCY_TYPE.GAME_MONEY:
 			CMessageBoxUtil.show_charge_gamemoney ();
+			break;
+		case CURRENCY_TYPE.GAME_POINT:
+			CUIManager.get_uimanager().set_visible(UISTATE.POPUP_NOT_ENOUGH_GAME_POINT, true);
 			break;
 		}
 	}

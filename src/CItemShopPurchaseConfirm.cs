@@ -53,6 +53,7 @@ public class CItemShopPurchaseConfirm : MonoBehaviour
     void on_ok()
     {
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_buyitem_req(refitem, currency_type_to_buy);
+        on_cancel();
     }
 
     public void on_backbutton()

@@ -12,6 +12,9 @@ public class CItemShopUI : MonoBehaviour
     {
         CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_01"), gameObject, "on_char");
         CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_02"), gameObject, "on_jewel");
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_03"), gameObject, "on_starcard");
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_04"), gameObject, "on_dice");
+        CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_05"), gameObject, "on_emoticon");
         CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_close"), gameObject, "on_close");
         
         listener = new CItemShopListener();
@@ -25,8 +28,7 @@ public class CItemShopUI : MonoBehaviour
 
     void on_close()
     {
-        CUIManager.get_uimanager().begin_fade(
-            () => { CItemShopListener.exit_itemshop(); });
+        exit();
     }
 
     void hide_all()
@@ -50,6 +52,27 @@ public class CItemShopUI : MonoBehaviour
     void on_jewel()
     {
         CItemShopChar.enter(ITEM_CATEGORY.JEWEL);
+    }
+
+    // the star-card, dice and emoticon shops are tabs of this screen: one shown at a time
+    void on_starcard()
+    {
+        hide_all();
+        CUIManager.get_uimanager().set_visible(UISTATE.SHOP_STARCARD, true);
+        CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().show();
+    }
+
+    void on_dice()
+    {
+        hide_all();
+        CUIManager.get_uimanager().set_visible(UISTATE.SHOP_DICE, true);
+    }
+
+    void on_emoticon()
+    {
+        hide_all();
+        CUIManager.get_uimanager().set_visible(UISTATE.SHOP_EMOTICON, true);
+        CUIManager.get_uimanager().get_object(UISTATE.SHOP_EMOTICON).GetComponent<CItemShopEmoticon>().show();
     }
 
     public static void exit()

@@ -34,7 +34,7 @@ public class CMainMenuUI : MonoBehaviour
             { "Button_start", "on_start" }, { "Button_shop", "on_shop" }, { "Button_char", "on_char" }, { "Button_dice", "on_dice" },
             { "Button_mail", "on_mail" }, { "Button_friend_battle", "on_friend_battle_mail" }, { "Button_rank", "on_rank" },
             { "Button_free_charge", "on_free_charge" }, { "Button_social_charge", "on_social_charge" },
-            { "Button_attendance", "on_attendance" }, { "Button_charinfo", "on_charinfo" } };
+            { "Button_attendance", "on_attendance" }, { "Button_charinfo", "on_charinfo" }, { "Button_point_market", "on_point_market" } };
         for (int i = 0; i < buttons.GetLength(0); ++i)
         {
             CGameUtility.add_button_event(CGameUtility.find_in(gameObject, buttons[i, 0]), gameObject, buttons[i, 1]);
@@ -191,6 +191,16 @@ public class CMainMenuUI : MonoBehaviour
             CUIManager.get_uimanager().set_visible_all(false);
             CUIManager.get_uimanager().set_visible(UISTATE.SOCIAL_FREE_CHARGE, true);
             CUIManager.get_uimanager().get_object(UISTATE.SOCIAL_FREE_CHARGE).GetComponent<CSocialFreeChargeUI>().refresh();
+        });
+    }
+
+    void on_point_market()
+    {
+        CUIManager.get_uimanager().begin_fade(() =>
+        {
+            CUIManager.get_uimanager().set_visible_all(false);
+            CUIManager.get_uimanager().set_visible(UISTATE.POINT_MARKET_PAGE, true);
+            CUIManager.get_uimanager().get_object(UISTATE.POINT_MARKET_PAGE).GetComponent<CPointMarketUI>().show();
         });
     }
 

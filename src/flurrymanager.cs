@@ -13,6 +13,7 @@ public class FlurryManager : CSingleton<FlurryManager>
 	public void log_event(string eventId)
 	{
 		log_event_with_param(eventId, event_params);
+		event_params.Clear();
 	}
 
 	public void log_event_with_param(string eventId, Dictionary<string, string> parameters)

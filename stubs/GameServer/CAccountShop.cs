@@ -7,15 +7,17 @@ public partial class CAccount
     public long game_point = 1000;
     public int purchased_count;                   // star purchases made
     public DateTime hearts_reset_at = DateTime.Now;
-    public Dictionary<FREE_CHARGE_TYPE, DateTime> social_charge_available_at = new Dictionary<FREE_CHARGE_TYPE, DateTime>();
+    public Dictionary<FREE_CHARGE_TYPE, float> social_charge_available_at = new Dictionary<FREE_CHARGE_TYPE, float>();   // game time
+    public Dictionary<short, int> free_gacha_used = new Dictionary<short, int>();          // by gacha idx, today
+    public Dictionary<short, float> free_gacha_available_at = new Dictionary<short, float>();
 
     // As CSocialFreeChargeManager.pop reads it.
     public void write_social_charge_waits(List<object> values)
     {
         values.Add((byte)social_charge_available_at.Count);
-        foreach (KeyValuePair<FREE_CHARGE_TYPE, DateTime> charge in social_charge_available_at)
+        foreach (KeyValuePair<FREE_CHARGE_TYPE, float> charge in social_charge_available_at)
         {
-            values.AddRange(new object[] { (byte)charge.Key, (int)Math.Max(0, (charge.Value - DateTime.Now).TotalSeconds) });
+            values.AddRange(new object[] { (byte)charge.Key, (int)Math.Max(0, charge.Value - UnityEngine.Time.time) });
         }
     }
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using MarbleGameServer.ReferenceData;
+using UnityEngine;
 
 public partial class CGameServer
 {
@@ -12,7 +13,7 @@ public partial class CGameServer
     const short INVENTORY_SLOTS_MAX = 100;
     const long FREE_CHARGE_MONEY = 50000;             // what the social charge buttons show
     const short HEARTS_AFTER_RESET = 5;
-    static readonly TimeSpan SOCIAL_CHARGE_COOLTIME = TimeSpan.FromHours(24);
+    const float SOCIAL_CHARGE_COOLTIME = 24 * 3600;
 
     partial void register_account_handlers()
     {
@@ -87,16 +88,16 @@ public partial class CGameServer
     {
         FREE_CHARGE_TYPE type = (FREE_CHARGE_TYPE)(byte)request.pop();
         CAccount account = session.account;
-        DateTime available_at;
+        float available_at;
         if (type == FREE_CHARGE_TYPE.FREE_CHARGE && account.free_charge_remain > 0)
         {
             account.free_charge_remain--;
             account.money += FREE_CHARGE_MONEY;
         }
         else if (type != FREE_CHARGE_TYPE.FREE_CHARGE
-            && (!account.social_charge_available_at.TryGetValue(type, out available_at) || available_at <= DateTime.Now))
+            && (!account.social_charge_available_at.TryGetValue(type, out available_at) || available_at <= Time.time))
         {
-            account.social_charge_available_at[type] = DateTime.Now + SOCIAL_CHARGE_COOLTIME;
+            account.social_charge_available_at[type] = Time.time + SOCIAL_CHARGE_COOLTIME;
             account.money += FREE_CHARGE_MONEY;
         }
         send_account_data(session);
