@@ -111,7 +111,7 @@ public class CShopCharacterPackSlotUI : MonoBehaviour
 		{
 			refresh_textinfo(ref_free_gacha);
 
-			if (ref_charged_gacha.currency_type == CURRENCY_TYPE.GAME_MONEY)
+			if (ref_free_gacha.currency_type == CURRENCY_TYPE.GAME_MONEY)
 			{
 				short vip_option_free = RefVipData.get_vip_option(CSingleton<CUserManager>.Instance.Owner.vip_point, ref_free_gacha.vipcode_limit_count);
 				if (vip_option_free <= 0)
