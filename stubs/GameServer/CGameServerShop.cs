@@ -14,15 +14,15 @@ public partial class CGameServer
     const byte FREE_GACHA_DAILY = 3;
     const float FREE_GACHA_COOLTIME = 600;
     const int STARCARDS_A_PACK = 3;
-    const byte DICE_JEWEL_SLOTS = 3;
 
     partial void register_shop_handlers()
     {
         handlers[PROTOCOL.ENTER_ITEMSHOP_REQ] = (session, request) => send(session, PROTOCOL.ENTER_ITEMSHOP_ACK);
         handlers[PROTOCOL.EXIT_ITEMSHOP_REQ] = (session, request) => send(session, PROTOCOL.EXIT_ITEMSHOP_ACK);
         handlers[PROTOCOL.SHOP_COOLTIME_INFO_REQ] = on_shop_cooltime_info_req;
+        // the packs' sub-types (GACHA, MAKE_JEWEL); the others are the my room's
         handlers[PROTOCOL.CHARACTER_CARD_BEHAVIOUR_REQ] = on_character_gacha_req;
-        handlers[PROTOCOL.DICE_JEWEL_BEHAVIOUR_REQ] = on_make_jewel_req;
+        handlers[PROTOCOL.DICE_JEWEL_BEHAVIOUR_REQ] = (session, request) => { request.pop(); make_jewel(session, (short)request.pop()); };
         handlers[PROTOCOL.BUY_ITEM_REQ] = on_buy_item_req;
     }
 
@@ -37,17 +37,17 @@ public partial class CGameServer
     {
         ITEM_CATEGORY category = (ITEM_CATEGORY)(byte)request.pop();
         CAccount account = session.account;
-        List<object> values = new List<object>();
-        foreach (RefShopLayout layout in CSingletonMonobehaviour<CGameReferences>.Instance.ref_shoplayouts[category].Where(obj => obj.ref_free_gacha != null))
+        List<RefCharacterGacha> gachas = CSingletonMonobehaviour<CGameReferences>.Instance.ref_shoplayouts[category]
+            .Where(obj => obj.ref_free_gacha != null).Select(obj => obj.ref_free_gacha).ToList();
+        List<object> values = new List<object> { (byte)gachas.Count };
+        foreach (RefCharacterGacha gacha in gachas)
         {
-            RefCharacterGacha gacha = layout.ref_free_gacha;
             int used;
             float available_at;
             account.free_gacha_used.TryGetValue(gacha.idx, out used);
             account.free_gacha_available_at.TryGetValue(gacha.idx, out available_at);
             values.AddRange(new object[] { category, gacha.idx, (byte)used, free_gacha_max(account, gacha), TimeSpan.FromSeconds(Math.Max(0, available_at - Time.time)).Ticks });
         }
-        values.Insert(0, (byte)(values.Count / 5));
         send(session, PROTOCOL.SHOP_COOLTIME_INFO_ACK, values.ToArray());
     }
 
@@ -55,8 +55,11 @@ public partial class CGameServer
     static ERROR_CODE pay_for_gacha(CAccount account, RefCharacterGacha gacha)
     {
         long cost = gacha.calc_apply_cost(account.vip_point);
-        bool is_free = CSingletonMonobehaviour<CGameReferences>.Instance.ref_shoplayouts[gacha.category].Exists(obj => obj.ref_free_gacha == gacha);
-        if (is_free)
+        if (account.get_money(gacha.currency_type) < cost)
+        {
+            return gacha.currency_type == CURRENCY_TYPE.STAR ? ERROR_CODE.NOT_ENOUGH_STAR : ERROR_CODE.NOT_ENOUGH_MONEY;
+        }
+        if (CSingletonMonobehaviour<CGameReferences>.Instance.ref_shoplayouts[gacha.category].Exists(obj => obj.ref_free_gacha == gacha))
         {
             int used;
             float available_at;
@@ -68,10 +71,6 @@ public partial class CGameServer
             }
             account.free_gacha_used[gacha.idx] = used + 1;
             account.free_gacha_available_at[gacha.idx] = Time.time + FREE_GACHA_COOLTIME;
-        }
-        if (account.get_money(gacha.currency_type) < cost)
-        {
-            return gacha.currency_type == CURRENCY_TYPE.STAR ? ERROR_CODE.NOT_ENOUGH_STAR : ERROR_CODE.NOT_ENOUGH_MONEY;
         }
         account.add_money(gacha.currency_type, -cost);
         return ERROR_CODE.SUCCESS;
@@ -116,16 +115,15 @@ public partial class CGameServer
         return ERROR_CODE.SUCCESS;
     }
 
-    // pops: byte DICE_JEWEL_BEHAVIOUR (MAKE_JEWEL), short gacha idx; answers byte MAKE_JEWEL,
-    // byte MAKE_JEWEL_SUB_TYPE.GACHA, int ERROR_CODE, then on SUCCESS: byte CURRENCY_TYPE, long its total,
-    // byte n, n x jewel made, byte n, n x jewel of the inventory it went to, short recipe idx (0)
-    void on_make_jewel_req(CSession session, CPacketParser request)
+    // A jewel pack drawn (MAKE_JEWEL); answers byte MAKE_JEWEL, byte MAKE_JEWEL_SUB_TYPE.GACHA, int ERROR_CODE, then
+    // on SUCCESS: byte CURRENCY_TYPE, long its total, byte n, n x jewel made, byte n, n x jewel of the inventory
+    // it went to, short recipe idx (0)
+    void make_jewel(CSession session, short gacha_idx)
     {
-        request.pop();
         CAccount account = session.account;
         List<object> values = new List<object> { DICE_JEWEL_BEHAVIOUR.MAKE_JEWEL, MAKE_JEWEL_SUB_TYPE.GACHA, ERROR_CODE.SUCCESS };
         RefCharacterGacha gacha;
-        if (!CSingletonMonobehaviour<CGameReferences>.Instance.ref_character_gachas.TryGetValue((short)request.pop(), out gacha) || gacha.category != ITEM_CATEGORY.JEWEL)
+        if (!CSingletonMonobehaviour<CGameReferences>.Instance.ref_character_gachas.TryGetValue(gacha_idx, out gacha) || gacha.category != ITEM_CATEGORY.JEWEL)
         {
             values[2] = ERROR_CODE.SHOPERR_INVALID_ITEM;
         }
@@ -209,7 +207,7 @@ public partial class CGameServer
         write_item(refitem, item, values);
         if (refitem.category == ITEM_CATEGORY.DICE)
         {
-            values.Add((short)DICE_JEWEL_SLOTS);
+            values.Add((short)account.dices.Last().slots.Length);
         }
         send(session, PROTOCOL.BUY_ITEM_ACK, values.ToArray());
         if (refitem.category == ITEM_CATEGORY.CREDITCARD_PACK)
