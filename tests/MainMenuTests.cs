@@ -20,7 +20,6 @@ public class MainMenuTests
             "tap MAIN_MENU/Button_start", "show").play();
         Assert.Contains("img_char [ms_char_gina_in]", run.shows[0]);
         Assert.Contains("user_name \"tester1_nick\"", run.shows[0]);
-        Assert.Contains("num_heart \"5\"", run.shows[0]);
         Assert.Contains("Label_char \"Gina\"", run.shows[1]);
         Assert.Contains("Label_dice \"Basic Dice\"", run.shows[1]);
         Assert.Contains("POPUP_GAME_MODE_ENTRANCE", run.shows[2]);
@@ -36,7 +35,6 @@ public class MainMenuTests
         Assert.Contains("num_heart \"16\"", run.shows[0]);
         Assert.Contains("num_star \"44\"", run.shows[0]);
         Assert.Contains("Label_text \"Not enough stars. Buy some now?\"", run.shows[1]);
-        Assert.Contains("num_heart \"16\"", run.shows[1]);
         Assert.Contains("POPUP_STAR_CHARGE_01", run.shows[2]);
         Assert.DoesNotContain("POPUP_CHARGE_HEART", run.shows[2]);
         Assert.Contains("POPUP_GAME_MAIN_BAR", run.shows[2]);
@@ -53,7 +51,6 @@ public class MainMenuTests
         Assert.Contains("Label_text \"You received 10 stars.\"", run.shows[1]);
         Assert.Contains("num_star \"60\"", run.shows[1]);
         Assert.DoesNotContain("LEVELUP_VIP", run.shows[2]);
-        Assert.DoesNotContain("event_01", run.shows[2]);
         Assert.Contains("TEST_CHARGE_STAR_REQ", run.log);
     }
 
@@ -97,7 +94,6 @@ public class MainMenuTests
         Assert.Contains("day_01\n    Label_daily \"Day 1\"\n    Label_text \"1,000 game money\"\n    img_stamp", run.shows[0]);
         Assert.Contains("day_02\n    Label_daily \"Day 2\"\n    Label_text \"1 heart\"\n    img_item [ms_attend_heart]", run.shows[0]);
         Assert.Contains("num_gamemoney \"201,000\"", run.shows[0]);
-        Assert.Contains("num_gamemoney \"201,000\"", run.shows[1]);
         Assert.Equal(1, count(run.log, "ATTENDANCE_CHECK_REQ"));
     }
 

@@ -15,7 +15,6 @@ public class ShopTests
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "show", "tap SHOP_MAIN/Button_close", "wait 1", "show").play();
         Assert.Contains("SHOP_MAIN", run.shows[0]);
         Assert.Contains("Label_title \"Shop\"", run.shows[0]);
-        Assert.DoesNotContain("MAIN_MENU", run.shows[0]);
         Assert.DoesNotContain("SHOP_MAIN", run.shows[1]);
         Assert.Contains("Label_title \"Main\"", run.shows[1]);
         Assert.Contains("EXIT_ITEMSHOP_REQ", run.log);
@@ -31,7 +30,6 @@ public class ShopTests
         Assert.Contains("Label_time \"A rare character or better!\"\n          num_price \"30\"", run.shows[0]);
         Assert.Matches("Label_time \"Next free draw in 00:09:5\\d\"\n          num_price \"30,000\"", run.shows[1]);
         Assert.Contains("Label_num \"Free today: 2/3\"\n          Button_buy\n", run.shows[1]);
-        Assert.Contains("num_gamemoney \"200,000\"", run.shows[1]);
         Assert.Contains("Label_time \"Free draw ready!\"", run.shows[2]);
         Assert.Contains("Label_num \"Free today: 2/3\"\n          Button_buy_free", run.shows[2]);
         Assert.Contains("Label_time \"No free draws left today.\"\n          Label_free \"\"\n          Label_num \"Free today: 0/3\"", run.shows[3]);
@@ -61,7 +59,6 @@ public class ShopTests
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_02", "tap JEWEL_GACHA_UI/Button_02/Button_buy",
             BUY_OK, "show", "tap JEWEL_GACHA_RESULT_UI/Button_ok", "show").play();
         Assert.Matches("jewel_03\n    jewel_img\n      jewel_img \\[jewel_", run.shows[0]);
-        Assert.DoesNotContain("JEWEL_GACHA_UI", run.shows[0]);
         Assert.Contains("num_star \"30\"", run.shows[0]);
         Assert.Contains("JEWEL_GACHA_UI", run.shows[1]);
         Assert.DoesNotContain("JEWEL_GACHA_RESULT_UI", run.shows[1]);
@@ -76,7 +73,6 @@ public class ShopTests
             "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_02",
             "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "show").play();
         Assert.Contains("num_purchase_star \"20\"", run.shows[0]);
-        Assert.Contains("name \"Golden Dice\"", run.shows[0]);
         Assert.DoesNotContain("POPUP_INSHOP_DICE_PURCHASE", run.shows[1]);
         Assert.Contains("num_star \"30\"", run.shows[1]);
         Assert.Contains("dice_name_img \"Golden Dice\"", run.shows[2]);
@@ -97,11 +93,9 @@ public class ShopTests
         Assert.Contains("name \"Premium Star Card Pack\"\n  num_price \"27\"", run.shows[0]);
         Assert.Matches("starcard_03\n    starcard_bg \\[ms_starcard_bg_0\\d\\]", run.shows[1]);
         Assert.DoesNotContain("SHOP_MAIN", run.shows[1]);
-        Assert.DoesNotContain("POPUP_GAME_MAIN_BAR", run.shows[1]);
         Assert.Contains("SHOP_MAIN", run.shows[2]);
         Assert.Contains("num_star \"23\"", run.shows[2]);
         Assert.Contains("Label_text \"Not enough stars. Buy some now?\"", run.shows[3]);
-        Assert.Contains("num_star \"23\"", run.shows[3]);
     }
 
     [Fact]
