@@ -29,11 +29,11 @@ public static class CGameUtility
         { CURRENCY_TYPE.STAR, "ms_icon_star" },
         { CURRENCY_TYPE.HEART, "ms_icon_heart" },
         { CURRENCY_TYPE.GAME_POINT, "ms_icon_point" },
-        // my room's names: game money (gold, money, a jewel's refund) and stars (ruby)
-        { CURRENCY_TYPE.GOLD, "ms_icon_coin" },
-        { CURRENCY_TYPE.MONEY, "ms_icon_coin" },
-        { CURRENCY_TYPE.JEWEL, "ms_icon_coin" },
+        { CURRENCY_TYPE.MONEY, "ms_icon_star" },    // the paid money: stars
+        { CURRENCY_TYPE.CASH, "ms_icon_cash" },
+        { CURRENCY_TYPE.GOLD, "ms_icon_coin" },     // the older names of game money and stars
         { CURRENCY_TYPE.RUBY, "ms_icon_star" },
+        { CURRENCY_TYPE.JEWEL, "ms_icon_coin" },    // what a jewel sells or refunds for: game money
     };
 
     // A child at any depth, by name (made on demand under a blank prefab).

@@ -65,6 +65,9 @@ public partial class CGameServer
         List<object> values = new List<object> { type, ERROR_CODE.SUCCESS };
         switch (type)
         {
+            case CHARACTER_CARD_BEHAVIOUR_TYPE.GACHA:
+                values[1] = gacha_character(session.account, (short)request.pop(), values);
+                break;
             case CHARACTER_CARD_BEHAVIOUR_TYPE.LEVELUP:
                 values[1] = levelup_character(session.account, request, values);
                 break;
@@ -239,6 +242,9 @@ public partial class CGameServer
         List<object> values = new List<object> { type };
         switch (type)
         {
+            case DICE_JEWEL_BEHAVIOUR.MAKE_JEWEL:
+                make_jewel(session, (short)request.pop());
+                return;
             case DICE_JEWEL_BEHAVIOUR.SAVE_JEWEL_SLOTS:
                 save_jewel_slots(account, request);
                 break;
