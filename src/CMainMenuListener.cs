@@ -23,6 +23,8 @@ public class CMainMenuListener : CMsgListener
         register_function(PROTOCOL.CONTACT_MAIL_ACK, CMailboxManager.on_contact_mail_ack);
         register_function(PROTOCOL.RANKING_LIST_ACK, CSingletonMonobehaviour<CRankingDataManager>.Instance.on_ranking_list_ack);
         register_function(PROTOCOL.NATIONAL_RANK_LIST_ACK, CSingleton<CNationalRankManager>.Instance.on_national_rank_list_ack);
+        register_function(PROTOCOL.GET_FRIENDS_RANKING_POINT_ACK, CSingletonMonobehaviour<CBandManager>.Instance.on_friends_ranking_point_ack);
+        register_function(PROTOCOL.POST_TO_BAND_ACK, CBandPostingUI.on_post_to_band_ack);
     }
 
     static CMainMenuUI get_main_menu()
@@ -46,6 +48,7 @@ public class CMainMenuListener : CMsgListener
         CUIManager.get_uimanager().set_visible(UISTATE.MAIN_MENU, true);
         main_menu.enter_ui();
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.heart_reset_time_req();
+        CSingletonMonobehaviour<CBandManager>.Instance.load_bands();
         // the device registers for pushes once
         CDeviceManager device = CSingleton<CDeviceManager>.Instance;
         if (!device.is_device_id_saved())
@@ -129,10 +132,10 @@ public class CMainMenuListener : CMsgListener
                 SOCIAL_MESSAGE_TYPE message_type = (SOCIAL_MESSAGE_TYPE)(byte)parser.pop();
                 short daily_remain_count = (short)parser.pop();
                 int remain_cooltime_sec = (int)parser.pop();
-                // after a battle there is no posting screen yet: back to the main menu
+                // after a battle: back to the main menu, where the game may be posted to a band
                 if (message_type == SOCIAL_MESSAGE_TYPE.POSTING_MULTIPLAY || message_type == SOCIAL_MESSAGE_TYPE.POSTING_FRIEND_BATTLE)
                 {
-                    CBattlePlayListener.goto_main();
+                    CBandPostingUI.on_recv_message_count(message_type, daily_remain_count, remain_cooltime_sec);
                 }
                 else
                 {

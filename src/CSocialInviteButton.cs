@@ -15,6 +15,10 @@ public class CSocialInviteButton : MonoBehaviour {
 	}
 
 	public void on_invite() {
-		CAndroidManager.Call("share_on_gplus", CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["SHARE_GPLUS_TEXT"].text_format);
+		string text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["SHARE_GPLUS_TEXT"].text_format;
+		if(Application.platform == RuntimePlatform.Android)
+			CAndroidManager.Call("share_on_gplus", text);
+		else
+			GooglePlusShare.share(text);
 	}
 }

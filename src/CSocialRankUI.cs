@@ -19,6 +19,7 @@ public class CSocialRankUI : MonoBehaviour {
 
 	List<GameObject> only_show_social_rank_type;
 	CNationalRankUI national_rank_ui;
+	CScrollListCommon band_list;
 
 	private void Awake() {
 		var back_command = gameObject.AddComponent<CHomeButtonHandler>();
@@ -67,6 +68,16 @@ public class CSocialRankUI : MonoBehaviour {
 
 		national_rank_ui = gameObject.AddComponent<CNationalRankUI>();
 
+		// the owner's bands, each opening its members; the members' band slot opens the invitation list, and back
+		band_list = gameObject.AddComponent<CScrollListCommon>();
+		band_list.initialize<CBandRankSlotUI>("panel_band_list", "Panel_scroll_area_band_list", 1, "button_band_");
+		CBandUserListUI band_users = CUIManager.get_uimanager().get_object(UISTATE.BAND_USER_LIST_UI).GetComponent<CBandUserListUI>();
+		band_users.initialize_band_slot<CBandSlotInInviteUI>();
+		band_users.initialize_user_slot<CRankingSlot>();
+		CBandUserListUI band_invitees = CUIManager.get_uimanager().get_object(UISTATE.BAND_INVITE_USER_LIST_UI).GetComponent<CBandUserListUI>();
+		band_invitees.initialize_band_slot<CBandRankSlotUI>();
+		band_invitees.initialize_user_slot<CRankingSlot>();
+
 		initialize();
 	}
 
@@ -79,6 +90,8 @@ public class CSocialRankUI : MonoBehaviour {
 		refresh_ranking_title(rank_type);
 		CSingletonMonobehaviour<CRankingDataManager>.Instance.load_one_ranking(0);
 		CSingleton<CNationalRankManager>.Instance.first_rank_list_req();
+		List<CBand> bands = CSingletonMonobehaviour<CBandManager>.Instance.bands;
+		CSalesDeskMaker.make_common(band_list.scrolllist, bands.Count, 1, (page, i) => page.add_item(bands[i]));
 	}
 
 	private void refresh_ranking_title(RANK_TYPE type) {

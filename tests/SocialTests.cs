@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Mail, friends and rankings (jobs F1-F6), from the main menu of a new user.
+// Mail, friends, rankings and Band (jobs F1-F7), from the main menu of a new user.
 public class SocialTests
 {
     const string PRESENT = "POPUP_MAILBOX/scroll_present/Panel_scroll_area_present_list/location_grid/panel_present_list(Clone)/button_present_01";
@@ -9,6 +9,9 @@ public class SocialTests
     const string CHALLENGE = "POPUP_FRIEND_BATTLE_MAILBOX/Panel_scroll_area_vs_list/location_grid/panel_vs_list(Clone)/button_vs_01";
     const string FRIEND_ROW = "SOCIAL_RANK_PAGE/Panel_scroll_area_friend_list/location_grid/panel_friend_list(Clone)/button_user_01";
     const string WORLD_ROW = "SOCIAL_RANK_PAGE/Panel_scroll_area_world_list/location_grid/panel_world_list(Clone)/button_user_01";
+    const string BAND = "SOCIAL_RANK_PAGE/Panel_scroll_area_band_list/location_grid/panel_band_list(Clone)/button_band_01";
+    const string INVITEE = "BAND_INVITE_USER_LIST_UI/common/Panel_scroll_area_user_list/location_grid/panel_user_list(Clone)/button_user_01";
+    const string POSTING_BAND = "BAND_POSTING_ASK_UI/Panel_scroll_area_band_list/location_grid/panel_band_list(Clone)#2/button_band_01";
 
     static int count(string text, string part)
     {
@@ -109,13 +112,57 @@ public class SocialTests
     }
 
     [Fact]
-    public void a_world_player_who_is_no_friend_is_invited_and_the_google_share_stays_on_the_device()
+    public void a_world_player_who_is_no_friend_is_invited_and_the_game_is_shared_on_google_plus()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_rank", "tap SOCIAL_RANK_PAGE/Button_weekly", "show",
             "tap " + WORLD_ROW + "/Button_heart", "tap SOCIAL_RANK_PAGE/button_friend_invite/Button_heart", "show").play();
         Assert.Contains("Button_heart\n            img_heart [b_friend2]", row(run.shows[0], "Ari"));
         Assert.Equal(1, count(run.log, "[server] SOCIAL_BEHAVIOUR_REQ"));
-        Assert.DoesNotContain("no object at", run.output);
+        Assert.Contains("[gplus] share: Come and play Marble with me!", run.log);
         Assert.Contains("Button_heart\n            img_heart [b_friend2]", row(run.shows[1], "Ari"));
+    }
+
+    [Fact]
+    public void bands_rank_their_members_by_points_and_list_once_those_who_do_not_play_for_an_invitation()
+    {
+        CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_rank", "show", "tap " + BAND + "/Button_select", "show",
+            "tap BAND_USER_LIST_UI/common/my_band/Button_select", "show", "tap BAND_INVITE_USER_LIST_UI/common/my_band/Button_select",
+            "tap BAND_USER_LIST_UI/common/my_band/Button_select", "tap " + INVITEE + "/Button_heart", "show",
+            "tap BAND_INVITE_USER_LIST_UI/common/my_band/Button_close", "show").play();
+        Assert.Contains("band_name \"Marble Lovers\"\n          band_photo001\n          num_grade \"5\"\n          num_user \"5\"", run.shows[0]);
+        Assert.Contains("band_name \"Office Friends\"\n          band_photo001\n          num_grade \"4\"\n          num_user \"4\"", run.shows[0]);
+        Assert.Contains("num_gamemoney \"90000\"\n            user_name \"Ari\"\n            img_crown", run.shows[1]);
+        Assert.Contains("num_grade \"3\"\n            user_name \"Mina\"", run.shows[1]);
+        Assert.Contains("num_grade \"5\"\n            user_name \"tester1_nick\"", run.shows[1]);
+        Assert.Contains("user_name \"Yuna\"\n            img_rest\n            Button_heart\n              img_heart [b_friend2]", run.shows[2]);
+        Assert.Contains("user_name \"Tae\"", run.shows[2]);
+        Assert.Equal(1, count(run.shows[3], "user_name \"Yuna\""));
+        Assert.Equal(1, count(run.log, "[server] SOCIAL_BEHAVIOUR_REQ"));
+        Assert.DoesNotContain("BAND_", run.shows[4]);
+    }
+
+    // A two-player game of one turn, as in BattleTests, to the main menu through a prize box.
+    static string[] game(string box)
+    {
+        return new[] { "tap MAIN_MENU/Button_start", "tap POPUP_GAME_MODE_ENTRANCE/Panel_scroll_area_mode_channel/location_grid/panel_item_mode_channel(Clone)#2",
+            "tap POPUP_GAME_MODE_SELECT/Panel_scroll_area_mode_grade/location_grid/panel_item_mode_grade(Clone)", "wait 4", "tap POPUP_INGAME_TURN_CARD/t_card_02",
+            "wait 4", "tap POPUP_INGAME_ROLL/Button_roll", "wait 3", "tap POPUP_BUY_CITY/buy_city/house01/button_base", "wait 10", "tap POPUP_INGAME_RESULT/Button_ok",
+            "tap GAME_RESULT_PRIZE_UI/prize_box/" + box, "wait 2", "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 2" };
+    }
+
+    [Fact]
+    public void after_a_game_the_owner_posts_it_to_a_band_and_the_next_game_in_the_cool_time_asks_nothing()
+    {
+        // the prize page keeps the box opened in the first game: the second opens another
+        CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").then(game("box_02")).then("show",
+            "tap " + POSTING_BAND + "/Button_select", "show").then(game("box_01")).then("show").play();
+        Assert.Contains("MAIN_MENU", run.shows[0]);
+        Assert.Contains("BAND_POSTING_ASK_UI", run.shows[0]);
+        Assert.Contains("band_name \"Office Friends\"", run.shows[0]);
+        Assert.DoesNotContain("BAND_POSTING_ASK_UI", run.shows[1]);
+        Assert.Equal(1, count(run.log, "[server] POST_TO_BAND_REQ"));
+        Assert.Contains("MAIN_MENU", run.shows[2]);
+        Assert.DoesNotContain("BAND_POSTING_ASK_UI", run.shows[2]);
+        Assert.Equal(2, count(run.log, "[server] SOCIAL_BEHAVIOUR_REQ"));
     }
 }

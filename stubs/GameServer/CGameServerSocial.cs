@@ -23,6 +23,7 @@ public partial class CGameServer
         handlers[PROTOCOL.RANKING_LIST_REQ] = on_ranking_list_req;
         handlers[PROTOCOL.NATIONAL_RANK_LIST_REQ] = on_national_rank_list_req;
         handlers[PROTOCOL.POST_TO_BAND_REQ] = on_post_to_band_req;
+        handlers[PROTOCOL.GET_FRIENDS_RANKING_POINT_REQ] = on_friends_ranking_point_req;
     }
 
     // pops: byte REQ_TYPE; answers with every mail of the account, for the client clears its own before asking
@@ -174,6 +175,20 @@ public partial class CGameServer
         SOCIAL_MESSAGE_TYPE type = (SOCIAL_MESSAGE_TYPE)(short)request.pop();
         session.account.postings.Add(new KeyValuePair<SOCIAL_MESSAGE_TYPE, DateTime>(type, DateTime.Now));
         send(session, PROTOCOL.POST_TO_BAND_ACK);
+    }
+
+    // pops: int page, int max_page, byte n, n x string user_id (a page of the bands' members); answers the page with each
+    // known player's ranking point (this week's gain) and level, as CBandManager.on_friends_ranking_point_ack reads it
+    void on_friends_ranking_point_req(CSession session, CPacketParser request)
+    {
+        int page = (int)request.pop();
+        int max_page = (int)request.pop();
+        byte count = (byte)request.pop();
+        List<string> ids = Enumerable.Range(0, count).Select(obj => (string)request.pop()).ToList();
+        List<CAccount.CPlayer> players = ranking_players(session.account, true).FindAll(obj => ids.Contains(obj.user_id));
+        List<object> values = new List<object> { page, max_page, (byte)players.Count };
+        players.ForEach(obj => values.AddRange(new object[] { obj.user_id, obj.weekly_gain, RefLevel.find_level(obj.exp).level }));
+        send(session, PROTOCOL.GET_FRIENDS_RANKING_POINT_ACK, values.ToArray());
     }
 
     // The account and its friends; for the world, every player the server knows, once each.
