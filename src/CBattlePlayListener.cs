@@ -618,6 +618,11 @@ public class CBattlePlayListener : CMsgListener
                     }
                 }
                 break;
+            case PLAY_DATA_TYPE.GIVE_BATTLE_GIFT_REQ:
+                {
+                    play_ui.on_give_battle_gift(parser);
+                }
+                break;
             case PLAY_DATA_TYPE.PRINT_EMOTICON:
                 {
                     var player_index = (byte)parser.pop();
@@ -941,7 +946,7 @@ public class CBattlePlayListener : CMsgListener
                 break;
             default:
                 goto_main();
-                break;                        
+                return;                        
         }
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_get_social_message_count_req(social_mode);
     }

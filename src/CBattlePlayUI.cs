@@ -16,6 +16,7 @@ public class CBattlePlayUI : MonoBehaviour
     public byte player_me_index { get; private set; }
     public CBattlePlayerSlot[] player_slots { get; private set; }
     private GameObject[] gift_buttons;
+    private CPlayerGiftSlot[] gift_slots;
 
     public CTimeoutRunner TimeoutRunner { get; private set; }
     public CBlockControllerUI BlockControllerUI { get; private set; }
@@ -38,6 +39,7 @@ public class CBattlePlayUI : MonoBehaviour
     {
         player_slots = new CBattlePlayerSlot[CPlayerManager.MAX_PLAYER];
         gift_buttons = new GameObject[CPlayerManager.MAX_PLAYER];
+        gift_slots = new CPlayerGiftSlot[CPlayerManager.MAX_PLAYER];
         for (int i = 0; i < CPlayerManager.MAX_PLAYER; ++i)
         {
             GameObject slot_root = CGameUtility.find_in(gameObject, string.Format("slot_{0:D2}", i + 1));
@@ -45,6 +47,7 @@ public class CBattlePlayUI : MonoBehaviour
             CGameUtility.add_button_event(player_slots[i].gameObject, gameObject, "on_touch_slot");
             gift_buttons[i] = CGameUtility.find_in(slot_root, "Button_gift");
             CGameUtility.add_button_event(gift_buttons[i], gameObject, "on_touch_gift");
+            gift_slots[i] = slot_root.AddComponent<CPlayerGiftSlot>();
         }
 
         TimeoutRunner = gameObject.AddComponent<CTimeoutRunner>();
@@ -106,6 +109,8 @@ public class CBattlePlayUI : MonoBehaviour
             slot.set_initial_ui();
             slot.refresh(player);
             NGUITools.SetActive(gift_buttons[player.ui_slot_index], !is_me(player.PlayerIndex));
+            gift_slots[player.ui_slot_index].clear();
+            gift_slots[player.ui_slot_index].refresh_visibility();
             CUIManager.get_uimanager().get_object((UISTATE)((int)UISTATE.POPUP_INGAME_PLAYER_DETAIL_INFO_01 + player.ui_slot_index))
                 .GetComponent<CPopupIngamePlayerInfoUI>().initialize(player.ui_slot_index);
         });
@@ -166,6 +171,22 @@ public class CBattlePlayUI : MonoBehaviour
         CPlayer player = CSingleton<CPlayerManager>.Instance.get_players().Find((CPlayer obj) => gift_buttons[obj.ui_slot_index] == button);
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_PRESENT, true);
         CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_PRESENT).GetComponent<CPopupIngameGift>().refresh(player.PlayerIndex);
+    }
+
+    // GIVE_BATTLE_GIFT_REQ (to everyone): byte giver, byte target, short battle gift idx, long the giver's game money
+    public void on_give_battle_gift(CPacketParser parser)
+    {
+        byte giver = (byte)parser.pop();
+        CPlayer target = CSingleton<CPlayerManager>.Instance.get_player((byte)parser.pop());
+        short gift_idx = (short)parser.pop();
+        long money = (long)parser.pop();
+        gift_slots[target.ui_slot_index].set_visible(CSingletonMonobehaviour<CGameReferences>.Instance.ref_battle_gift.Find((RefBattleGift obj) => obj.idx == gift_idx).resource);
+        if (is_me(giver))
+        {
+            long prev_money = CSingleton<CUserManager>.Instance.Owner.money;
+            CSingleton<CUserManager>.Instance.Owner.update_gamemoney(money);
+            CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_PRESENT).GetComponent<CPopupIngameGift>().begin_money_effect(prev_money, money, 1.0f);
+        }
     }
 
     private void on_chat()

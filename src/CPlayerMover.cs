@@ -61,7 +61,7 @@ public class CPlayerMover : MonoBehaviour {
 		Transform dummy_colortag = CResourceLoader.get_loader().GameResources[ RESOURCE_TYPE.PLAYER_COLORTAG_1 + player_index ].transform;
 		dummy_colortag.gameObject.SetActive( visible_bottom_circle );
 
-		GameObject arrow = dummy_colortag.gameObject;
+		GameObject arrow = CGameUtility.find_in(dummy_colortag.gameObject, "char_roll_arrow001_bn02");
 		arrow.SetActive( visible_arrow );
 		if ( animation_plying )
 			arrow.animation.Play(); 

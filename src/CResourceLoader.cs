@@ -88,6 +88,7 @@ public class CResourceLoader
             {
                 GameObject tile = board.transform.Find(string.Format("{0}_{1:D2}", kvp.Key, block.number)).gameObject;
                 tile.AddComponent<CObjectCustomData>().index = block.number;
+                tile.AddComponent<CBlockTouch>();
                 block_set.add_tile(kvp.Key, tile, block.number);
             }
         }

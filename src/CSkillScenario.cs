@@ -236,7 +236,7 @@ public class CSkillScenario : MonoBehaviour {
 		victim_pos.y = owner.transform.position.y;
 		owner.transform.LookAt(victim_pos);
 
-		StartCoroutine(run_skill_effect(refskill.id, PHASE.END, owner.transform.position, owner.transform.rotation, false, 0,0));
+		StartCoroutine(run_skill_effect(refskill.id, phase, owner.transform.position, owner.transform.rotation, false, 0,0));
 		StartCoroutine(CHelper.waiting_and(CSingleton<HardcodingDatas>.Instance.flyingskill_times[refskill.type],(delegate()
 		{
 			if (refskill.type == SKILL_TYPE.TYPHOON) CSingletonMonobehaviour<CCameraUtil>.Instance.change_to_topview();

@@ -26,6 +26,7 @@ public class CSpellcardInfo : MonoBehaviour {
 		// 자동으로 닫혀지도록 서버에 알림.
 		if(dirty_flag_visible) {
 			var parser = CPacket.create(PROTOCOL.PLAY_DATA);
+			parser.push(PLAY_DATA_TYPE.FINISHED_BEHAVIOUR);
 			parser.push((byte)TURN_PHASE.SPELLCARD_READ);
 			parser.send();
 

@@ -107,10 +107,10 @@ public class BattleTests
     public void passing_the_start_pays_the_salary_and_an_own_city_builds_more()
     {
         CGameRun run = single_play("tester1").then(cheat_roll(1), "wait 3", "tap POPUP_BUY_CITY/buy_city/house01/button_base", "wait 8",
-            cheat_roll(10), "wait 10", cheat_roll(11), "wait 3", "tap POPUP_BUY_CITY/buy_city/Button_close", "wait 8", "show",
+            cheat_roll(10), "wait 3", "tap POPUP_SPELLCARD", "wait 8", cheat_roll(11), "wait 3", "tap POPUP_BUY_CITY/buy_city/Button_close", "wait 8", "show",
             cheat_roll(11), "wait 5", "show").play();
-        Assert.Contains("num_money \"475,000\"", run.shows[0]);
-        Assert.Contains("num_money \"575,000\"", run.shows[1]);
+        Assert.Contains("num_money \"450,000\"", run.shows[0]);   // 5% of the assets to the chance card at 11 (Tax Audit)
+        Assert.Contains("num_money \"550,000\"", run.shows[1]);
         Assert.Contains("img_location \"Bangkok\"", run.shows[1]);
         Assert.DoesNotContain("house01", run.shows[1]);
         Assert.Contains("house02\n      button_base\n        cost_num \"12,500\"", run.shows[1]);

@@ -25,14 +25,14 @@ public partial class CGameServer
         handlers[PROTOCOL.ENTER_STAGEMODE_REQ] = on_enter_stagemode_req;
         handlers[PROTOCOL.ENTER_MULTIPLAYMODE_REQ] = on_enter_multiplaymode_req;
         handlers[PROTOCOL.PLAY_DATA] = on_play_data;
-        handlers[PROTOCOL.KEEP_ALIVE] = (session, request) => { };
+        handlers[PROTOCOL.KEEP_ALIVE] = on_keep_alive;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_OPEN_REQ] = on_game_result_prize_open_req;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_EXIT_REQ] = on_game_result_prize_exit_req;
         frame_handlers += run_battles;
     }
 
     // One player of a battle: the account's, or a stand-in opponent's (account null).
-    class CBattlePlayer
+    partial class CBattlePlayer
     {
         public byte index;
         public byte alliance;
@@ -50,15 +50,16 @@ public partial class CGameServer
     {
         public byte owner;
         public byte[] built = new byte[4];
+        public bool star;
     }
 
     // What a battle waits for: a message of the client, or its own time (an opponent's move).
     enum WAIT
     {
-        NONE, ORDER_CARD, ROLL, MOVED, BUY, PAY_TOLL, SELL, RESULT, PRIZE
+        NONE, ORDER_CARD, ROLL, MOVED, BUY, PAY_TOLL, SELL, RESULT, PRIZE, ANSWER
     }
 
-    class CBattle
+    partial class CBattle
     {
         public RefBattleGrade grade;
         public ROOM_MODE mode;
@@ -145,6 +146,7 @@ public partial class CGameServer
     {
         CBattle battle = new CBattle { grade = grade, mode = mode, style = style };
         battle.random = new System.Random(grade.id);
+        battle.event_random = new System.Random(grade.id);
         battle.blocks = CSingletonMonobehaviour<CGameReferences>.Instance.dataset_by_mapstyle[grade.map_code].block_datas.ref_blocks[LOAD_TYPE.main]
             .OrderBy(obj => obj.number).ToList();
         Dictionary<short, RefItem> refitems = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items;

@@ -36,10 +36,10 @@ public partial class CGameServer
             case PLAY_DATA_TYPE.ROLL_DICE_REQ:
                 // byte uses a dice skill, short dice skill, byte gauge percentage
                 request.pop();
-                request.pop();
+                short dice_skill = (short)request.pop();
                 if (battle.waiting == WAIT.ROLL)
                 {
-                    roll(session, battle, (byte)request.pop(), 0);
+                    roll(session, battle, (byte)request.pop(), 0, dice_skill);
                 }
                 break;
             case PLAY_DATA_TYPE.GM_CHEAT_COMMAND_REQ:
@@ -47,7 +47,7 @@ public partial class CGameServer
                 request.pop();
                 if (battle.waiting == WAIT.ROLL)
                 {
-                    roll(session, battle, 0, (short)request.pop());
+                    roll(session, battle, 0, (short)request.pop(), 0);
                 }
                 break;
             case PLAY_DATA_TYPE.FINISHED_BEHAVIOUR:
@@ -55,6 +55,10 @@ public partial class CGameServer
                 {
                     battle.waiting = WAIT.NONE;
                     arrive(session, battle, current_player(battle));
+                }
+                else
+                {
+                    on_event_data(session, battle, type, request);
                 }
                 break;
             case PLAY_DATA_TYPE.BUY_CITY_REQ:
@@ -70,10 +74,14 @@ public partial class CGameServer
                 }
                 break;
             case PLAY_DATA_TYPE.CHOICE_CITY:
-                // CHOICE_CITY_TYPE byte (FOR_TOLLCOST), byte n, n x short block
-                request.pop();
-                if (battle.waiting == WAIT.SELL)
+                // CHOICE_CITY_TYPE byte (FOR_TOLLCOST), byte n, n x short block; the other choices are the events'
+                if (battle.waiting != WAIT.SELL)
                 {
+                    on_event_data(session, battle, type, request);
+                }
+                else
+                {
+                    request.pop();
                     List<short> blocks = new List<short>();
                     for (byte i = (byte)request.pop(); i > 0; --i)
                     {
@@ -94,6 +102,9 @@ public partial class CGameServer
                 {
                     on_game_result_end(session, battle);
                 }
+                break;
+            default:
+                on_event_data(session, battle, type, request);
                 break;
         }
     }
@@ -128,6 +139,7 @@ public partial class CGameServer
                 player.account != null ? player.account.money : 0L, "", (short)1 });
         }
         push_play(session, values.ToArray());
+        offer_actioncards(session, battle);
 
         battle.card_orders = Enumerable.Range(0, battle.players.Count).OrderBy(obj => battle.random.Next()).ToList();
         battle.players.ForEach(obj => obj.card = 0xff);
@@ -169,6 +181,7 @@ public partial class CGameServer
         push_play(session, PLAY_DATA_TYPE.BATTLE_START);
         battle.round = 1;
         battle.turn_of = -1;
+        begin_battle_events(session, battle);
         start_turn(session, battle);
     }
 
@@ -193,13 +206,23 @@ public partial class CGameServer
         }
         CBattlePlayer player = current_player(battle);
         push_play(session, PLAY_DATA_TYPE.UPDATE_TURN_INFO, battle.round, (byte)battle.turn_of);
-        push_play(session, PLAY_DATA_TYPE.ALLOWED_ROLL_DICE, player.index, DECISION_TIME);
-        if (player.account != null)
+        if (!turn_event(session, battle, player))
+        {
+            allow_roll(session, battle, player, PLAY_DATA_TYPE.ALLOWED_ROLL_DICE);
+        }
+    }
+
+    // ALLOWED_ROLL_DICE or ALLOWED_ESCAPEDICE: byte player, float seconds to roll
+    void allow_roll(CSession session, CBattle battle, CBattlePlayer player, PLAY_DATA_TYPE type)
+    {
+        push_play(session, type, player.index, DECISION_TIME);
+        battle.allowed_at = UnityEngine.Time.time;
+        if (!played_by_server(player))
         {
             battle.waiting = WAIT.ROLL;
             return;
         }
-        later(battle, OPPONENT_TIME, () => roll(session, battle, 0, 0));
+        later(battle, OPPONENT_TIME, () => roll(session, battle, 0, 0, 0));
     }
 
     void end_turn(CSession session, CBattle battle)
@@ -209,21 +232,28 @@ public partial class CGameServer
     }
 
     // Two dice. A held gauge (percentage above 0) aims at a total, 2 at the left end to 12 at the right: the second
-    // die comes as near it as it can (normal control; accuracy control when it is met). The GM's fixed number (above 0) is met.
+    // die comes as near it as it can (normal control; accuracy control when it is met). The GM's fixed number (above 0)
+    // is met, an even one as a double. A dice skill bought for the battle shapes the roll (dice_skill_roll).
     // ROLL_DICE_NOTIFY: byte player, byte n, n x short die, short dice skill, byte skill used, byte normal control,
     // byte accuracy control; the salary when passing the start (UPDATE_PLAYER_MONEYINFO, shown when the player
     // passes it), then MOVING: byte player, byte steps, short need time, LOAD_TYPE byte, short position, short tile.
-    void roll(CSession session, CBattle battle, byte percentage, short fixed_number)
+    void roll(CSession session, CBattle battle, byte percentage, short fixed_number, short dice_skill)
     {
         CBattlePlayer player = current_player(battle);
         short first = (short)battle.random.Next(1, 7);
         short second = (short)battle.random.Next(1, 7);
         byte normal_control = 0;
         byte accuracy_control = 0;
+        dice_skill = checked_dice_skill(session, battle, player, dice_skill);
         if (fixed_number > 0)
         {
-            first = (short)Math.Min(6, Math.Max(1, fixed_number - 1));
+            first = (short)Math.Min(6, Math.Max(1, (fixed_number + 1) / 2));
             second = (short)Math.Max(0, fixed_number - first);
+        }
+        else if (dice_skill > 0 || player.double_next)
+        {
+            second = dice_skill_roll(player.double_next ? (short)1 : dice_skill, first, second);
+            player.double_next = false;
         }
         else if (percentage > 0)
         {
@@ -233,8 +263,17 @@ public partial class CGameServer
             accuracy_control = (byte)(first + second == target ? 1 : 0);
         }
         byte steps = (byte)(first + second);
-        push_play(session, PLAY_DATA_TYPE.ROLL_DICE_NOTIFY, player.index, (byte)2, first, second, (short)0, (byte)0, normal_control, accuracy_control);
+        push_play(session, PLAY_DATA_TYPE.ROLL_DICE_NOTIFY, player.index, (byte)2, first, second, dice_skill, (byte)(dice_skill > 0 ? 1 : 0),
+            normal_control, accuracy_control);
+        if (!rolled(session, battle, player, first == second))
+        {
+            move_player(session, battle, player, steps, PLAY_DATA_TYPE.MOVING);
+        }
+    }
 
+    // the salary when passing the start, then the move (MOVING, or SKILL_MOVING: short skill first)
+    void move_player(CSession session, CBattle battle, CBattlePlayer player, byte steps, PLAY_DATA_TYPE type)
+    {
         if (player.position + steps >= battle.blocks.Count)
         {
             battle.money[player.alliance] += rate(battle, SALARY);
@@ -242,7 +281,12 @@ public partial class CGameServer
                 rate(battle, SALARY), battle.money[player.alliance], (byte)0);
         }
         player.position = (short)((player.position + steps) % battle.blocks.Count);
-        push_play(session, PLAY_DATA_TYPE.MOVING, player.index, steps, (short)(steps * 100), LOAD_TYPE.main, player.position, player.position);
+        List<object> values = new List<object> { type, player.index, steps, (short)(steps * 100), LOAD_TYPE.main, player.position, player.position };
+        if (type == PLAY_DATA_TYPE.SKILL_MOVING)
+        {
+            values.Insert(1, skill_of(player).id);
+        }
+        push_play(session, values.ToArray());
         battle.waiting = WAIT.MOVED;
     }
 
@@ -251,6 +295,10 @@ public partial class CGameServer
     {
         RefBlock block = battle.blocks[player.position];
         CBattleCity city;
+        if (block_event(session, battle, player, block))
+        {
+            return;
+        }
         if (block.build_limit == 0)
         {
             end_turn(session, battle);
@@ -284,7 +332,10 @@ public partial class CGameServer
         int next = Array.IndexOf(built, (byte)0);
         if (next < 0 || next >= block.build_limit)
         {
-            end_turn(session, battle);
+            if (!offer_starcity(session, battle, player, block))
+            {
+                end_turn(session, battle);
+            }
             return;
         }
         if (battle.money[player.alliance] < block.get_buycost(battle.grade.id, (byte)next))
@@ -293,7 +344,7 @@ public partial class CGameServer
             end_turn(session, battle);
             return;
         }
-        if (player.account == null)
+        if (played_by_server(player))
         {
             byte[] wanted = (byte[])built.Clone();
             long cost = 0;
@@ -359,6 +410,7 @@ public partial class CGameServer
             city = new CBattleCity { owner = player.index };
             battle.cities.Add(block.number, city);
         }
+        int before = city.built.Count(obj => obj == 1);
         for (byte i = 0; i < block.build_limit; ++i)
         {
             city.built[i] |= wanted[i];
@@ -372,6 +424,7 @@ public partial class CGameServer
         List<object> values = new List<object> { PLAY_DATA_TYPE.BOUGHT_CITY, player.index, block.number, (byte)city.built.Length };
         values.AddRange(city.built.Cast<object>());
         push_play(session, values.ToArray());
+        city_bought(session, battle, player, block, city.built.Count(obj => obj == 1) - before);
         end_turn(session, battle);
     }
 
@@ -405,9 +458,17 @@ public partial class CGameServer
     // once it has shown it; an opponent pays when the popup is over.
     void ask_toll(CSession session, CBattle battle, CBattlePlayer player, RefBlock block)
     {
-        battle.toll = built_cost(battle, block.number, block.get_tollcost);
+        battle.toll = city_toll(battle, block.number);
+        if (!toll_cards(session, battle, player, block))
+        {
+            notice_toll(session, battle, player, block);
+        }
+    }
+
+    void notice_toll(CSession session, CBattle battle, CBattlePlayer player, RefBlock block)
+    {
         push_play(session, PLAY_DATA_TYPE.ARRIVED_OTHERPLAYER_CITY, player.index, block.number, battle.toll);
-        if (player.account != null)
+        if (!played_by_server(player))
         {
             battle.waiting = WAIT.PAY_TOLL;
             return;
@@ -429,7 +490,7 @@ public partial class CGameServer
             {
                 go_bankrupt(session, battle, player);
             }
-            else if (player.account != null)
+            else if (!played_by_server(player))
             {
                 push_play(session, PLAY_DATA_TYPE.CHOICE_CITY, CHOICE_CITY_TYPE.FOR_TOLLCOST, missing, 0.0f);
                 battle.waiting = WAIT.SELL;
@@ -451,7 +512,10 @@ public partial class CGameServer
         battle.money[owner.alliance] += battle.toll;
         push_play(session, PLAY_DATA_TYPE.UPDATE_PLAYER_MONEYINFO, UPDATE_MONEY_REASON.PAY_TOLLCOST, player.index, battle.toll, battle.money[player.alliance], (byte)1);
         push_play(session, PLAY_DATA_TYPE.UPDATE_PLAYER_MONEYINFO, UPDATE_MONEY_REASON.TAKE_TOLLCOST, owner.index, battle.toll, battle.money[owner.alliance], (byte)1);
-        end_turn(session, battle);
+        if (!offer_charge_island(session, battle, player, owner))
+        {
+            end_turn(session, battle);
+        }
     }
 
     // Half of what a city was bought for. UPDATE_PLAYER_CITIES_TO_REMOVE: byte player, byte n, n x short block.

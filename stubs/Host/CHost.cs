@@ -150,6 +150,7 @@ public class CHost
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Input.press_mouse();
     }
 
     static void type(string[] words, StringBuilder output)

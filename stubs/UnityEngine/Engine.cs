@@ -65,6 +65,13 @@ namespace UnityEngine
     {
         internal static HashSet<KeyCode> keys_down = new HashSet<KeyCode>();
         static int pressed_frame = -1;
+        static int touched_frame = -1;
+
+        // a tap: the mouse button is down on the next frame
+        public static void press_mouse()
+        {
+            touched_frame = Time.frameCount + 1;
+        }
 
         public static void press_key(KeyCode key)
         {
@@ -74,7 +81,7 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return Time.frameCount == pressed_frame && keys_down.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == touched_frame; }
         public static bool GetMouseButtonUp(int button) { return false; }
     }
 

@@ -10,8 +10,10 @@ namespace MarbleGameServer.ReferenceData
         public RefDiceGamePrize(Dictionary<string, string> param)
         {
             this.prize_type = (CDiceGameManager.PRIZE_TYPE)Enum.Parse(typeof(CDiceGameManager.PRIZE_TYPE), param["prize_type"]);
+            this.rate = float.Parse(param["rate"]);
         }
 
         public CDiceGameManager.PRIZE_TYPE prize_type { get; private set; }
+        public float rate { get; private set; }     // the prize: the game's cost times this
     }
 }
