@@ -28,6 +28,7 @@ public class CIngameLuckyGame : MonoBehaviour
         result_prize = CGameUtility.find_in(gameObject, "num_receive_result").GetComponent<UILabel>();
         remain_time_ui = gameObject.AddComponent<CMiniGameRemainTimeUI>();
 
+        rollnumber_ui = CGameUtility.find_in(gameObject, "roll_num").AddComponent<CMiniGameRollNumberUI>();
         luckynumbers_ui = new List<CMiniGameLuckyNumberUI>();
         usernumbers_ui = new List<CMiniGameLuckyNumberUI>();
         luckynumber_effects = new List<CTweenEffectUI>();
@@ -40,7 +41,6 @@ public class CIngameLuckyGame : MonoBehaviour
             usernumber_effects.Add(CGameUtility.find_in(gameObject, string.Format("roll_num_1{0:D2}_ef", i + 1)).AddComponent<CTweenEffectUI>());
         }
 
-        rollnumber_ui = CGameUtility.find_in(gameObject, "roll_num").AddComponent<CMiniGameRollNumberUI>();
         rollbutton = CGameUtility.find_in(gameObject, "Button_roll").AddComponent<CMiniGameRollButtonUI>();
 
         prize_list_ui = gameObject.AddComponent<CMiniGamePrizeListUI>();

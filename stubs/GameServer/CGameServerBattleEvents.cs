@@ -223,7 +223,7 @@ public partial class CGameServer
         {
             return first;
         }
-        if ((first + second) % 2 != dice_skill % 2)
+        if ((first + second) % 2 != (dice_skill - 1) % 2)
         {
             second = (short)(second % 6 + 1);
         }
