@@ -409,7 +409,6 @@ public class CPlayer : MonoBehaviour
         }
 
         CSingletonMonobehaviour<CEffectManager>.Instance.stop(animation_effects[type]);
-        animation_effects.Remove(type);
     }
 
 

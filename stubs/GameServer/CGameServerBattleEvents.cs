@@ -206,7 +206,7 @@ public partial class CGameServer
     }
 
     // the bought dice skill, if the roll asks for it (then it is used)
-    short checked_dice_skill(CSession session, CBattle battle, CBattlePlayer player, short dice_skill)
+    static short checked_dice_skill(CBattlePlayer player, short dice_skill)
     {
         if (dice_skill == 0 || dice_skill != player.dice_skill)
         {

@@ -244,7 +244,7 @@ public partial class CGameServer
         short second = (short)battle.random.Next(1, 7);
         byte normal_control = 0;
         byte accuracy_control = 0;
-        dice_skill = checked_dice_skill(session, battle, player, dice_skill);
+        dice_skill = checked_dice_skill(player, dice_skill);
         if (fixed_number > 0)
         {
             first = (short)Math.Min(6, Math.Max(1, (fixed_number + 1) / 2));
