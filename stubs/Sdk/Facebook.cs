@@ -1,25 +1,16 @@
-// Stand-in for the Facebook Android plug-in (a sign-in service): signing in succeeds at once.
+// Stand-in for the Facebook Android plug-in (a sign-in service): nobody signs in here, so the session
+// is never valid and no login event comes.
 using System;
 
 public static class FacebookAndroid
 {
-    static bool session_valid;
-
     public static void init(string appId) { }
 
-    public static bool isSessionValid() { return session_valid; }
+    public static bool isSessionValid() { return false; }
 
-    public static void loginWithRequestedPermissions(string[] permissions)
-    {
-        session_valid = true;
-        if (FacebookManager.loginSucceededEvent != null) FacebookManager.loginSucceededEvent();
-    }
+    public static void loginWithRequestedPermissions(string[] permissions) { }
 
-    public static void logout()
-    {
-        session_valid = false;
-        if (FacebookManager.loggedOutEvent != null) FacebookManager.loggedOutEvent();
-    }
+    public static void logout() { }
 }
 
 public static class FacebookManager
