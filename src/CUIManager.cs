@@ -127,6 +127,7 @@ public class CUIManager : MonoBehaviour
         { UISTATE.POPUP_GAME_MODE_SELECT, new Type[] { typeof(CGameModeSelectUI) } },
         { UISTATE.POPUP_TUTORIAL_MYINFO, new Type[] { typeof(CTutorialMyInfoUI) } },
         { UISTATE.POPUP_TUTORIAL_SPEECH, new Type[] { typeof(CTutorialSpeechUI) } },
+        { UISTATE.POPUP_TUTORIAL_REWARD, new Type[] { typeof(CTutorialRewardUI) } },
         { UISTATE.POPUP_ISLAND_MONOPOLY, new Type[] { typeof(CIslandMonopolyUI) } },
         { UISTATE.POPUP_DEFAULT_NOTENOUGH_GAMEMONEY, new Type[] { typeof(CPopupNotEnoughtMoneyUI) } },
         { UISTATE.POPUP_DEFAULT_NOTENOUGH_STAR, new Type[] { typeof(CPopupNotEnoughtMoneyUI) } },
@@ -309,11 +310,11 @@ public class CUIManager : MonoBehaviour
         ui.transform.position = world_position;
     }
 
-    // What lies under the finger: nothing is touched between frames here.
+    // What lies under the finger: what NGUI's camera last hit.
     public bool get_rayinfo(out RaycastHit hit)
     {
-        hit = new RaycastHit();
-        return false;
+        hit = UICamera.lastHit;
+        return hit.collider != null;
     }
 
     public UIAtlas find_atlas_by_name(string atlas_name)

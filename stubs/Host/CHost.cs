@@ -1,5 +1,5 @@
 // The start (stands in for the Unity player): builds the scenes the game expects, runs frames, and
-// carries out the typed commands (tap, type, key, wait, show, quit) on the running scene.
+// carries out the typed commands (tap, hold, type, key, wait, show, quit) on the running scene.
 using System;
 using System.IO;
 using System.Text;
@@ -60,6 +60,7 @@ public class CHost
         switch (words[0])
         {
             case "tap":
+            case "hold":
                 tap(words, output);
                 break;
             case "type":
@@ -90,7 +91,7 @@ public class CHost
                 quit_requested = true;
                 return output.ToString();
             default:
-                output.AppendLine("unknown command: " + words[0] + " (tap PATH, type PATH TEXT, key KEYNAME, wait SECONDS, show, quit)");
+                output.AppendLine("unknown command: " + words[0] + " (tap PATH, hold PATH SECONDS, type PATH TEXT, key KEYNAME, wait SECONDS, show, quit)");
                 return output.ToString();
         }
         SceneRunner.run_seconds(SECONDS_PER_COMMAND);
@@ -140,14 +141,17 @@ public class CHost
         return null;
     }
 
-    // The touch that NGUI's UICamera turns into OnPress(true), OnPress(false) and OnClick.
+    // The touch that NGUI's UICamera turns into OnPress(true), OnPress(false) and OnClick; `hold PATH SECONDS`
+    // keeps the finger on the object that long before it lets go.
     static void tap(string[] words, StringBuilder output)
     {
         GameObject target = find_active(words, output);
         if (target == null) return;
         // a switched-off collider takes no touch
         if (Array.Exists(target.GetComponents<Collider>(), c => !c.enabled)) { output.AppendLine(words[1] + " takes no touch"); return; }
+        UICamera.lastHit = new RaycastHit { collider = target.GetComponent<Collider>() };
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        if (words[0] == "hold") SceneRunner.run_seconds(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         Input.press_mouse();

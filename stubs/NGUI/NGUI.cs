@@ -59,6 +59,12 @@ public class UISlider : MonoBehaviour
     public float sliderValue = 1.0f;
 }
 
+// The touch: what the finger is on (the host's tap and hold set it).
+public class UICamera : MonoBehaviour
+{
+    public static RaycastHit lastHit;
+}
+
 // Sends its message to the target (itself when none is set) when the object is clicked.
 public class UIButtonMessage : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's built-in components (Renderer, Collider, Camera, Animation,
 // ParticleSystem, TextMesh) and the Android bridge. Nothing is drawn or simulated: animations
-// finish at once, and the Android classes, which only the Android branches reach, do nothing.
+// finish at once (but the roll gauge's sweep, which the game reads as it plays), and the Android
+// classes, which only the Android branches reach, do nothing.
 using System;
 using System.Collections.Generic;
 
@@ -76,11 +77,20 @@ namespace UnityEngine
         public AnimationClip clip = new AnimationClip();
         public float speed = 1.0f;
         public WrapMode wrapMode;
-        public float time;
         public float length { get { return clip == null ? 0 : clip.length; } }
+
+        float time_set;
+        internal float played_at = -1;     // the game time it plays from; -1: stopped
+
+        // runs on while the clip plays
+        public float time
+        {
+            get { return played_at < 0 ? time_set : time_set + (Time.time - played_at) * speed; }
+            set { time_set = value; if (played_at >= 0) played_at = Time.time; }
+        }
     }
 
-    // Clips play in no time: isPlaying is false at once.
+    // Clips play in no time: isPlaying is false at once (a played state's time runs on all the same).
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -90,13 +100,18 @@ namespace UnityEngine
         public bool playAutomatically = true;
         public bool isPlaying { get { return false; } }
 
+        // the missing art's clips that last: the game reads the roll gauge's sweep as it plays
+        static readonly Dictionary<string, float> art_lengths = new Dictionary<string, float> { { "dice_guage_a001", 1.0f } };
+
         // a blank placeholder has the clips that the code names, as the missing prefab would have had them
         public AnimationState this[string name]
         {
             get
             {
                 AnimationState s;
-                if (!states.TryGetValue(name, out s) && gameObject.placeholder) AddClip(new AnimationClip(), name);
+                float length;
+                art_lengths.TryGetValue(name, out length);
+                if (!states.TryGetValue(name, out s) && gameObject.placeholder) AddClip(new AnimationClip { length = length }, name);
                 states.TryGetValue(name, out s);
                 return s;
             }
@@ -105,10 +120,16 @@ namespace UnityEngine
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
         public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { name = newName, clip = clip }; }
         public bool Play() { return true; }
-        public bool Play(string animation) { return states.ContainsKey(animation); }
+        public bool Play(string animation)
+        {
+            AnimationState s;
+            if (!states.TryGetValue(animation, out s)) return false;
+            if (s.played_at < 0) { s.time = 0; s.played_at = Time.time; }
+            return true;
+        }
         public void CrossFade(string animation) { }
         public AnimationState PlayQueued(string animation) { return this[animation]; }
-        public void Stop() { }
+        public void Stop() { foreach (AnimationState s in states.Values) { s.played_at = -1; s.time = 0; } }
     }
 
     public class ParticleSystem : Component
