@@ -783,6 +783,7 @@ public class CBattlePlayListener : CMsgListener
                     {
                         CUIManager.get_uimanager().get_object(UISTATE.MAIN_MENU).GetComponent<CMainMenuUI>().set_tutorial_clear_flag(false);
                     }
+                    CUIManager.get_uimanager().get_object(UISTATE.POPUP_TUTORIAL_REWARD).GetComponent<CTutorialRewardUI>().refresh((byte)parser.pop(), (int)parser.pop());
                     CSingletonMonobehaviour<CTutorialManager>.Instance.on_tutorial_finished();
                     CSingletonMonobehaviour<CBattlePlaydataSender>.Instance.send_game_result();
                 }

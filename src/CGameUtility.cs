@@ -176,6 +176,8 @@ public static class CGameUtility
     {
         CMessageBoxTwoButtons.show_msgbox_by_textcode("UI_TUTORIAL_EXIT", () =>
         {
+            // the scene's messages wait no more: the answer leads out of the battle
+            CSingleton<CPlaydataDispatcher>.Instance.unlock();
             CSingletonMonobehaviour<CBattlePlaydataSender>.Instance.send_tutorial_cancel();
         });
     }

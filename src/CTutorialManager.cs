@@ -361,6 +361,7 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
 
     IEnumerator show_reward(string param)
     {
+        CUIManager.get_uimanager().set_visible(UISTATE.POPUP_TUTORIAL_REWARD, true);
         yield return 0;
     }
 

@@ -28,6 +28,8 @@ public partial class CGameServer
         handlers[PROTOCOL.KEEP_ALIVE] = on_keep_alive;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_OPEN_REQ] = on_game_result_prize_open_req;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_EXIT_REQ] = on_game_result_prize_exit_req;
+        handlers[PROTOCOL.ENTER_TUTORIAL_MODE_REQ] = on_enter_tutorial_mode_req;
+        handlers[PROTOCOL.DONOT_ENTER_TUTORIAL_REQ] = on_donot_enter_tutorial_req;
         frame_handlers += run_battles;
     }
 
@@ -278,6 +280,10 @@ public partial class CGameServer
     // byte n, n x the prizes (CBattlePrizeSlot.generate), one behind each box.
     void on_game_result_end(CSession session, CBattle battle)
     {
+        if (end_tutorial(session, battle))
+        {
+            return;
+        }
         List<object> values = new List<object> { PLAY_DATA_TYPE.BACK_TO_OUTSIDE_AFTER_FINISH_BATTLE,
             session.account.money, session.account.star, BATTLE_RESULT_OPTION.MOVETO_PRIZE_PAGE };
         battle.prizes = new List<object[]>();

@@ -37,9 +37,10 @@ public partial class CGameServer
                 // byte uses a dice skill, short dice skill, byte gauge percentage
                 request.pop();
                 short dice_skill = (short)request.pop();
-                if (battle.waiting == WAIT.ROLL)
+                byte percentage = (byte)request.pop();
+                if (battle.waiting == WAIT.ROLL && !refuse_tutorial_roll(session, battle, percentage))
                 {
-                    roll(session, battle, (byte)request.pop(), 0, dice_skill);
+                    roll(session, battle, percentage, 0, dice_skill);
                 }
                 break;
             case PLAY_DATA_TYPE.GM_CHEAT_COMMAND_REQ:
@@ -96,6 +97,9 @@ public partial class CGameServer
                 {
                     go_bankrupt(session, battle, current_player(battle));
                 }
+                break;
+            case PLAY_DATA_TYPE.TUTORIAL_CANCEL_REQ:
+                cancel_tutorial(session, battle);
                 break;
             case PLAY_DATA_TYPE.GAME_RESULT_END_REQ:
                 if (battle.waiting == WAIT.RESULT)
@@ -166,6 +170,7 @@ public partial class CGameServer
         List<byte> free = Enumerable.Range(0, battle.players.Count).Select(obj => (byte)obj)
             .Where(obj => !battle.players.Exists(p => p.card == obj)).ToList();
         player.card = free.Contains(slot) ? slot : free[0];
+        deal_tutorial_card(battle, player);
         push_play(session, PLAY_DATA_TYPE.PLAYER_ORDERING_NOTIFY, PLAYER_ORDERING_TYPE.CARD_CHOSEN, player.index, player.card);
 
         CBattlePlayer next = battle.players.Find(obj => obj.card == 0xff);
@@ -227,6 +232,10 @@ public partial class CGameServer
 
     void end_turn(CSession session, CBattle battle)
     {
+        if (clear_tutorial(session, battle))
+        {
+            return;
+        }
         battle.waiting = WAIT.NONE;
         later(battle, TURN_GAP, () => start_turn(session, battle));
     }
