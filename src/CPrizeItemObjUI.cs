@@ -52,6 +52,7 @@ public class CGameResultPrizeUI : MonoBehaviour {
         this.center_box_img.spriteName = CSingletonMonobehaviour<CGameBoardManager>.Instance.battle_grade.reward_box_opened_resource;
         this.center_box_img.MakePixelPerfect();
         NGUITools.SetActive(this.vip_obj, false);
+        NGUITools.SetActive(this.text_info, true);
 
         // 10초후에 자동으로 첫번째 선택
         StartCoroutine("autoselect");
@@ -128,7 +129,7 @@ public class CPrizeBoxManagerUI : MonoBehaviour {
 
     public void refresh(RefBattleGrade refbattlegrade) {
         this.unfreeze_all();
-        this.boxes.ForEach((obj) => { obj.refresh(refbattlegrade.reward_box_closed_resource); });
+        this.boxes.ForEach((obj) => { NGUITools.SetActive(obj.gameObject, true); obj.refresh(refbattlegrade.reward_box_closed_resource); });
     }
 
     public void freeze_all() {
