@@ -42,6 +42,7 @@ public class CGameResultUI : MonoBehaviour
         prev_account_exp = (int)parser.pop();
         current_account_exp = (int)parser.pop();
         is_levelup_now = (byte)parser.pop() == 1;
+        CSingleton<CUserManager>.Instance.Owner.update_account_exp(current_account_exp);
 
         NGUITools.SetActive(ok_button, true);
     }

@@ -155,6 +155,7 @@ public partial class CGameServer : IPeerServer
         if (!accounts.TryGetValue(account_id, out account))
         {
             account = new CAccount(account_id);
+            account.exp = account_exp;
             accounts.Add(account_id, account);
         }
         account.certify_key = Guid.NewGuid().ToString("N");

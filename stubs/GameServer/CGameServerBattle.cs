@@ -1,8 +1,8 @@
 // Stand-in for the game server's battles: entering a grade (its hearts and game money taken), the waiting room
 // and matching with stand-in opponents, the room the client loads, the result and the prize boxes. The turn loop
 // itself is in CGameServerBattleTurn.cs. Settings: battle_money (each player's money at the start, before the
-// grade's price rate) and battle_turns (rounds before the result); the host reads them from MARBLE_BATTLE_MONEY
-// and MARBLE_BATTLE_TURNS.
+// grade's price rate), battle_turns (rounds before the result) and account_exp (a new account's experience); the
+// host reads them from MARBLE_BATTLE_MONEY, MARBLE_BATTLE_TURNS and MARBLE_ACCOUNT_EXP.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,7 @@ public partial class CGameServer
 {
     public long battle_money = 500000;
     public int battle_turns = 20;
+    public int account_exp;
 
     const float MATCHING_TIME = 2.0f;
 
@@ -251,7 +252,8 @@ public partial class CGameServer
     }
 
     // PRE_GAME_RESULT: byte winner; GAME_RESULT: byte n, n x (byte player, byte rank, long reward),
-    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all.
+    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all;
+    // each account level reached gives its stars and game money (RefLevel).
     void finish_battle(CSession session, CBattle battle)
     {
         List<CBattlePlayer> ranking = battle.players.OrderBy(obj => obj.bankrupt).ThenByDescending(obj => assets(battle, obj.alliance)).ToList();
@@ -264,7 +266,9 @@ public partial class CGameServer
         int prev_exp = account.exp;
         account.exp += is_win ? 20 : 10;
         account.money += reward;
-        byte is_levelup = (byte)(RefLevel.find_level(prev_exp).level != RefLevel.find_level(account.exp).level ? 1 : 0);
+        List<RefLevel> reached = CSingletonMonobehaviour<CGameReferences>.Instance.ref_levels.FindAll(obj => obj.exp > prev_exp && obj.exp <= account.exp);
+        reached.ForEach(obj => { account.star += obj.reward_star; account.money += obj.reward_gamemoney; });
+        byte is_levelup = (byte)(reached.Count > 0 ? 1 : 0);
 
         List<object> values = new List<object> { PLAY_DATA_TYPE.GAME_RESULT, (byte)ranking.Count };
         for (int i = 0; i < ranking.Count; ++i)

@@ -19,6 +19,8 @@ public static class Program
         if (!string.IsNullOrEmpty(value)) host.server.battle_money = long.Parse(value);
         value = Environment.GetEnvironmentVariable("MARBLE_BATTLE_TURNS");
         if (!string.IsNullOrEmpty(value)) host.server.battle_turns = int.Parse(value);
+        value = Environment.GetEnvironmentVariable("MARBLE_ACCOUNT_EXP");
+        if (!string.IsNullOrEmpty(value)) host.server.account_exp = int.Parse(value);
         host.execute("wait 1");
         string line;
         while (!host.quit_requested && !UnityEngine.Application.quit_requested && (line = Console.ReadLine()) != null)
