@@ -187,9 +187,10 @@ public static class CGameUtility
         CSoundUtility.stop_all();
     }
 
+    // The Taiwan build is the one that talks to the Taiwan servers.
     public static bool is_taiwan()
     {
-        return false;
+        return CSingletonMonobehaviour<CNetworkManager>.Instance.server_type == SERVER_TYPE.MIROTRA_TEST_TAIWAN;
     }
 
     public static long get_current_ticks()
