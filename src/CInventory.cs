@@ -16,15 +16,10 @@ public class CInventory
         ext_manager = new CInventoryExtensionManager();
     }
 
-    // pops: long item dbid, int quantity, short refitem id, long remaining time in ticks
+    // pops: an item, as CItem.pop_iteminfo reads it
     public CItem add_one_item(CPacketParser parser)
     {
-        long dbid = (long)parser.pop();
-        int quantity = (int)parser.pop();
-        short refitem_id = (short)parser.pop();
-        long remain_ticks = (long)parser.pop();
-
-        CItem item = new CItem(dbid, quantity, refitem_id, new TimeSpan(remain_ticks));
+        CItem item = CItem.pop_iteminfo(parser);
         add(item);
         return item;
     }
