@@ -63,10 +63,7 @@ public static class CCharacterMsgListener
         byte count = (byte)parser.pop();
         for (byte i = 0; i < count; ++i)
         {
-            CCharacter character = CCharacter.pop_character_info(parser);
-            owner.add_character(character);
-            owner.Inventory.add(new CItem(character.char_idx, 1, character.refitem.id, TimeSpan.MinValue));
-            characters.Add(character);
+            characters.Add(add_character(owner, CCharacter.pop_character_info(parser)));
         }
         CCharacterGachaResultUI.enter(characters);
     }
@@ -109,10 +106,15 @@ public static class CCharacterMsgListener
         {
             remove_character(owner, (long)parser.pop());
         }
-        CCharacter made = CCharacter.pop_character_info(parser);
-        owner.add_character(made);
-        owner.Inventory.add(new CItem(made.char_idx, 1, made.refitem.id, TimeSpan.MinValue));
-        CCharacterClassUpResultUI.show(made);
+        CCharacterClassUpResultUI.show(add_character(owner, CCharacter.pop_character_info(parser)));
+    }
+
+    // a card is a character and the inventory item of the same idx
+    static CCharacter add_character(CUser owner, CCharacter character)
+    {
+        owner.add_character(character);
+        owner.Inventory.add(new CItem(character.char_idx, 1, character.refitem.id, TimeSpan.MinValue));
+        return character;
     }
 
     static void remove_character(CUser owner, long char_idx)
