@@ -226,7 +226,7 @@ public class CUIManager : MonoBehaviour
     {
         foreach (UISTATE state in new List<UISTATE>(ui_objects.Keys))
         {
-            if (state.ToString().StartsWith("POPUP_") && state != UISTATE.POPUP_GAME_MAIN_BAR)   // the info bar stays
+            if (state.ToString().StartsWith("POPUP_") && state != UISTATE.POPUP_GAME_MAIN_BAR && !state.ToString().StartsWith("POPUP_GAME_MODE_"))   // the info bar and the mode screens stay
             {
                 set_visible(state, false);
             }

@@ -22,13 +22,17 @@ public class BattleTests
     public void channels_list_their_costs_and_a_grade_beyond_the_money_asks_to_charge()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_start", "show",
-            "tap " + CHANNEL + "#4", "tap " + GRADE, "show", "tap " + GRADE + "/team_select/Button_individual", "show").play();
+            "tap " + CHANNEL + "#4", "tap " + GRADE, "show", "tap " + GRADE + "/team_select/Button_individual", "show",
+            "tap MESSAGEBOX_TWOBUTTONS/common/Button_ok", "tap POPUP_CHARGE_GAMEMONEY/Button_close", "show", "key Escape", "show").play();
         Assert.Contains("Label_02 \"Rookie Channel\"", run.shows[0]);
         Assert.Contains("num_05 \"300,000\"", run.shows[0]);
         Assert.Contains("Label_title \"Master Channel\"", run.shows[1]);
         Assert.Contains("Button_team", run.shows[1]);
         Assert.Contains("Label_text \"Not enough game money. Charge some now?\"", run.shows[2]);
         Assert.DoesNotContain("BATTLE_LOADING", run.shows[2]);
+        // the charge popup closed, the grade screen is there again and the back key goes on to the channels
+        Assert.Contains("POPUP_GAME_MODE_SELECT", run.shows[3]);
+        Assert.Contains("POPUP_GAME_MODE_ENTRANCE", run.shows[4]);
     }
 
     [Fact]
