@@ -21,6 +21,11 @@ public static class CItemPurchasePopupManager
             // 게임포인트로 결제해야 함.
             show_game_point = refitem.buy_game_point;
         }
+        if (currency_type == CURRENCY_TYPE.GAME_MONEY)
+        {
+            // the game money price of an item that also has a star price
+            show_game_point = refitem.buy_game_money;
+        }
 
         switch (category)
         {

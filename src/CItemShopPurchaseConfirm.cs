@@ -107,8 +107,8 @@ public class CItemShopPurchaseConfirm : MonoBehaviour
 
         price_ui.text = CGameUtility.convert_to_comma(price);
 
-        currency_icon.refresh(refitem);
-        currency_money_color.refresh(refitem);
+        currency_icon.refresh(currency_type);
+        currency_money_color.refresh(currency_type);
         discount_ui.refresh(refitem);
 
         title_ui.text = string.Format(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_WILL_YOU_BUY"].text_format);

@@ -102,7 +102,7 @@ public class MyroomDiceTests
     const string EQUIP_TWO = "tap " + JEWELS + "04/jewel_01\ntap POPUP_JEWEL_EQUIP/Button_equip\ntap " + JEWELS + "04/jewel_01\ntap POPUP_JEWEL_EQUIP/Button_equip";
 
     [Fact]
-    public void a_locked_dice_is_bought_with_stars_and_too_few_stars_ask_for_more()
+    public void a_locked_dice_is_bought_with_stars_or_from_its_level_with_game_money_and_too_few_stars_ask_for_more()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_DICE, "tap " + DICE_LIST + "02/Button_01", "tap MYROOM_DICEINVEN/Button_dice", "show",
             "tap POPUP_INSHOP_DICE_PURCHASE/inshop_dice_purchase/Button_ok", "show",
@@ -115,6 +115,12 @@ public class MyroomDiceTests
         Assert.DoesNotContain("POPUP_INSHOP_DICE_PURCHASE", run.shows[1]);
         Assert.Contains("Label_text \"Not enough stars. Buy some now?\"", run.shows[2]);
         Assert.Contains("num_star \"30\"", run.shows[2]);
+
+        // from its level on, the box asks the game money price that is paid
+        run = new CGameRun().set("MARBLE_ACCOUNT_EXP", "300").login("tester1").then(ENTER_DICE, "tap " + DICE_LIST + "02/Button_01",
+            "tap MYROOM_DICEINVEN/Button_dice", "show", "tap POPUP_INSHOP_DICE_PURCHASE/inshop_dice_purchase/Button_ok", "show").play();
+        Assert.Contains("num_purchase_star \"30,000\"\n    num_week \"\"\n    name \"Golden Dice\"\n    img_star [ms_icon_coin]", run.shows[0]);
+        Assert.Contains("num_gamemoney \"170,000\"\n  num_star \"50\"", run.shows[1]);
     }
 
     [Fact]
