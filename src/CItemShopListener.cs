@@ -39,6 +39,7 @@ public class CItemShopListener : CMsgListener
 		register_function(PROTOCOL.CHARGE_TICKET_ACK, new RecvFunc(CUserinfoBarUI.on_charge_ticket_ack));
 		register_function(PROTOCOL.ITEM_EXPIRED_ACK, new RecvFunc(CMainMenuListener.on_item_expired_ack));
 		register_function(PROTOCOL.ENTER_MYROOM_ACK, new RecvFunc(CMainMenuListener.on_enter_myroom_ack));
+		register_function(PROTOCOL.ENTER_ITEMSHOP_ACK, new RecvFunc(CMainMenuListener.on_enter_itemshop_ack));
 		register_function(PROTOCOL.VERIFY_RECIPT_ACK, new RecvFunc(on_verify_receipt_ack));
 		register_function(PROTOCOL.DICE_JEWEL_BEHAVIOUR_ACK, new RecvFunc(on_dice_jewel_behaviour_ack));
 		register_function(PROTOCOL.INVENTORY_EXTENSION_ACK, new RecvFunc(on_inventory_extension_ack));

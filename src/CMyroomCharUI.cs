@@ -14,6 +14,7 @@ public class CMyroomCharUI : MonoBehaviour {
 	void Awake()
 	{
 		menu_ui = gameObject.AddComponent<CCharacterMenuUI>();
+		gameObject.AddComponent<CMoveItemShopUI>().initialize(ITEM_CATEGORY.CHARACTER);
 		characterlist = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LIST).GetComponent<CCharacterListUI>();
 		charinfo_set = CGameUtility.find_in(gameObject, "char_info").AddComponent<CCharacterInfoSetUI>();
 		charview = gameObject.AddComponent<CCharImg3D>();

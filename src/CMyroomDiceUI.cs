@@ -37,6 +37,7 @@ public class CMyroomDiceUI : MonoBehaviour
         special_skill_ui = CGameUtility.find_in(gameObject, "special_skill").AddComponent<CJewelSpecialSkillInfoUI>();
         CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_dice"), gameObject, "on_dice_button");
         CGameUtility.add_button_event(CGameUtility.find_in(gameObject, "Button_make_jewel"), gameObject, "on_make_jewel");
+        gameObject.AddComponent<CMoveItemShopUI>().initialize(ITEM_CATEGORY.DICE);
     }
 
     public static void enter()

@@ -26,6 +26,19 @@ public class MyroomTests
     }
 
     [Fact]
+    public void the_shop_buttons_of_the_character_and_dice_rooms_open_the_shop()
+    {
+        CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_shop", "show",
+            "tap SHOP_MAIN/Button_close", "tap MAIN_MENU/Button_dice", "tap TUTORIAL_GUIDE_DICE/bg_gray", "tap MYROOM_DICEINVEN/Button_shop", "show").play();
+        Assert.Contains("Label_title \"Shop\"", run.shows[0]);
+        Assert.Contains("SHOP_MAIN\n  Button_01", run.shows[0]);
+        Assert.DoesNotContain("MYROOM_CHARINVEN", run.shows[0]);
+        Assert.Contains("SHOP_MAIN\n  Button_01", run.shows[1]);
+        Assert.DoesNotContain("MYROOM_DICEINVEN", run.shows[1]);
+        Assert.Equal(2, count(run.log, "[server] ENTER_ITEMSHOP_REQ"));
+    }
+
+    [Fact]
     public void level_up_takes_the_materials_and_their_cost_and_stays_off_without_material()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_levelup",
