@@ -17,7 +17,7 @@ public class CGameResultUI : MonoBehaviour
     }
 
     // GAME_RESULT: byte n, n × (byte player_index, byte rank, long reward game money),
-    //   int prev_account_exp, int current_account_exp, byte is_levelup
+    //   int prev_account_exp, int current_account_exp, byte is_levelup, the inventory slots a level-up gives (ext_manager.pop)
     public void refresh(CPacketParser parser)
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_RESULT, true);
@@ -42,6 +42,7 @@ public class CGameResultUI : MonoBehaviour
         prev_account_exp = (int)parser.pop();
         current_account_exp = (int)parser.pop();
         is_levelup_now = (byte)parser.pop() == 1;
+        CSingleton<CUserManager>.Instance.Owner.Inventory.ext_manager.pop(parser);
         CSingleton<CUserManager>.Instance.Owner.update_account_exp(current_account_exp);
 
         NGUITools.SetActive(ok_button, true);

@@ -174,15 +174,18 @@ public class BattleTests
         CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").set("MARBLE_ACCOUNT_EXP", "290").then(game,
             "tap GAME_RESULT_PRIZE_UI/prize_box/box_02", "wait 2", "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 1", "show",
             "tap LEVELUP_ACCOUNT/common/Button_ok", "show", "tap ACCOUNT_LEVELUP_REWARD/common/Button_ok", "show",
-            "tap ACCOUNT_LEVELUP_DICE_INFO/common/Button_ok", "tap BAND_POSTING_ASK_UI/Button_cancel", "show", game, "show").play();
-        // 290 + 20 for the win: level 3, its 2 stars and 10,000 game money, and the golden dice it opens
+            "tap ACCOUNT_LEVELUP_DICE_INFO/common/Button_ok", "tap BAND_POSTING_ASK_UI/Button_cancel", "show",
+            "tap MAIN_MENU/Button_char", "tap TUTORIAL_GUIDE_CHARACTER/bg_gray", "show", "tap CHARACTER_LIST/Button_back", "wait 1", game, "show").play();
+        // 290 + 20 for the win: level 3, its 2 stars, 10,000 game money and a slot, and the golden dice it opens
         Assert.Contains("num_lv01 \"2\"\n    num_lv02 \"3\"", run.shows[0]);
         Assert.Contains("num_lv01 \"2\"\n    num_lv02_01 \"+1\"\n    num_lv03 \"+0.5%\"\n    num_lv04 \"10,000\"", run.shows[1]);
         Assert.Contains("Label_name \"Golden Dice\"", run.shows[2]);
         Assert.Contains("num_lv \"3\"\n  user_lv_slider slider 0.03", run.shows[3]);
         Assert.Contains("num_gamemoney \"218,000\"\n  num_star \"52\"", run.shows[3]);
+        // and its character slot
+        Assert.Contains("ex_num_slot \"7/21\"", run.shows[4]);
         // the box opened in the first game is there again, with the hint
-        Assert.Contains("box_02\n      box_c [ms_box_closed_rookie]", run.shows[4]);
-        Assert.Contains("  Label_01\n", run.shows[4]);
+        Assert.Contains("box_02\n      box_c [ms_box_closed_rookie]", run.shows[5]);
+        Assert.Contains("  Label_01\n", run.shows[5]);
     }
 }

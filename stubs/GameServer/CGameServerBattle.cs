@@ -252,8 +252,8 @@ public partial class CGameServer
     }
 
     // PRE_GAME_RESULT: byte winner; GAME_RESULT: byte n, n x (byte player, byte rank, long reward),
-    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all;
-    // each account level reached gives its stars and game money (RefLevel).
+    // int prev_account_exp, int current_account_exp, byte is_levelup, the character slots (ext_manager.pop). The winner takes
+    // the entry money of all; each account level reached gives its stars, game money and character slots (RefLevel).
     void finish_battle(CSession session, CBattle battle)
     {
         List<CBattlePlayer> ranking = battle.players.OrderBy(obj => obj.bankrupt).ThenByDescending(obj => assets(battle, obj.alliance)).ToList();
@@ -267,7 +267,7 @@ public partial class CGameServer
         account.exp += is_win ? 20 : 10;
         account.money += reward;
         List<RefLevel> reached = CSingletonMonobehaviour<CGameReferences>.Instance.ref_levels.FindAll(obj => obj.exp > prev_exp && obj.exp <= account.exp);
-        reached.ForEach(obj => { account.star += obj.reward_star; account.money += obj.reward_gamemoney; });
+        reached.ForEach(obj => { account.star += obj.reward_star; account.money += obj.reward_gamemoney; account.inventory_slots[ITEM_CATEGORY.CHARACTER] += obj.reward_inventory; });
         byte is_levelup = (byte)(reached.Count > 0 ? 1 : 0);
 
         List<object> values = new List<object> { PLAY_DATA_TYPE.GAME_RESULT, (byte)ranking.Count };
@@ -275,7 +275,7 @@ public partial class CGameServer
         {
             values.AddRange(new object[] { ranking[i].index, (byte)(i + 1), ranking[i] == battle.players[0] ? reward : 0L });
         }
-        values.AddRange(new object[] { prev_exp, account.exp, is_levelup });
+        values.AddRange(new object[] { prev_exp, account.exp, is_levelup, (byte)1, ITEM_CATEGORY.CHARACTER, account.inventory_slots[ITEM_CATEGORY.CHARACTER] });
         push(session, PROTOCOL.PLAY_DATA, values.ToArray());
         battle.waiting = WAIT.RESULT;
     }
