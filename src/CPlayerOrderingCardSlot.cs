@@ -82,8 +82,9 @@ public class CPlayerOrderingCardSlot : MonoBehaviour
 		switch ( state )
 		{
 		case STATE.START:
+			NGUITools.SetActive( gameObject, true );	// closed or moved in the last battle
 			gameObject.transform.localPosition = initial_position;
-			Transform[] transforms = card_parent.transform.GetComponentsInChildren<Transform>( );
+			Transform[] transforms = card_parent.transform.GetComponentsInChildren<Transform>( true );
 			foreach ( Transform t in transforms )
 			{
 				NGUITools.SetActive( t.gameObject, true );

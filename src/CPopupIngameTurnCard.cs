@@ -32,6 +32,9 @@ public class CPopupIngameTurnCard : MonoBehaviour
         });
 
         enable_slots_collider(true);
+        NGUITools.SetActive(timebar.gameObject, true);   // hidden when the last battle's cards were chosen
+        NGUITools.SetActive(img_bg, true);
+        NGUITools.SetActive(label_01, true);
 
         List<CPlayerOrderingCardSlot> play_cards = new List<CPlayerOrderingCardSlot>();
 

@@ -167,15 +167,16 @@ public class BattleTests
     }
 
     [Fact]
-    public void a_level_reached_in_a_battle_gives_its_rewards_and_the_next_game_offers_every_prize_box_again()
+    public void a_level_reached_in_a_battle_gives_its_rewards_and_the_next_game_offers_every_turn_card_and_prize_box_again()
     {
-        string game = string.Join("\n", "tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#2", "tap " + GRADE, "wait 4", FIRST_CARD, "wait 4",
-            "tap POPUP_INGAME_ROLL/Button_roll", "wait 3", "tap POPUP_BUY_CITY/buy_city/house01/button_base", "wait 10", "tap POPUP_INGAME_RESULT/Button_ok");
-        CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").set("MARBLE_ACCOUNT_EXP", "290").then(game,
+        string start = string.Join("\n", "tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#2", "tap " + GRADE, "wait 4");
+        string game = string.Join("\n", FIRST_CARD, "wait 4", "tap POPUP_INGAME_ROLL/Button_roll", "wait 3",
+            "tap POPUP_BUY_CITY/buy_city/house01/button_base", "wait 10", "tap POPUP_INGAME_RESULT/Button_ok");
+        CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").set("MARBLE_ACCOUNT_EXP", "290").then(start, game,
             "tap GAME_RESULT_PRIZE_UI/prize_box/box_02", "wait 2", "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 1", "show",
             "tap LEVELUP_ACCOUNT/common/Button_ok", "show", "tap ACCOUNT_LEVELUP_REWARD/common/Button_ok", "show",
             "tap ACCOUNT_LEVELUP_DICE_INFO/common/Button_ok", "tap BAND_POSTING_ASK_UI/Button_cancel", "show",
-            "tap MAIN_MENU/Button_char", "tap TUTORIAL_GUIDE_CHARACTER/bg_gray", "show", "tap CHARACTER_LIST/Button_back", "wait 1", game, "show").play();
+            "tap MAIN_MENU/Button_char", "tap TUTORIAL_GUIDE_CHARACTER/bg_gray", "show", "tap CHARACTER_LIST/Button_back", "wait 1", start, "show", game, "show").play();
         // 290 + 20 for the win: level 3, its 2 stars, 10,000 game money and a slot, and the golden dice it opens
         Assert.Contains("num_lv01 \"2\"\n    num_lv02 \"3\"", run.shows[0]);
         Assert.Contains("num_lv01 \"2\"\n    num_lv02_01 \"+1\"\n    num_lv03 \"+0.5%\"\n    num_lv04 \"10,000\"", run.shows[1]);
@@ -184,8 +185,12 @@ public class BattleTests
         Assert.Contains("num_gamemoney \"218,000\"\n  num_star \"52\"", run.shows[3]);
         // and its character slot
         Assert.Contains("ex_num_slot \"7/21\"", run.shows[4]);
+        // the card chosen and the one closed in the first game are there again, with the time bar
+        Assert.Contains("t_card_02\n    card\n      bg01 [ms_button_red]", run.shows[5]);
+        Assert.Contains("t_card_03\n    card\n      bg01 [ms_button_red]", run.shows[5]);
+        Assert.Contains("time_slider", run.shows[5]);
         // the box opened in the first game is there again, with the hint
-        Assert.Contains("box_02\n      box_c [ms_box_closed_rookie]", run.shows[5]);
-        Assert.Contains("  Label_01\n", run.shows[5]);
+        Assert.Contains("box_02\n      box_c [ms_box_closed_rookie]", run.shows[6]);
+        Assert.Contains("  Label_01\n", run.shows[6]);
     }
 }
