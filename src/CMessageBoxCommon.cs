@@ -34,5 +34,6 @@ public class CMessageBoxCommon : MonoBehaviour
     void close()
     {
         CUIManager.get_uimanager().set_visible(CUIManager.get_uimanager().find_uistate(gameObject.name), false);
+        CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.SHOP_MAIN), true);   // the shop under a refused purchase's message takes touches again
     }
 }

@@ -42,6 +42,7 @@ public class CMessageBoxOneButton : MonoBehaviour
     void on_ok()
     {
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, false);
+        CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.SHOP_MAIN), true);   // the shop under a refused purchase's message takes touches again
         FuncToucn fn = ok_callback;
         ok_callback = () => { };
         fn();

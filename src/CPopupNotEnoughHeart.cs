@@ -15,5 +15,6 @@ public class CPopupNotEnoughHeart : MonoBehaviour
         private void on_close()
         {
                 CUIManager.get_uimanager().set_visible(UISTATE.POPUP_NOT_ENOUGH_GAME_POINT, false);
+                CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.SHOP_MAIN), true);
         }
 }

@@ -104,11 +104,14 @@ public class ShopTests
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_point_market", "tap " + POINT_ITEMS + "Button_01", "show",
             "tap POPUP_CASH_PURCHASE/inshop_cash_purchase/Button_ok", "show",
             "tap " + POINT_ITEMS + "Button_02", "tap POPUP_CASH_PURCHASE/inshop_cash_purchase/Button_ok",
-            "tap " + POINT_ITEMS + "Button_02", "tap POPUP_CASH_PURCHASE/inshop_cash_purchase/Button_ok", "show").play();
+            "tap " + POINT_ITEMS + "Button_02", "tap POPUP_CASH_PURCHASE/inshop_cash_purchase/Button_ok", "show",
+            "tap POPUP_NOT_ENOUGH_GAME_POINT/default_masage_star/Button_ok", "tap POINT_MARKET_PAGE/Button_home", "wait 1", ENTER, "tap SHOP_MAIN/Button_04", "show").play();
         Assert.Contains("num_heart \"100\"\n    num_cash \"10,000\"", run.shows[0]);
         Assert.Contains("num_gamemoney \"210,000\"", run.shows[1]);
         Assert.DoesNotContain("POPUP_CASH_PURCHASE", run.shows[1]);
         Assert.Contains("num_gamemoney \"270,000\"", run.shows[2]);
         Assert.Contains("POPUP_NOT_ENOUGH_GAME_POINT", run.shows[2]);
+        // the refusal's popup closed, the shop's tabs still open
+        Assert.Contains("SHOP_DICE", run.shows[3]);
     }
 }
