@@ -745,7 +745,7 @@ public class CBattlePlayListener : CMsgListener
                         byte player_index = (byte)parser.pop();
                         long money = (long)parser.pop();
                         long assets = (long)parser.pop();
-                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, 0, money);
+                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, money, assets);
                         play_ui.refresh_player_money(player_index);
                     }
                 }
@@ -947,7 +947,7 @@ public class CBattlePlayListener : CMsgListener
                 break;
             default:
                 goto_main();
-                return;                        
+                break;                        
         }
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_get_social_message_count_req(social_mode);
     }
