@@ -28,7 +28,8 @@ public class CItemShopUI : MonoBehaviour
 
     void on_close()
     {
-        exit();
+        CUIManager.get_uimanager().begin_fade(
+            () => { CItemShopListener.exit_itemshop(); });
     }
 
     void hide_all()

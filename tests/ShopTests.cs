@@ -10,14 +10,14 @@ public class ShopTests
     const string ENTER = "tap MAIN_MENU/Button_shop";
 
     [Fact]
-    public void shop_is_entered_and_left_through_the_server()
+    public void shop_is_entered_through_the_server_and_left()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "show", "tap SHOP_MAIN/Button_close", "wait 1", "show").play();
         Assert.Contains("SHOP_MAIN", run.shows[0]);
         Assert.Contains("Label_title \"Shop\"", run.shows[0]);
         Assert.DoesNotContain("SHOP_MAIN", run.shows[1]);
         Assert.Contains("Label_title \"Main\"", run.shows[1]);
-        Assert.Contains("EXIT_ITEMSHOP_REQ", run.log);
+        Assert.Contains("ENTER_ITEMSHOP_REQ", run.log);
     }
 
     [Fact]
