@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs C1-C7: the item shop and the game-point market, as a new user plays them.
+// Jobs C1-C7 and E10: the item shop, its emoticon list and the game-point market, as a new user plays them.
 public class ShopTests
 {
     const string PACKS = "SHOP_CHARACTER/Panel_scroll_area_item_char/location_grid/panel_item_char/";
@@ -80,6 +80,18 @@ public class ShopTests
         Assert.Contains("num_gamemoney \"195,000\"", run.shows[3]);
         Assert.Contains("img_cost [ms_icon_coin]\n    img_have", run.shows[3]);
         Assert.Equal(2, MainMenuTests.count(run.log, "BUY_ITEM_REQ"));
+    }
+
+    [Fact]
+    public void an_owned_emoticon_of_the_list_shows_its_detail_until_touched()
+    {
+        CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_01",
+            "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "tap SHOP_EMOTICON/Button_01", "show",
+            "tap SHOP_EMOTICON_DETAIL/emoticon/bg01", "show").play();
+        Assert.Contains("Button_01\n    img_emoticon [emo_smile_01]\n    num_price \"5\"\n    img_cost [ms_icon_star]\n    img_have\n  Button_02\n    img_emoticon [emo_angry_01]", run.shows[0]);
+        Assert.Contains("SHOP_EMOTICON_DETAIL\n  emoticon\n    img_emoticon [emo_smile_01]", run.shows[0]);
+        Assert.DoesNotContain("SHOP_EMOTICON_DETAIL", run.shows[1]);
+        Assert.Contains("SHOP_EMOTICON\n", run.shows[1]);
     }
 
     [Fact]
