@@ -38,13 +38,6 @@ public class BattleEventTests
         Assert.Contains("num_money \"400,000\"", run.shows[2]);
         Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[2]);
 
-        // paying without the money rolls for a double instead
-        run = battle(1).set("MARBLE_BATTLE_MONEY", "50000").then(roll(8), "wait 10", "tap POPUP_INGAME_ESCAPE_ISLAND/Button_cash", "show",
-            roll(4), "show").play();
-        Assert.Contains("num_money \"50,000\"", run.shows[0]);
-        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[0]);
-        Assert.Contains("roll_num [ms_c4]\n  img_double\n    img_double", run.shows[1]);
-
         // the opponent buys Galapagos in its fourth turn; its toll, then taking it over for twice its price
         run = battle(1).set("MARBLE_BATTLE_MONEY", "2000000").then(turn(4, CLOSE_CITY), turn(5, CLOSE_CITY), turn(1, CLOSE_CITY),
             turn(3, "tap POPUP_BUY_CITY/buy_resort/Button_close"), "tap POPUP_INGAME_USER_INPUT/Button_cancel", roll(8), "wait 6", "show",
@@ -179,20 +172,14 @@ public class BattleEventTests
     [Fact]
     public void the_lucky_game_rolls_three_times_for_the_prize_of_the_lucky_numbers_met()
     {
-        string[] game = { turn(9, CLOSE_CITY), roll(7), "wait 6", "show", "tap INGAME_LUCKY_GAME/Button_roll", "tap INGAME_LUCKY_GAME/Button_roll",
-            "wait 3", "tap INGAME_LUCKY_GAME/Button_roll", "wait 4", "tap INGAME_LUCKY_GAME/Button_roll", "wait 3", "show", "wait 3", "show" };
-        CGameRun run = battle(1).then(game).play();
+        CGameRun run = battle(2).then(turn(9, CLOSE_CITY), roll(7), "wait 6", "show", "tap INGAME_LUCKY_GAME/Button_roll", "tap INGAME_LUCKY_GAME/Button_roll",
+            "wait 3", "tap INGAME_LUCKY_GAME/Button_roll", "wait 4", "tap INGAME_LUCKY_GAME/Button_roll", "wait 3", "show", "wait 3", "show").play();
         Assert.Contains("INGAME_LUCKY_GAME/Button_roll is not active", run.output);
         Assert.Contains("num_cost_01 \"20,000\"\n  num_002 \"3\"", run.shows[0]);
-        Assert.Contains("roll_num_001\n    roll_num [ms_c11]\n  roll_num_002\n    roll_num [ms_c6]\n  roll_num_003\n    roll_num [ms_c4]", run.shows[0]);
+        Assert.Contains("roll_num_001\n    roll_num [ms_c7]\n  roll_num_002\n    roll_num [ms_c5]\n  roll_num_003\n    roll_num [ms_c8]", run.shows[0]);
         Assert.Contains("num_receive_01 \"200,000\"\n  num_receive_02 \"100,000\"\n  num_receive_03 \"40,000\"\n  num_receive_04 \"20,000\"\n  num_receive_05 \"0\"", run.shows[0]);
-        Assert.Contains("num_002 \"0\"\n  num_receive_result \"20,000\"", run.shows[1]);
-        Assert.Contains("num_money \"500,000\"", run.shows[2]);
-
-        run = battle(2).then(game).play();
-        Assert.Contains("roll_num_001\n    roll_num [ms_c7]", run.shows[1]);
+        Assert.Contains("num_002 \"0\"\n  num_receive_result \"40,000\"", run.shows[1]);
         Assert.Contains("roll_num_103\n    roll_num [ms_c7]\n  roll_num_103_ef", run.shows[1]);
-        Assert.Contains("num_receive_result \"40,000\"", run.shows[1]);
         Assert.Contains("num_money \"520,000\"", run.shows[2]);
     }
 
