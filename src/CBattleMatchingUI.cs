@@ -13,6 +13,7 @@ public class CBattleMatchingUI : MonoBehaviour
     private CScrollListMaker scrolllist;
     private UILabel title_ui;
     private UISprite map_img;
+    private RefBattleGrade waiting_grade;
 
     public CBattleMatchingCardPanelUI card_panel { get; private set; }
 
@@ -34,14 +35,41 @@ public class CBattleMatchingUI : MonoBehaviour
     }
 
     // ENTER_MULTIPLAYMODE_ACK (ERROR_CODE 다음): byte grade_id, BATTLE_PEOPLE_TYPE(byte)
+    // The waiting room listens with the game mode's listener: ENTER_MULTIPLAY_BATTLEROOM once matched, EXIT_WAITINGROOM_ACK on leaving.
     public void enter_waitingroom_ui(CPacketParser parser, GAMEMODE mode)
     {
         byte grade_id = (byte)parser.pop();
         BATTLE_PEOPLE_TYPE people_type = (BATTLE_PEOPLE_TYPE)(byte)parser.pop();
 
-        set_room_default_info(RefBattleGrade.find_battlegrade_by_grade_id(grade_id), people_type);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
+            .GetComponent<CGameModeEntranceUI>().listener);
+        waiting_grade = RefBattleGrade.find_battlegrade_by_grade_id(grade_id);
+        set_room_default_info(waiting_grade, people_type);
         NGUITools.SetActive(card_panel.gameObject, true);
         card_panel.refresh_waiting();
+    }
+
+    // the back key: the player stops waiting for a match (not once loading a room)
+    void on_backbutton()
+    {
+        if (!CGameUtility.find_in(card_panel.gameObject, "waiting_01").activeInHierarchy)
+        {
+            return;
+        }
+        CSingletonMonobehaviour<CBattlePlaydataSender>.Instance.exit_waitingroom_req(EXIT_WAITING_ROOM_TYPE.CANCEL);
+    }
+
+    // EXIT_WAITINGROOM_ACK pops nothing: back to the grade's mode screen, or to the main menu from a friend battle (no channel)
+    public static void on_exit_waitingroom_ack(DataType data)
+    {
+        RefBattleGrade grade = CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>().waiting_grade;
+        RefBattleChannel channel = CSingletonMonobehaviour<CGameReferences>.Instance.ref_battlechannels.Find(obj => obj.channel_idx == grade.channel_id);
+        if (channel == null)
+        {
+            CUIManager.get_uimanager().goto_main();
+            return;
+        }
+        CUIManager.get_uimanager().begin_fade(() => { CGameModeSelectUI.show(channel); });
     }
 
     public void start_singleplay_loading(DataType data)

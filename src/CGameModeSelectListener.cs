@@ -17,6 +17,7 @@ public class CGameModeSelectListener : CMsgListener
         register_function(PROTOCOL.ENTER_MYROOM_ACK, CMainMenuListener.on_enter_myroom_ack);    
         register_function(PROTOCOL.ENTER_SINGLEPLAY_BATTLEROOM, on_enter_singleplay_battleroom);
         register_function(PROTOCOL.ENTER_MULTIPLAY_BATTLEROOM, CPlayerSelectListener.on_enter_multiplay_battleroom);
+        register_function(PROTOCOL.EXIT_WAITINGROOM_ACK, CBattleMatchingUI.on_exit_waitingroom_ack);
         register_function(PROTOCOL.UPDATE_ACCOUNT_DATA, CMainMenuListener.on_update_account_data);
         register_function(PROTOCOL.OUTSIDE_SYSTEM_MESSAGE, CMainMenuListener.on_recv_outside_system_message);
         register_function(PROTOCOL.SOCIAL_BEHAVIOUR_ACK, CMainMenuListener.on_social_behaviour_ack);

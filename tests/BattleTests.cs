@@ -48,16 +48,21 @@ public class BattleTests
     }
 
     [Fact]
-    public void multiplay_waits_for_a_match_then_loads_the_room_with_the_opponent()
+    public void multiplay_waits_for_a_match_or_the_back_key_leaves_for_the_mode_screen_then_loads_the_room_with_the_opponent()
     {
+        // the back key leaves the waiting room before the match, for the mode screen, and the grade is entered again
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#2", "tap " + GRADE, "show",
-            "wait 2", "show").play();
+            "key Escape", "show", "tap " + GRADE, "wait 2", "show").play();
         Assert.Contains("img_search [ms_txt_search_user]", run.shows[0]);
         Assert.Contains("Label_time \"00:0", run.shows[0]);
         Assert.DoesNotContain("Rival 1", run.shows[0]);
-        Assert.Contains("char1_user_nickname \"Rival 1\"", run.shows[1]);
-        Assert.Contains("BATTLE_PLAY_ROOM", run.shows[1]);
-        Assert.Contains("POPUP_INGAME_TURN_CARD", run.shows[1]);
+        Assert.Contains("[server] EXIT_WAITINGROOM_REQ from tester1", run.log);
+        Assert.Contains("POPUP_GAME_MODE_SELECT", run.shows[1]);
+        Assert.Contains("Label_title \"Rookie Channel\"", run.shows[1]);
+        Assert.DoesNotContain("BATTLE_LOADING", run.shows[1]);
+        Assert.Contains("char1_user_nickname \"Rival 1\"", run.shows[2]);
+        Assert.Contains("BATTLE_PLAY_ROOM", run.shows[2]);
+        Assert.Contains("POPUP_INGAME_TURN_CARD", run.shows[2]);
     }
 
     [Fact]

@@ -50,7 +50,7 @@ public class SocialTests
     public void a_rejected_challenge_leaves_the_box_and_an_accepted_one_enters_the_friend_battle_room()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_friend_battle", "show",
-            "tap " + CHALLENGE + "/Button_reject", "show", "tap " + CHALLENGE + "/Button_accept", "show").play();
+            "tap " + CHALLENGE + "/Button_reject", "show", "tap " + CHALLENGE + "/Button_accept", "show", "wait 2", "show").play();
         Assert.Contains("Mina challenges you!", run.shows[0]);
         Assert.Contains("num_vs \"2/20\"", run.shows[0]);
         Assert.DoesNotContain("Mina", run.shows[1]);
@@ -59,6 +59,9 @@ public class SocialTests
         Assert.Contains("BATTLE_LOADING", run.shows[2]);
         Assert.Contains("img_search [ms_txt_search_friend]", run.shows[2]);
         Assert.DoesNotContain("MAIN_MENU", run.shows[2]);
+        // the room of the game with the friend who sent the challenge
+        Assert.Contains("char1_user_nickname \"Joon\"", run.shows[3]);
+        Assert.Contains("BATTLE_PLAY_ROOM", run.shows[3]);
     }
 
     [Fact]
@@ -91,12 +94,14 @@ public class SocialTests
     {
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_rank", "tap SOCIAL_RANK_PAGE/Button_total",
             "tap " + FRIEND_ROW + "/Button_vs", "show", "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "tap SOCIAL_RANK_PAGE/Button_weekly",
-            "tap " + FRIEND_ROW + "/Button_vs", "show").play();
+            "tap " + FRIEND_ROW + "/Button_vs", "show", "wait 2", "show").play();
         Assert.Contains("Label_text \"Your friend is playing a game now.\"", run.shows[0]);
         Assert.Contains("SOCIAL_RANK_PAGE", run.shows[0]);
         Assert.Contains("BATTLE_LOADING", run.shows[1]);
         Assert.Contains("img_search [ms_txt_search_friend]", run.shows[1]);
         Assert.DoesNotContain("SOCIAL_RANK_PAGE", run.shows[1]);
+        Assert.Contains("char1_user_nickname \"Mina\"", run.shows[2]);
+        Assert.Contains("BATTLE_PLAY_ROOM", run.shows[2]);
     }
 
     [Fact]

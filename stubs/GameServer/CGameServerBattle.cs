@@ -25,6 +25,7 @@ public partial class CGameServer
     {
         handlers[PROTOCOL.ENTER_STAGEMODE_REQ] = on_enter_stagemode_req;
         handlers[PROTOCOL.ENTER_MULTIPLAYMODE_REQ] = on_enter_multiplaymode_req;
+        handlers[PROTOCOL.EXIT_WAITINGROOM_REQ] = on_exit_waitingroom_req;
         handlers[PROTOCOL.PLAY_DATA] = on_play_data;
         handlers[PROTOCOL.KEEP_ALIVE] = on_keep_alive;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_OPEN_REQ] = on_game_result_prize_open_req;
@@ -67,6 +68,7 @@ public partial class CGameServer
         public RefBattleGrade grade;
         public ROOM_MODE mode;
         public BATTLE_STYLE style;
+        public BATTLE_PEOPLE_TYPE people_type;  // FRIEND: a friend battle
         public List<CBattlePlayer> players = new List<CBattlePlayer>();
         public long[] money;                   // by alliance: teammates share their money
         public Dictionary<short, CBattleCity> cities = new Dictionary<short, CBattleCity>();
@@ -135,6 +137,13 @@ public partial class CGameServer
         later(battle, MATCHING_TIME, () => push(session, PROTOCOL.ENTER_MULTIPLAY_BATTLEROOM, room_values(battle).ToArray()));
     }
 
+    // pops: EXIT_WAITING_ROOM_TYPE byte; the waiting player leaves before the match: the battle is dropped. The ACK carries nothing.
+    void on_exit_waitingroom_req(CSession session, CPacketParser request)
+    {
+        battles.Remove(session);
+        send(session, PROTOCOL.EXIT_WAITINGROOM_ACK);
+    }
+
     // As CMainMenuListener.on_update_account_data reads it: the hearts and money the entry took.
     void push_account_data(CSession session)
     {
@@ -191,7 +200,7 @@ public partial class CGameServer
     // As CBattleLoadingUI.loading_async reads it.
     List<object> room_values(CBattle battle)
     {
-        List<object> values = new List<object> { battle.mode, battle.style, battle.grade.id, BATTLE_PEOPLE_TYPE.COMMON_USER, (byte)battle.players.Count };
+        List<object> values = new List<object> { battle.mode, battle.style, battle.grade.id, battle.people_type, (byte)battle.players.Count };
         foreach (CBattlePlayer player in battle.players)
         {
             CAccount.CServerCharacter character = player.account != null

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MarbleGameServer.ReferenceData;
+using BATTLE_STYLE = MarbleGameServer.Enums.SELECTABLES.BATTLE_STYLE;
+using ROOM_MODE = MarbleGameServer.Enums.SELECTABLES.ROOM_MODE;
 
 public partial class CGameServer
 {
@@ -49,7 +51,7 @@ public partial class CGameServer
         if (type == CONTACT_MAIL_SUB_TYPE.CONTACT_SINGLE && mail != null && mail.sender_type == MAIL_SENDER_TYPE.FRIEND_FOR_BATTLE)
         {
             account.mails.Remove(mail);
-            enter_friend_battle(session);
+            enter_friend_battle(session, mail.user_name);
             return;
         }
         CAccount.CServerJewel stuff = null;
@@ -116,11 +118,16 @@ public partial class CGameServer
         send(session, PROTOCOL.CONTACT_MAIL_ACK, values.ToArray());
     }
 
-    // The friend battle's waiting room, on the grade of the friends' channel (CGameModeSelectListener.enter_multiplaymode_ack).
-    void enter_friend_battle(CSession session)
+    // The friend battle's waiting room, on the grade of the friends' channel (CGameModeSelectListener.enter_multiplaymode_ack),
+    // then the room of a multiplay game with the friend, as matching does.
+    void enter_friend_battle(CSession session, string friend_name)
     {
         RefBattleGrade grade = CSingletonMonobehaviour<CGameReferences>.Instance.ref_battlegrade.Find(obj => obj.code == GRADE_CODE.FRIEND);
         send(session, PROTOCOL.ENTER_MULTIPLAYMODE_ACK, ERROR_CODE.SUCCESS, grade.id, BATTLE_PEOPLE_TYPE.FRIEND);
+        CBattle battle = new_battle(session, grade, ROOM_MODE.MULTIPLAY_MODE, BATTLE_STYLE.INDIVIDUAL);
+        battle.people_type = BATTLE_PEOPLE_TYPE.FRIEND;
+        battle.players[1].nickname = friend_name;
+        later(battle, MATCHING_TIME, () => push(session, PROTOCOL.ENTER_MULTIPLAY_BATTLEROOM, room_values(battle).ToArray()));
     }
 
     // pops: byte SOCIAL_BEHAVIOUR_TYPE, then as COutsidePacketSender pushes it; answers as CMainMenuListener.on_social_behaviour_ack reads it
@@ -159,11 +166,12 @@ public partial class CGameServer
                 // pops: byte REQUEST_FRIEND_BATTLE_SUBTYPE, string user_id, string nickname; a friend in a game cannot come
                 request.pop();
                 string friend_id = (string)request.pop();
+                string friend_name = (string)request.pop();
                 bool playing = account.friends.Exists(obj => obj.user_id == friend_id && obj.playing);
                 send(session, PROTOCOL.SOCIAL_BEHAVIOUR_ACK, type, playing ? ERROR_CODE.ERROR_FRIENDBATTLE_ALREADY_PLAYING : ERROR_CODE.SUCCESS);
                 if (!playing)
                 {
-                    enter_friend_battle(session);
+                    enter_friend_battle(session, friend_name);
                 }
                 break;
         }
