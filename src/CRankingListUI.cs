@@ -69,7 +69,7 @@ public class CRankingListUI : MonoBehaviour
 	private void refresh_on_scroll<T>(List<CRankingSlotData> paged_list, CRankingSlotData rank_me, bool include_owner) where T : CScrollItemSlot {
 		CSalesDeskMaker.make_social_ranking<T>(paged_list, this.list_common.scrolllist, USER_COUNT_OF_PAGE, include_owner);
 
-    	if(this.rank_slot_me != null && rank_me != null) {
+    	if(this.rank_slot_me != null) {
         	this.rank_slot_me.refresh(rank_me);
         }
 	}

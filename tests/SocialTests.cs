@@ -156,6 +156,18 @@ public class SocialTests
     }
 
     [Fact]
+    public void a_won_game_counts_to_the_owners_weekly_and_best_gain_and_to_the_nations_total()
+    {
+        CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").then(game("box_02")).then("tap BAND_POSTING_ASK_UI/Button_cancel",
+            "tap MAIN_MENU/Button_rank", "show", "tap SOCIAL_RANK_PAGE/Button_weekly", "show", "tap SOCIAL_RANK_PAGE/Button_total", "show").play();
+        Assert.Contains("Label_nation \"Korea\"\n            num_gamemoney \"196,000\"", run.shows[0]);
+        Assert.Contains("Label_gain_num \"10000\"", run.shows[0]);
+        Assert.Contains("num_gamemoney \"10000\"", row(run.shows[1], "tester1_nick"));
+        Assert.Contains("button_world_me\n    num_grade \"13\"\n    num_gamemoney \"10000\"", run.shows[1]);
+        Assert.Contains("num_gamemoney \"10000\"", row(run.shows[2], "tester1_nick"));
+    }
+
+    [Fact]
     public void after_a_game_the_owner_posts_it_to_a_band_and_the_next_game_in_the_cool_time_asks_nothing()
     {
         // the prize page keeps the box opened in the first game: the second opens another

@@ -261,8 +261,8 @@ public partial class CGameServer
     }
 
     // PRE_GAME_RESULT: byte winner; GAME_RESULT: byte n, n x (byte player, byte rank, long reward),
-    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all;
-    // each account level reached gives its stars and game money (RefLevel).
+    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all, which counts
+    // to the account's gain of the week and its best; each account level reached gives its stars and game money (RefLevel).
     void finish_battle(CSession session, CBattle battle)
     {
         List<CBattlePlayer> ranking = battle.players.OrderBy(obj => obj.bankrupt).ThenByDescending(obj => assets(battle, obj.alliance)).ToList();
@@ -275,6 +275,8 @@ public partial class CGameServer
         int prev_exp = account.exp;
         account.exp += is_win ? 20 : 10;
         account.money += reward;
+        account.weekly_gain += reward;
+        account.best_gain = Math.Max(account.best_gain, reward);
         List<RefLevel> reached = CSingletonMonobehaviour<CGameReferences>.Instance.ref_levels.FindAll(obj => obj.exp > prev_exp && obj.exp <= account.exp);
         reached.ForEach(obj => { account.star += obj.reward_star; account.money += obj.reward_gamemoney; });
         byte is_levelup = (byte)(reached.Count > 0 ? 1 : 0);
