@@ -795,6 +795,7 @@ public class CBattlePlayListener : CMsgListener
                     CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_ESCAPE_ISLAND)
                         .GetComponent<CPopupIngameEscapeIsland>()
                         .refresh(price);
+                    play_ui.run_decision_timeout(UISTATE.POPUP_INGAME_ESCAPE_ISLAND, PLAY_DATA_TYPE.ALLOWED_ESCAPEDICE);
                 }
                 break;
             case PLAY_DATA_TYPE.JUST_NOTICE:
@@ -865,6 +866,7 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.WANTTO_CHARGE_ISLAND:
                 {
                     CPopupIngameChargeIsland.show_charge_island_popup(parser);
+                    play_ui.run_decision_timeout(UISTATE.CHARGE_ISLAND, PLAY_DATA_TYPE.UPDATE_TURN_INFO, "run_autoselect");
                 }
                 break;
             case PLAY_DATA_TYPE.ISLAND_OWNER_CHANGED:

@@ -213,14 +213,15 @@ public class CBattlePlayUI : MonoBehaviour
     }
 
     // 팝업(state)이 아직 열려 있을 때 시간이 다 되면 그 팝업의 autoselect 가 답한다.
-    public void run_decision_timeout(UISTATE state, PLAY_DATA_TYPE answered_by)
+    // autoselect: the popup's method that answers (the island take-over's is run_autoselect)
+    public void run_decision_timeout(UISTATE state, PLAY_DATA_TYPE answered_by, string autoselect = "autoselect")
     {
         TimeoutRunner.run(DECISION_TIME, answered_by, () =>
         {
             GameObject popup = CUIManager.get_uimanager().get_object(state);
             if (popup.activeSelf)
             {
-                popup.SendMessage("autoselect");
+                popup.SendMessage(autoselect);
             }
         });
     }

@@ -226,4 +226,24 @@ public class BattleEventTests
         Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[3]);
         Assert.Contains("[server] KEEP_ALIVE from tester1", run.log);
     }
+
+    [Fact]
+    public void island_decisions_left_unanswered_answer_themselves_when_the_decision_time_is_up()
+    {
+        // the desert island: a roll for a double
+        CGameRun run = battle(1).then(roll(8), "wait 10", "show", "wait 10", "show").play();
+        Assert.Contains("POPUP_INGAME_ESCAPE_ISLAND", run.shows[0]);
+        Assert.DoesNotContain("POPUP_INGAME_ESCAPE_ISLAND", run.shows[1]);
+        Assert.Contains("[server] PLAY_DATA CHOICE_ESCAPE_ISLAND_RESULT", run.log);
+        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[1]);
+
+        // a rival's island: not taken over, and the next turn comes
+        run = battle(1).set("MARBLE_BATTLE_MONEY", "2000000").then(turn(4, CLOSE_CITY), turn(5, CLOSE_CITY), turn(1, CLOSE_CITY),
+            turn(3, "tap POPUP_BUY_CITY/buy_resort/Button_close"), "tap POPUP_INGAME_USER_INPUT/Button_cancel", roll(8), "wait 6", "show", "wait 10", "show").play();
+        Assert.Contains("CHARGE_ISLAND", run.shows[0]);
+        Assert.DoesNotContain("CHARGE_ISLAND", run.shows[1]);
+        Assert.Contains("num_money \"1,700,000\"", run.shows[1]);
+        Assert.Contains("num_turn \"6\"", run.shows[1]);
+        Assert.DoesNotContain("owner changed to 0", run.log);
+    }
 }
