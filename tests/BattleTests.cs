@@ -106,6 +106,11 @@ public class BattleTests
         Assert.Contains("text_message \"Not enough money!\"", run.shows[0]);
         Assert.Contains("num_money \"100,000\"", run.shows[0]);
         Assert.DoesNotContain("POPUP_BUY_CITY", run.shows[0]);
+
+        // short of a city's first building: the owner hears it, not of the opponent's (at Cairo before)
+        run = single_play("tester1").set("MARBLE_BATTLE_MONEY", "10000").then(cheat_roll(4), "wait 3", "show").play();
+        Assert.Contains("text_message \"Not enough money!\"", run.shows[0]);
+        Assert.Equal(1, run.log.Split("recv playdata NOT_ENOUGH_MONEY_TO_BUY_CITY").Length - 1);
     }
 
     [Fact]

@@ -333,7 +333,7 @@ public partial class CGameServer
 
     // An empty city, or the player's own with room to build: ARRIVED_EMPTY_CITY or BUILD_MORE_OBJECTS: byte player,
     // short block, byte impulse buying, float stat discount, float action card discount, byte n, n x (byte built,
-    // long buy cost, long toll). A player who can't pay the next building hears NOT_ENOUGH_MONEY_TO_BUY_CITY.
+    // long buy cost, long toll). A player whose client decides and can't pay the next building hears NOT_ENOUGH_MONEY_TO_BUY_CITY.
     // Opponents build as much as they can pay.
     void offer_city(CSession session, CBattle battle, CBattlePlayer player, RefBlock block)
     {
@@ -349,7 +349,10 @@ public partial class CGameServer
         }
         if (battle.money[player.alliance] < block.get_buycost(battle.grade.id, (byte)next))
         {
-            push_play(session, PLAY_DATA_TYPE.NOT_ENOUGH_MONEY_TO_BUY_CITY);
+            if (!played_by_server(player))
+            {
+                push_play(session, PLAY_DATA_TYPE.NOT_ENOUGH_MONEY_TO_BUY_CITY);
+            }
             end_turn(session, battle);
             return;
         }
