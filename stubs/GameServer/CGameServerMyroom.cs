@@ -208,7 +208,7 @@ public partial class CGameServer
             account.star -= price;
         }
         CAccount.CServerDice dice = account.add_dice(refitem.id);
-        send(session, PROTOCOL.BUY_ITEM_ACK, ERROR_CODE.SUCCESS, ITEM_CATEGORY.DICE, currency, price, account.star, account.money, 0L,
+        send(session, PROTOCOL.BUY_ITEM_ACK, ERROR_CODE.SUCCESS, ITEM_CATEGORY.DICE, currency, price, account.star, account.money, account.game_point,
             1, dice.idx, 1, refitem.id, System.TimeSpan.MinValue.Ticks, (short)dice.slots.Length);
     }
 
