@@ -246,4 +246,33 @@ public class BattleEventTests
         Assert.Contains("num_turn \"6\"", run.shows[1]);
         Assert.DoesNotContain("owner changed to 0", run.log);
     }
+
+    // The single play battle with the character of the card at slot n of my room active (2: Tom, 4: Luna).
+    static CGameRun battle_with_character(int slot)
+    {
+        return new CGameRun().login("tester1").then("tap MAIN_MENU/Button_char", "tap TUTORIAL_GUIDE_CHARACTER/bg_gray", "tap CHARACTER_LIST/char_slot_0" + slot,
+            "tap CHARACTER_LIST/Button_back", "tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#1", "tap " + GRADE, "wait 4", "tap POPUP_INGAME_TURN_CARD/t_card_02", "wait 8");
+    }
+
+    [Fact]
+    public void a_ready_toll_hike_doubles_a_chosen_citys_toll_and_a_typhoon_pulls_the_rival_to_the_chosen_block()
+    {
+        // Tom buys Beijing's land (30,000), where the opponent comes in its sixth turn, and hikes its toll in his fifth
+        CGameRun run = battle_with_character(2).then(turn(1, CLOSE_CITY), turn(1, "tap POPUP_BUY_CITY/buy_city/house01/button_base"),
+            turn(3, "tap POPUP_BUY_ISLAND/Button_cancel"), turn(1, CLOSE_CITY), "show", "tap POPUP_INGAME_USER_INPUT/Button_ok", "wait 2", "show",
+            "tap worldtour(Clone)/main_02", "tap CHOICE_CITY_FOR_SKILLTOLLCOST/Button_ok", "wait 2", "show", "wait 2", turn(3, CLOSE_CITY), "show").play();
+        Assert.Contains("skill_detail \"Toll Hike\"", run.shows[0]);
+        Assert.Contains("CHOICE_CITY_FOR_SKILLTOLLCOST\n  img_location \"\"", run.shows[1]);
+        Assert.Contains("POPUP_INGAME_SYSTEMUI_INC_TOLLCOST\n  img_location \"Beijing\"", run.shows[2]);
+        // the land's toll of 3,000, twice
+        Assert.Contains("num_money \"476,000\"", run.shows[3]);
+
+        // Luna's Super Typhoon (her grade 3) is ready in her third turn
+        run = battle_with_character(4).then(turn(1, CLOSE_CITY), turn(1, CLOSE_CITY), "show", "tap POPUP_INGAME_USER_INPUT/Button_ok", "wait 2", "show",
+            "tap worldtour(Clone)/main_09", "tap CHOICE_CITY_CHANGE/Button_ok", "wait 8", "show").play();
+        Assert.Contains("skill_detail \"Super Typhoon\"", run.shows[0]);
+        Assert.Contains("CHOICE_CITY_CHANGE\n  img_location \"\"", run.shows[1]);
+        Assert.Contains("recv playdata SKILL_FLYING", run.log);
+        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[2]);
+    }
 }

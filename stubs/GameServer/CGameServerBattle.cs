@@ -55,6 +55,7 @@ public partial class CGameServer
         public byte owner;
         public byte[] built = new byte[4];
         public bool star;
+        public float hike = 1;      // a toll hike skill's ratio
     }
 
     // What a battle waits for: a message of the client, or its own time (an opponent's move).

@@ -17,6 +17,7 @@ public partial class CGameServer
     const int JAIL_TURNS = 3;
     const float CHARGE_RATIO = 2.0f;        // taking over a rival's island costs what it was bought for, times this
     const float STARCITY_RATIO = 2.0f;      // a star city's toll, and what it costs: what the city was bought for
+    const float TOLL_HIKE_RATIO = 2.0f;     // a city's toll after the toll hike skill
     const float TAX_RATE = 0.1f;            // of the assets, at the tax office
     const float AUDIT_RATE = 0.05f;
     const long BONUS_FUND = 50000;
@@ -40,6 +41,7 @@ public partial class CGameServer
         public short dice_skill;                // bought for the battle, used once
         public bool double_next;
         public int cooltime;                    // turns until the active skill is ready
+        public bool stunned;                    // hit by a skill: the next roll is skipped
         public int mission_count;
         public int idle_turns;                  // rolls in a row that came only when their time ran out
         public bool auto_play;
@@ -149,10 +151,10 @@ public partial class CGameServer
         push_play(session, values.ToArray());
     }
 
-    // the toll of a city: its buildings', twice a star city's
+    // the toll of a city: its buildings', twice a star city's, times a toll hike's
     long city_toll(CBattle battle, short block)
     {
-        long toll = built_cost(battle, block, battle.blocks[block].get_tollcost);
+        long toll = (long)(built_cost(battle, block, battle.blocks[block].get_tollcost) * battle.cities[block].hike);
         return battle.cities[block].star ? (long)(toll * STARCITY_RATIO) : toll;
     }
 
@@ -287,7 +289,8 @@ public partial class CGameServer
     }
 
     // Before the roll: autoplay ends for a player whose client is there, the mission of the round, the skill cools down;
-    // then the desert island, the world tour, a ready skill or the double dice card may take the turn.
+    // a player stunned by a skill skips the turn; then the desert island, the world tour, a ready skill or the double dice
+    // card may take the turn.
     bool turn_event(CSession session, CBattle battle, CBattlePlayer player)
     {
         if (player.auto_play && Time.time - battle.keepalive_at < KEEP_ALIVE_TIME)
@@ -304,6 +307,12 @@ public partial class CGameServer
         {
             push_play(session, PLAY_DATA_TYPE.UPDATE_SKILLCOOLTIME, (byte)1, player.index, (byte)--player.cooltime);
         }
+        if (player.stunned)
+        {
+            player.stunned = false;
+            end_turn(session, battle);
+            return true;
+        }
         if (player.jail_turns > 0)
         {
             escape(session, battle, player);
@@ -318,9 +327,8 @@ public partial class CGameServer
         {
             return false;
         }
-        if (player.cooltime == 0 && skill_of(player).type == SKILL_TYPE.MOVE_RANGE)
+        if (player.cooltime == 0 && offer_skill(session, battle, player))
         {
-            offer_skill(session, battle, player);
             return true;
         }
         if (player.actioncards.Contains(DOUBLE_DICE))
@@ -743,20 +751,20 @@ public partial class CGameServer
         end_turn(session, battle);
     }
 
-    // A ready move skill (RefSkill MOVE_RANGE): CHOICE_PLAYER_SKILL: byte player, SKILL_TYPE byte, short skill, byte n,
-    // n x short block in reach. USE_ACTIVE_SKILL_REQ: USE_ACTIVE_SKILL_ACK: int ERROR_CODE, RUN_ACTIVESKILL: byte player,
-    // SKILL_TYPE byte, the cool-down, then CHOICE_CITY FOR_SKILL_MOVE_RANGE: short nearest, short farthest step; the chosen
-    // block is reached with SKILL_MOVING. FINISHED_BEHAVIOUR (not now): the roll as usual.
-    void offer_skill(CSession session, CBattle battle, CBattlePlayer player)
+    // A ready active skill (RefSkill) with something to reach: CHOICE_PLAYER_SKILL: byte player, SKILL_TYPE byte, short skill,
+    // byte n, n x short block it reaches. USE_ACTIVE_SKILL_REQ: USE_ACTIVE_SKILL_ACK: int ERROR_CODE, RUN_ACTIVESKILL: byte player,
+    // SKILL_TYPE byte, the cool-down, then the skill (use_skill). FINISHED_BEHAVIOUR (not now): the roll as usual.
+    bool offer_skill(CSession session, CBattle battle, CBattlePlayer player)
     {
         RefSkill refskill = skill_of(player);
         short reach = (short)(4 + 2 * refskill.level);
-        int count = battle.blocks.Count;
-        List<object> values = new List<object> { PLAY_DATA_TYPE.CHOICE_PLAYER_SKILL, player.index, refskill.type, refskill.id, (byte)reach };
-        for (int step = 1; step <= reach; ++step)
+        List<short> blocks = skill_blocks(battle, player, refskill.type, reach);
+        if (blocks.Count == 0)
         {
-            values.Add((short)((player.position + step) % count));
+            return false;
         }
+        List<object> values = new List<object> { PLAY_DATA_TYPE.CHOICE_PLAYER_SKILL, player.index, refskill.type, refskill.id, (byte)blocks.Count };
+        values.AddRange(blocks.Cast<object>());
         push_play(session, values.ToArray());
         ask(battle, (type, request) =>
         {
@@ -769,13 +777,92 @@ public partial class CGameServer
             push_play(session, PLAY_DATA_TYPE.USE_ACTIVE_SKILL_ACK, ERROR_CODE.SUCCESS);
             push_play(session, PLAY_DATA_TYPE.RUN_ACTIVESKILL, player.index, refskill.type);
             push_play(session, PLAY_DATA_TYPE.UPDATE_SKILLCOOLTIME, (byte)1, player.index, (byte)player.cooltime);
-            push_play(session, PLAY_DATA_TYPE.CHOICE_CITY, CHOICE_CITY_TYPE.FOR_SKILL_MOVE_RANGE, (short)1, reach);
-            ask(battle, (choice, answer) =>
-            {
-                int steps = (chosen_block(answer) - player.position + count) % count;
-                move_player(session, battle, player, (byte)(steps >= 1 && steps <= reach ? steps : 1), PLAY_DATA_TYPE.SKILL_MOVING);
-            }, PLAY_DATA_TYPE.CHOICE_CITY);
+            use_skill(session, battle, player, refskill, reach, blocks);
         }, PLAY_DATA_TYPE.USE_ACTIVE_SKILL_REQ, PLAY_DATA_TYPE.FINISHED_BEHAVIOUR);
+        return true;
+    }
+
+    // What a skill reaches: a move and a typhoon the blocks ahead within its reach (while a rival is left for the typhoon),
+    // a toll hike the player's own cities, an uppercut the blocks of the rivals within its reach; the other types nothing.
+    List<short> skill_blocks(CBattle battle, CBattlePlayer player, SKILL_TYPE type, short reach)
+    {
+        List<short> ahead = Enumerable.Range(1, reach).Select(step => (short)((player.position + step) % battle.blocks.Count)).ToList();
+        switch (type)
+        {
+            case SKILL_TYPE.MOVE_RANGE:
+                return ahead;
+            case SKILL_TYPE.TYPHOON:
+                return rivals(battle, player).Count > 0 ? ahead : new List<short>();
+            case SKILL_TYPE.TOLLCOST:
+                return battle.cities.Where(obj => obj.Value.owner == player.index).Select(obj => obj.Key).ToList();
+            case SKILL_TYPE.UPPERCUT:
+                return rivals(battle, player).Select(obj => obj.position).Where(ahead.Contains).Distinct().ToList();
+        }
+        return new List<short>();
+    }
+
+    List<CBattlePlayer> rivals(CBattle battle, CBattlePlayer player)
+    {
+        return battle.players.FindAll(obj => obj.alliance != player.alliance && !obj.bankrupt);
+    }
+
+    // A move: CHOICE_CITY FOR_SKILL_MOVE_RANGE: short nearest, short farthest step; the chosen block is reached with
+    // SKILL_MOVING. A toll hike: CHOICE_CITY FOR_SKILL_TOLLCOST: short LOAD_TYPE, byte n, n x short city; the chosen city's
+    // SKILL_RESULT: byte player, byte target, short skill, byte 1, short city, its toll raised (ADD_TO_SPECIAL_CITY, and
+    // SHOW_NOTIFY_POPUP: byte 1, the raised toll's notice), then the roll. A typhoon: CHOICE_CITY FOR_SKILL_TYPHOON as the
+    // toll hike's, the rivals pulled to the chosen block; an uppercut knocks the rivals in reach as far ahead (fly).
+    void use_skill(CSession session, CBattle battle, CBattlePlayer player, RefSkill refskill, short reach, List<short> blocks)
+    {
+        int count = battle.blocks.Count;
+        switch (refskill.type)
+        {
+            case SKILL_TYPE.MOVE_RANGE:
+                push_play(session, PLAY_DATA_TYPE.CHOICE_CITY, CHOICE_CITY_TYPE.FOR_SKILL_MOVE_RANGE, (short)1, reach);
+                ask(battle, (choice, answer) =>
+                {
+                    int steps = (chosen_block(answer) - player.position + count) % count;
+                    move_player(session, battle, player, (byte)(steps >= 1 && steps <= reach ? steps : 1), PLAY_DATA_TYPE.SKILL_MOVING);
+                }, PLAY_DATA_TYPE.CHOICE_CITY);
+                return;
+            case SKILL_TYPE.UPPERCUT:
+                fly(session, battle, player, rivals(battle, player).FindAll(obj => blocks.Contains(obj.position)), obj => (short)((obj.position + reach) % count));
+                return;
+        }
+        List<object> values = new List<object> { PLAY_DATA_TYPE.CHOICE_CITY, refskill.type == SKILL_TYPE.TOLLCOST ? CHOICE_CITY_TYPE.FOR_SKILL_TOLLCOST
+            : CHOICE_CITY_TYPE.FOR_SKILL_TYPHOON, (short)LOAD_TYPE.main, (byte)blocks.Count };
+        values.AddRange(blocks.Cast<object>());
+        push_play(session, values.ToArray());
+        ask(battle, (choice, answer) =>
+        {
+            short block = chosen_block(answer);
+            block = blocks.Contains(block) ? block : blocks[0];
+            if (refskill.type == SKILL_TYPE.TYPHOON)
+            {
+                fly(session, battle, player, rivals(battle, player), obj => block);
+                return;
+            }
+            battle.cities[block].hike = TOLL_HIKE_RATIO;
+            push_play(session, PLAY_DATA_TYPE.SKILL_RESULT, player.index, player.index, refskill.id, (byte)1, block);
+            push_play(session, PLAY_DATA_TYPE.ADD_TO_SPECIAL_CITY, block, STATUS_TYPE.SKILL_INCREASE_COST, TOLL_HIKE_RATIO);
+            push_play(session, PLAY_DATA_TYPE.SHOW_NOTIFY_POPUP, (byte)1, block);
+            allow_roll(session, battle, player, PLAY_DATA_TYPE.ALLOWED_ROLL_DICE);
+        }, PLAY_DATA_TYPE.CHOICE_CITY);
+    }
+
+    // SKILL_FLYING: byte player, byte n, n x (byte rival, short block it lands on); the rivals hit leave the desert island
+    // and skip their next roll. The client answers FINISHED_BEHAVIOUR once they have landed: then the roll.
+    void fly(CSession session, CBattle battle, CBattlePlayer player, List<CBattlePlayer> victims, Func<CBattlePlayer, short> landing)
+    {
+        List<object> values = new List<object> { PLAY_DATA_TYPE.SKILL_FLYING, player.index, (byte)victims.Count };
+        foreach (CBattlePlayer victim in victims)
+        {
+            victim.position = landing(victim);
+            victim.jail_turns = 0;
+            victim.stunned = true;
+            values.AddRange(new object[] { victim.index, victim.position });
+        }
+        push_play(session, values.ToArray());
+        ask(battle, (type, request) => allow_roll(session, battle, player, PLAY_DATA_TYPE.ALLOWED_ROLL_DICE), PLAY_DATA_TYPE.FINISHED_BEHAVIOUR);
     }
 
     //--------------------------------------------------------------------------
