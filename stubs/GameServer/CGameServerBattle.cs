@@ -25,6 +25,7 @@ public partial class CGameServer
     {
         handlers[PROTOCOL.ENTER_STAGEMODE_REQ] = on_enter_stagemode_req;
         handlers[PROTOCOL.ENTER_MULTIPLAYMODE_REQ] = on_enter_multiplaymode_req;
+        handlers[PROTOCOL.EXIT_WAITINGROOM_REQ] = on_exit_waitingroom_req;
         handlers[PROTOCOL.PLAY_DATA] = on_play_data;
         handlers[PROTOCOL.KEEP_ALIVE] = on_keep_alive;
         handlers[PROTOCOL.GAME_RESULT_PRIZE_OPEN_REQ] = on_game_result_prize_open_req;
@@ -54,6 +55,7 @@ public partial class CGameServer
         public byte owner;
         public byte[] built = new byte[4];
         public bool star;
+        public float hike = 1;      // a toll hike skill's ratio
     }
 
     // What a battle waits for: a message of the client, or its own time (an opponent's move).
@@ -67,6 +69,7 @@ public partial class CGameServer
         public RefBattleGrade grade;
         public ROOM_MODE mode;
         public BATTLE_STYLE style;
+        public BATTLE_PEOPLE_TYPE people_type;  // FRIEND: a friend battle
         public List<CBattlePlayer> players = new List<CBattlePlayer>();
         public long[] money;                   // by alliance: teammates share their money
         public Dictionary<short, CBattleCity> cities = new Dictionary<short, CBattleCity>();
@@ -135,6 +138,13 @@ public partial class CGameServer
         later(battle, MATCHING_TIME, () => push(session, PROTOCOL.ENTER_MULTIPLAY_BATTLEROOM, room_values(battle).ToArray()));
     }
 
+    // pops: EXIT_WAITING_ROOM_TYPE byte; the waiting player leaves before the match: the battle is dropped. The ACK carries nothing.
+    void on_exit_waitingroom_req(CSession session, CPacketParser request)
+    {
+        battles.Remove(session);
+        send(session, PROTOCOL.EXIT_WAITINGROOM_ACK);
+    }
+
     // As CMainMenuListener.on_update_account_data reads it: the hearts and money the entry took.
     void push_account_data(CSession session)
     {
@@ -191,7 +201,7 @@ public partial class CGameServer
     // As CBattleLoadingUI.loading_async reads it.
     List<object> room_values(CBattle battle)
     {
-        List<object> values = new List<object> { battle.mode, battle.style, battle.grade.id, BATTLE_PEOPLE_TYPE.COMMON_USER, (byte)battle.players.Count };
+        List<object> values = new List<object> { battle.mode, battle.style, battle.grade.id, battle.people_type, (byte)battle.players.Count };
         foreach (CBattlePlayer player in battle.players)
         {
             CAccount.CServerCharacter character = player.account != null
@@ -252,8 +262,8 @@ public partial class CGameServer
     }
 
     // PRE_GAME_RESULT: byte winner; GAME_RESULT: byte n, n x (byte player, byte rank, long reward),
-    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all;
-    // each account level reached gives its stars and game money (RefLevel).
+    // int prev_account_exp, int current_account_exp, byte is_levelup. The winner takes the entry money of all, which counts
+    // to the account's gain of the week and its best; each account level reached gives its stars and game money (RefLevel).
     void finish_battle(CSession session, CBattle battle)
     {
         List<CBattlePlayer> ranking = battle.players.OrderBy(obj => obj.bankrupt).ThenByDescending(obj => assets(battle, obj.alliance)).ToList();
@@ -266,6 +276,8 @@ public partial class CGameServer
         int prev_exp = account.exp;
         account.exp += is_win ? 20 : 10;
         account.money += reward;
+        account.weekly_gain += reward;
+        account.best_gain = Math.Max(account.best_gain, reward);
         List<RefLevel> reached = CSingletonMonobehaviour<CGameReferences>.Instance.ref_levels.FindAll(obj => obj.exp > prev_exp && obj.exp <= account.exp);
         reached.ForEach(obj => { account.star += obj.reward_star; account.money += obj.reward_gamemoney; });
         byte is_levelup = (byte)(reached.Count > 0 ? 1 : 0);
