@@ -41,10 +41,10 @@ public class CCharacterListUI : MonoBehaviour
         show(CCharacterClassUpUI.can_be_stuff);
     }
 
-    // the materials a target can take: every other card
+    // the materials a target can take: every other card but the active one
     public void filter_when_levelup(CCharacter target)
     {
-        show(obj => obj.char_idx != target.char_idx);
+        show(obj => obj.char_idx != target.char_idx && obj.char_idx != CSingleton<CUserManager>.Instance.Owner.get_active_character().char_idx);
     }
 
     void show(Predicate<CCharacter> filter)

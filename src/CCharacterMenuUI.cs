@@ -27,10 +27,14 @@ public class CCharacterMenuUI : MonoBehaviour
         CCharacterClassUpUI.enter(UISTATE.CHARACTER_MIX, CHARACTER_CARD_BEHAVIOUR_TYPE.MIX);
     }
 
-    // while the sell mode is on, a touched card is offered for sale
+    // while the sell mode is on, a touched card is offered for sale; the server learns the active card first
     void on_sell()
     {
         bool selling = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_SELL).activeSelf;
         CUIManager.get_uimanager().set_visible(UISTATE.CHARACTER_SELL, !selling);
+        if (!selling)
+        {
+            CHelper.send_change_active_item(ITEM_CATEGORY.CHARACTER);
+        }
     }
 }

@@ -45,9 +45,11 @@ public class MyroomTests
     public void level_up_to_the_top_level_leaves_the_targets_and_a_high_grade_material_asks_first()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_levelup",
-            "tap CHARACTER_LIST/char_slot_05", "tap CHARACTER_LEVELUP_SELECT/Button_ok", "tap CHARACTER_LIST/char_slot_04",
+            "tap CHARACTER_LIST/char_slot_05", "tap CHARACTER_LEVELUP_SELECT/Button_ok", "tap CHARACTER_LIST/char_slot_03",
             LEVELUP_BUTTON, "show", "tap MESSAGEBOX_TWOBUTTONS/common/Button_ok", "wait 0.5", "show", "wait 1",
             "tap CHARACTER_LEVELUP_RESULT/Button_ok", "show").play();
+        // the active Gina is no material: the two others are
+        Assert.Equal(2, count(run.shows[0], "Label \"Gina\""));
         Assert.Contains("A grade 3 or higher character is among the materials", run.shows[0]);
         Assert.Contains("REACH_MAX_CHARACTER_LEVEL", run.shows[1]);
         Assert.Contains("num_char_lv \"5\"", run.shows[1]);
@@ -57,19 +59,23 @@ public class MyroomTests
     }
 
     [Fact]
-    public void a_sold_card_pays_its_grade_price_and_the_active_card_is_not_sold()
+    public void a_sold_card_pays_its_grade_price_and_the_card_chosen_active_is_not_sold()
     {
-        CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_sell",
-            "tap CHARACTER_LIST/char_slot_04", "show", "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok", "show",
-            "tap MYROOM_CHARINVEN/Button_sell", "tap CHARACTER_LIST/char_slot_01", "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok",
-            "show").play();
+        const string SELL_OK = "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok";
+        CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap CHARACTER_LIST/char_slot_02", "tap MYROOM_CHARINVEN/Button_sell",
+            "tap CHARACTER_LIST/char_slot_04", "show", SELL_OK, "show", "tap MYROOM_CHARINVEN/Button_sell", "tap CHARACTER_LIST/char_slot_02", SELL_OK, "show",
+            "tap CHARACTER_LIST/char_slot_01", SELL_OK, "show").play();
         Assert.Contains("img_char [char_luna]\n        char_card_grd [ms_grade_big_03]", run.shows[0]);
         Assert.Contains("num_cost \"6,000\"", run.shows[0]);
         Assert.Contains("num_gamemoney \"206,000\"", run.shows[1]);
         Assert.Contains("ex_num_slot \"6/20\"", run.shows[1]);
         Assert.DoesNotContain("Label \"Luna\"", run.shows[1]);
+        // Tom, chosen as the active card, stays; Gina, no longer active, sells
         Assert.Contains("ex_num_slot \"6/20\"", run.shows[2]);
         Assert.Contains("num_gamemoney \"206,000\"", run.shows[2]);
+        Assert.Contains("ex_num_slot \"5/20\"", run.shows[3]);
+        Assert.Contains("num_gamemoney \"206,500\"", run.shows[3]);
+        Assert.Equal(2, count(run.shows[3], "Label \"Tom\""));
     }
 
     [Fact]
