@@ -165,18 +165,19 @@ public class MyroomDiceTests
     }
 
     [Fact]
-    public void a_recipe_makes_its_jewel_from_stuff_and_stars_and_missing_stuff_keeps_it_off()
+    public void a_recipe_makes_its_jewel_from_stuff_and_game_money_and_missing_stuff_keeps_it_off()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_WORKSHOP, "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show",
             "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap " + RECIPES + "02", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show",
             "tap " + RECIPES + "03", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show").play();
         Assert.Contains("Label_jewel \"Sapphire of Control\"", run.shows[0]);
-        Assert.Contains("num_star \"45\"", run.shows[0]);
+        Assert.Contains("num_gamemoney \"195,000\"", run.shows[0]);
+        Assert.Contains("num_star \"50\"", run.shows[0]);
         Assert.Contains("Button_jewel_make takes no touch", run.output);
         Assert.Contains("text_01 \"Not enough stuff\"", run.shows[1]);
         Assert.Contains("jewel_04\n          jewel_img\n            jewel_img [jewel_sapphire_01]\n          num_quantity \"2\"", run.shows[1]);
         Assert.Contains("Label_jewel \"Sapphire of Tolls\"", run.shows[2]);
-        Assert.Contains("num_star \"33\"", run.shows[2]);
+        Assert.Contains("num_gamemoney \"183,000\"", run.shows[2]);
     }
 
     [Fact]

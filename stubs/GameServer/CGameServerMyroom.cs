@@ -345,7 +345,7 @@ public partial class CGameServer
         stacks.ForEach(obj => values.AddRange(new object[] { obj.idx, (int)obj.quantity, obj.refidx }));
     }
 
-    // short recipe idx: its stuffs and stars, as CHelper.validate_recipe checks them, make its jewel; byte
+    // short recipe idx: its stuffs and game money, as CJewelRecipeSlotUI checks them, make its jewel; byte
     // MAKE_JEWEL_SUB_TYPE, int ERROR_CODE, then on SUCCESS as CItemShopListener.on_make_jewel_ack reads it
     static void cook_jewel(CAccount account, short recipe_idx, List<object> values)
     {
@@ -353,7 +353,7 @@ public partial class CGameServer
         List<CAccount.CServerJewel> stuffs = recipe == null ? null : recipe.ref_stuffs.ConvertAll(obj => find_inventory_jewel(account, obj.idx));
         long cost = recipe == null ? 0 : RefVipData.calc_vip_apply_cost(account.vip_point, recipe.cost, RefVipData.VIP_BENEFIT_CODE.DISCOUNT_JEWEL_RECIPE);
         ERROR_CODE result = recipe == null ? ERROR_CODE.JEWEL_ERR_CANNOT_FIND_RECIPE
-            : account.star < cost ? ERROR_CODE.NOT_ENOUGH_STAR
+            : account.money < cost ? ERROR_CODE.NOT_ENOUGH_MONEY
             : stuffs.Contains(null) ? ERROR_CODE.JEWEL_ERR_NOT_ENOUGH_STUFF
             : stuffs.Where((obj, i) => obj.quantity < recipe.stuff_quantity[i]).Any() ? ERROR_CODE.JEWEL_ERR_NOT_ENOUGH_STUFF_QUANTITY
             : ERROR_CODE.SUCCESS;
@@ -362,14 +362,14 @@ public partial class CGameServer
         {
             return;
         }
-        account.star -= cost;
+        account.money -= cost;
         for (int i = 0; i < stuffs.Count; ++i)
         {
             stuffs[i].quantity -= recipe.stuff_quantity[i];
         }
         account.jewels.RemoveAll(obj => obj.quantity <= 0);
         CAccount.CServerJewel made = add_to_inventory(account, recipe.refjewel.idx, 1);
-        values.AddRange(new object[] { CURRENCY_TYPE.STAR, account.star, (byte)1 });
+        values.AddRange(new object[] { CURRENCY_TYPE.GAME_MONEY, account.money, (byte)1 });
         CAccount.write_jewel(made, values);
         values.Add((byte)1);
         CAccount.write_jewel(made, values);
