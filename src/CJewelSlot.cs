@@ -43,7 +43,8 @@ public class CJewelSlot
         this.modify_state = CDiceJewelSlotUI.SLOT_MODIFY_STATE.DB_SLOT;
     }
 
-    // Copies src into target slot by slot; false when the slot counts differ.
+    // Copies src into target slot by slot; false when the slot counts differ. A slot whose jewel stays keeps
+    // its state: the client slots are saved once copied to the dice, whose slots stay unsaved until the server has them.
     public static bool overwrite_all(List<CJewelSlot> src, List<CJewelSlot> target)
     {
         if (src.Count != target.Count)
@@ -52,9 +53,12 @@ public class CJewelSlot
         }
         for (int i = 0; i < src.Count; ++i)
         {
+            if (target[i].jewel_idx != src[i].jewel_idx)
+            {
+                target[i].modify_state = src[i].modify_state;
+            }
             target[i].slot_number = src[i].slot_number;
             target[i].jewel_idx = src[i].jewel_idx;
-            target[i].modify_state = src[i].modify_state;
         }
         return true;
     }

@@ -111,6 +111,9 @@ public class CJewelsInDiceUI : MonoBehaviour
         if (!selected_dice.overwrite_slots(client_jewel_slots)) {
             Debug.LogError("Failed to update db slot. Each slot count is different.");
         }
+        client_jewel_slots.ForEach(obj => {
+            obj.save();
+        });
         refresh_jewel_slots(selected_dice.jewel_slots);
     }
 
