@@ -42,14 +42,16 @@ public class CJewelEquipUI : MonoBehaviour
         NGUITools.SetActive(remove_button, dice_idx != 0);
     }
 
-    // a jewel put into a slot leaves the inventory (until the slots are saved, restore_not_saved_jewel_slots brings it back)
+    // one jewel of the stack goes into an empty slot and leaves the inventory (until the slots are saved,
+    // restore_not_saved_jewel_slots brings it back)
     void on_equip()
     {
         CMyroomDiceUI dice_ui = CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>();
+        bool has_empty_slot = dice_ui.jewels_ui.client_jewel_slots.Exists(obj => obj.get_state() == CJewelSlot.JEWEL_SLOT_STATE.EMPTY);
         dice_ui.jewels_ui.equip(jewel);
-        if (dice_ui.jewels_ui.client_jewel_slots.Exists(obj => obj.jewel_idx == jewel.jewel_idx))
+        if (has_empty_slot)
         {
-            CSingleton<CUserManager>.Instance.Owner.jewel_inventory.remove(jewel.jewel_idx);
+            CSingleton<CUserManager>.Instance.Owner.take_one_from_inventory(jewel);
             dice_ui.refresh_user_jewels();
         }
         hide();

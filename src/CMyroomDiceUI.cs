@@ -172,7 +172,7 @@ public class CMyroomDiceUI : MonoBehaviour
         if (slot.modify_state == CDiceJewelSlotUI.SLOT_MODIFY_STATE.CLIENT_SLOT_BEFORE_SAVE)
         {
             jewels_ui.takeoff(slot_number, jewel_idx);
-            CSingleton<CUserManager>.Instance.Owner.add_jewel_to_inventory(CSingleton<CUserManager>.Instance.Owner.find_jewel(jewel_idx));
+            CSingleton<CUserManager>.Instance.Owner.put_one_into_inventory(CSingleton<CUserManager>.Instance.Owner.find_jewel(jewel_idx));
             refresh_user_jewels();
         }
         else

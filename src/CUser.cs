@@ -35,7 +35,7 @@ public class CUser
     List<CCharacter> characters = new List<CCharacter>();
     List<CUserDice> dices = new List<CUserDice>();
     List<CCreditCard> creditcards = new List<CCreditCard>();
-    Dictionary<long, CJewel> jewels = new Dictionary<long, CJewel>();   // every jewel: in the inventory or in a dice slot
+    Dictionary<long, CJewel> jewels = new Dictionary<long, CJewel>();   // every jewel stack: in the inventory, in dice slots or both
 
     public CUser(string account_id, string plchid, string nickname)
     {
@@ -54,7 +54,7 @@ public class CUser
     // pops: string nickname, int account_exp, long vip_point, short national_flag_idx,
     // byte n, n x item (Inventory.add_one_item), the inventory extensions (ext_manager.pop),
     // byte n, n x character (CCharacter.pop_character_info), byte n, n x dice (CUserDice.pop_diceinfo),
-    // byte n, n x jewel (CJewel.pop_jewelinfo; the ones no dice slot holds are in the inventory),
+    // byte n, n x jewel (CJewel.pop_jewelinfo: the quantity in the inventory; a dice slot naming it holds one more),
     // byte n, n x active item (byte ITEM_CATEGORY, long item dbid)
     public void pop_account_info(CPacketParser parser)
     {
@@ -78,13 +78,13 @@ public class CUser
         for (byte n = (byte)parser.pop(); n > 0; --n)
         {
             CJewel jewel = CJewel.pop_jewelinfo(parser);
-            if (dices.Exists(dice => dice.jewel_slots.Exists(slot => slot.jewel_idx == jewel.jewel_idx)))
+            if (jewel.quantity > 0)
             {
-                add_jewel(jewel);
+                add_jewel_to_inventory(jewel);
             }
             else
             {
-                add_jewel_to_inventory(jewel);
+                add_jewel(jewel);
             }
         }
         for (byte n = (byte)parser.pop(); n > 0; --n)
@@ -258,26 +258,51 @@ public class CUser
         jewel_inventory.add(jewel);
     }
 
-    // Takes the jewel out of the user's hands: out of the dice (dice_idx 0: out of the inventory).
+    // Takes jewels out of the user's hands: one out of a slot of the dice (dice_idx 0: the inventory's stack).
     public void remove_jewel(long dice_idx, long jewel_idx)
     {
-        jewels.Remove(jewel_idx);
-        jewel_inventory.remove(jewel_idx);
+        if (dice_idx == 0)
+        {
+            jewel_inventory.remove(jewel_idx);
+        }
         takeoff_jewel(dice_idx, jewel_idx);
     }
 
     public void move_jewel_to_inventory(long jewel_idx, long dice_idx)
     {
         takeoff_jewel(dice_idx, jewel_idx);
-        add_jewel_to_inventory(find_jewel(jewel_idx));
+        put_one_into_inventory(find_jewel(jewel_idx));
+    }
+
+    // One jewel out of a dice slot joins its stack in the inventory.
+    public void put_one_into_inventory(CJewel jewel)
+    {
+        bool in_inventory = jewel_inventory.get_item(jewel.jewel_idx) != null;
+        jewel.overwirte_quantity((short)(in_inventory ? jewel.quantity + 1 : 1));
+        if (!in_inventory)
+        {
+            jewel_inventory.add(jewel);
+        }
+    }
+
+    // One jewel of the stack leaves the inventory for a dice slot.
+    public void take_one_from_inventory(CJewel jewel)
+    {
+        jewel.overwirte_quantity((short)(jewel.quantity - 1));
+        if (jewel.quantity <= 0)
+        {
+            jewel_inventory.remove(jewel.jewel_idx);
+        }
     }
 
     void takeoff_jewel(long dice_idx, long jewel_idx)
     {
         CUserDice dice = find_dice(dice_idx);
-        if (dice != null)
+        CJewelSlot slot = dice == null ? null : dice.jewel_slots.Find(obj => obj.jewel_idx == jewel_idx);
+        if (slot != null)
         {
-            dice.jewel_slots.FindAll(obj => obj.jewel_idx == jewel_idx).ForEach(obj => { obj.takeoff(); obj.save(); });
+            slot.takeoff();
+            slot.save();
         }
     }
 

@@ -150,18 +150,26 @@ public class MyroomDiceTests
     }
 
     [Fact]
-    public void a_saved_jewel_is_removed_for_its_refund_or_returned_for_stars()
+    public void a_jewel_of_a_stack_takes_one_slot_of_six_and_a_saved_one_is_removed_for_one_refund_or_returned_for_stars()
     {
-        CGameRun run = new CGameRun().login("tester1").then(ENTER_DICE, EQUIP_TWO, "tap MYROOM_DICEINVEN/dice_jewel/Button_save",
-            "tap MYROOM_DICEINVEN/dice_jewel/jewel_01", "tap POPUP_JEWEL_EQUIP/Button_remove", "show", BOX_OK, "show",
-            "tap MYROOM_DICEINVEN/dice_jewel/jewel_02", "tap POPUP_JEWEL_EQUIP/Button_return", "show", BOX_OK, "show").play();
-        Assert.Contains("Label_name \"Remove this jewel? It breaks when it comes out.\"\n      num_cost \"1,000\"", run.shows[0]);
-        Assert.Contains("num_gamemoney \"201,000\"", run.shows[1]);
-        Assert.Contains("ex_num_slot \"3/30\"", run.shows[1]);
-        Assert.Contains("num_cost \"3\"\n      img_cost [ms_icon_star]", run.shows[2]);
-        Assert.Contains("num_star \"47\"", run.shows[3]);
-        Assert.Contains("jewel_img [jewel_sapphire_03]\n            num_quantity \"1\"", run.shows[3]);
-        Assert.Contains("ex_num_slot \"4/30\"", run.shows[3]);
+        // two of each made jewel: one goes into a slot at a time, four fill slots 1-4
+        string equip_third = "tap " + JEWELS + "03/jewel_01\ntap POPUP_JEWEL_EQUIP/Button_equip";
+        CGameRun run = new CGameRun().login("tester1").then(ENTER_WORKSHOP, "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make",
+            "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap " + RECIPES + "03", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make",
+            "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap MAKE_JEWEL_UI/Button_back", equip_third, "show", equip_third, equip_third, equip_third,
+            "tap MYROOM_DICEINVEN/dice_jewel/Button_save", "show", "tap MYROOM_DICEINVEN/dice_jewel/jewel_01", "tap POPUP_JEWEL_EQUIP/Button_remove", "show",
+            BOX_OK, "show", "tap MYROOM_DICEINVEN/dice_jewel/jewel_02", "tap POPUP_JEWEL_EQUIP/Button_return", "show", BOX_OK, "show").play();
+        Assert.Contains("jewel_img [jewel_sapphire_01]\n            num_quantity \"1\"", run.shows[0]);
+        Assert.Contains("ex_num_slot \"4/30\"", run.shows[0]);
+        Assert.Contains("jewel_04\n      jewel_img\n        jewel_img [jewel_sapphire_03]", run.shows[1]);
+        Assert.Contains("ex_num_slot \"2/30\"", run.shows[1]);
+        Assert.Contains("Label_name \"Remove this jewel? It breaks when it comes out.\"\n      num_cost \"1,000\"", run.shows[2]);
+        Assert.Contains("num_gamemoney \"184,000\"", run.shows[3]);
+        Assert.Contains("jewel_01\n      jewel_img\n      jewel_bg [ms_jewel_slot_open]", run.shows[3]);
+        Assert.Contains("num_cost \"3\"\n      img_cost [ms_icon_star]", run.shows[4]);
+        Assert.Contains("num_star \"47\"", run.shows[5]);
+        Assert.Contains("jewel_img [jewel_sapphire_01]\n            num_quantity \"1\"", run.shows[5]);
+        Assert.Contains("ex_num_slot \"3/30\"", run.shows[5]);
     }
 
     [Fact]

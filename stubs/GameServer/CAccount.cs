@@ -26,9 +26,11 @@ public partial class CAccount
         public long idx;
         public short refid;
         public short level = 1;
-        public long[] slots = new long[3];     // jewel idx per slot number 1..3; 0: empty
+        // jewel idx per slot number of the reference data (jewel_slot.xml); 0: empty
+        public long[] slots = new long[CSingletonMonobehaviour<CGameReferences>.Instance.ref_jewelslots.Count];
     }
 
+    // a stack of jewels in the inventory (quantity); a dice slot that names its idx holds one more of it
     public class CServerJewel
     {
         public long idx;

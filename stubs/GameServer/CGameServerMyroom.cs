@@ -217,10 +217,19 @@ public partial class CGameServer
         return account.dices.Exists(obj => System.Array.IndexOf(obj.slots, jewel_idx) >= 0);
     }
 
-    // the inventory's stack of a jewel kind: jewels no dice slot holds
+    // the inventory's stack of a jewel kind
     static CAccount.CServerJewel find_inventory_jewel(CAccount account, short refidx)
     {
-        return account.jewels.Find(obj => obj.refidx == refidx && !in_slot(account, obj.idx));
+        return account.jewels.Find(obj => obj.refidx == refidx && obj.quantity > 0);
+    }
+
+    // a stack none of which is left, in the inventory or a dice slot, is gone
+    static void drop_if_gone(CAccount account, CAccount.CServerJewel jewel)
+    {
+        if (jewel.quantity <= 0 && !in_slot(account, jewel.idx))
+        {
+            account.jewels.Remove(jewel);
+        }
     }
 
     static CAccount.CServerJewel add_to_inventory(CAccount account, short refidx, short quantity)
@@ -272,8 +281,8 @@ public partial class CGameServer
         send(session, PROTOCOL.DICE_JEWEL_BEHAVIOUR_ACK, values.ToArray());
     }
 
-    // long dice_idx, byte n, n x (byte slot_number, long jewel_idx; 0: empty): kept when every jewel is the
-    // account's, in no other dice and in one slot only; nothing more is answered
+    // long dice_idx, byte n, n x (byte slot_number, long jewel_idx; 0: empty): a jewel put in comes off its
+    // stack, one a slot, one taken out goes back; kept when the stacks have them; nothing more is answered
     static void save_jewel_slots(CAccount account, CPacketParser request)
     {
         long dice_idx = (long)request.pop();
@@ -284,20 +293,28 @@ public partial class CGameServer
             byte number = (byte)request.pop();
             wanted[number] = (long)request.pop();
         }
-        List<long> jewels = wanted.Values.Where(idx => idx != 0).ToList();
-        if (dice == null || wanted.Keys.Any(number => number < 1 || number > dice.slots.Length) || jewels.Distinct().Count() != jewels.Count
-            || jewels.Exists(idx => !account.jewels.Exists(obj => obj.idx == idx) || account.dices.Exists(obj => obj != dice && System.Array.IndexOf(obj.slots, idx) >= 0)))
+        if (dice == null || wanted.Keys.Any(number => number < 1 || number > dice.slots.Length))
         {
             return;
         }
+        long[] slots = (long[])dice.slots.Clone();
         foreach (KeyValuePair<byte, long> slot in wanted)
         {
-            dice.slots[slot.Key - 1] = slot.Value;
+            slots[slot.Key - 1] = slot.Value;
         }
+        // per jewel: how many more slots hold it than before
+        Dictionary<long, int> added = slots.Concat(dice.slots).Where(idx => idx != 0).Distinct()
+            .ToDictionary(idx => idx, idx => slots.Count(obj => obj == idx) - dice.slots.Count(obj => obj == idx));
+        if (added.Any(pair => pair.Value > 0 && !account.jewels.Exists(obj => obj.idx == pair.Key && obj.quantity >= pair.Value)))
+        {
+            return;
+        }
+        account.jewels.ForEach(obj => obj.quantity -= (short)(added.ContainsKey(obj.idx) ? added[obj.idx] : 0));
+        dice.slots = slots;
     }
 
-    // a jewel out of a dice slot: removing breaks it for its refund (long dice_idx, long jewel_idx, long game
-    // money), returning puts it in the inventory for stars (long jewel_idx, long dice_idx, long stars)
+    // one jewel out of a dice slot: removing breaks it for its refund (long dice_idx, long jewel_idx, long game
+    // money), returning puts it on its stack in the inventory for stars (long jewel_idx, long dice_idx, long stars)
     static void take_jewel_out(CAccount account, DICE_JEWEL_BEHAVIOUR type, long dice_idx, long jewel_idx, List<object> values)
     {
         CAccount.CServerDice dice = account.dices.Find(obj => obj.idx == dice_idx);
@@ -310,11 +327,12 @@ public partial class CGameServer
             if (returning)
             {
                 account.star -= JEWEL_RETURN_COST;
+                ++jewel.quantity;
             }
             else
             {
-                account.jewels.Remove(jewel);
-                account.money += references.ref_jewels[jewel.refidx].refund_price * jewel.quantity;
+                account.money += references.ref_jewels[jewel.refidx].refund_price;
+                drop_if_gone(account, jewel);
             }
         }
         values.AddRange(returning ? new object[] { jewel_idx, dice_idx, account.star } : new object[] { dice_idx, jewel_idx, account.money });
@@ -367,7 +385,7 @@ public partial class CGameServer
         {
             stuffs[i].quantity -= recipe.stuff_quantity[i];
         }
-        account.jewels.RemoveAll(obj => obj.quantity <= 0);
+        stuffs.ForEach(obj => drop_if_gone(account, obj));
         CAccount.CServerJewel made = add_to_inventory(account, recipe.refjewel.idx, 1);
         values.AddRange(new object[] { CURRENCY_TYPE.GAME_MONEY, account.money, (byte)1 });
         CAccount.write_jewel(made, values);
@@ -383,7 +401,7 @@ public partial class CGameServer
     // short the quantity given (shown as the result), long the broken jewel
     static void breakdown_jewel(CAccount account, long jewel_idx, List<object> values)
     {
-        CAccount.CServerJewel jewel = account.jewels.Find(obj => obj.idx == jewel_idx && !in_slot(account, obj.idx));
+        CAccount.CServerJewel jewel = account.jewels.Find(obj => obj.idx == jewel_idx && obj.quantity > 0);
         RefJewelRecipe recipe = jewel == null ? null : references.ref_jewelrecipe.Find(obj => obj.refjewel.idx == jewel.refidx);
         if (recipe == null)
         {
@@ -391,7 +409,8 @@ public partial class CGameServer
             return;
         }
         short given = (short)(recipe.stuff_quantity[0] * jewel.quantity);
-        account.jewels.Remove(jewel);
+        jewel.quantity = 0;
+        drop_if_gone(account, jewel);
         CAccount.CServerJewel stack = add_to_inventory(account, recipe.ref_stuffs[0].idx, given);
         values.AddRange(new object[] { ERROR_CODE.SUCCESS, stack.refidx, stack.idx, (int)stack.quantity, given, jewel_idx });
     }
@@ -400,16 +419,13 @@ public partial class CGameServer
     // quantity left, byte CURRENCY_TYPE, long that currency's total
     static void sell_jewel(CAccount account, long jewel_idx, short quantity, List<object> values)
     {
-        CAccount.CServerJewel jewel = account.jewels.Find(obj => obj.idx == jewel_idx && !in_slot(account, obj.idx));
+        CAccount.CServerJewel jewel = account.jewels.Find(obj => obj.idx == jewel_idx && obj.quantity > 0);
         short left = jewel == null ? (short)0 : jewel.quantity;
         if (jewel != null && quantity >= 1 && quantity <= jewel.quantity)
         {
             account.money += references.ref_jewels[jewel.refidx].refund_price * quantity;
             left = jewel.quantity -= quantity;
-            if (left <= 0)
-            {
-                account.jewels.Remove(jewel);
-            }
+            drop_if_gone(account, jewel);
         }
         values.AddRange(new object[] { jewel_idx, left, CURRENCY_TYPE.GAME_MONEY, account.money });
     }

@@ -117,7 +117,7 @@ public partial class CGameServer
         {
             values[2] = ERROR_CODE.SHOPERR_INVALID_ITEM;
         }
-        else if (account.jewels.Count(obj => !account.dices.Exists(dice => dice.slots.Contains(obj.idx))) + gacha.normal_card_count + gacha.special_card_count
+        else if (account.jewels.Count(obj => obj.quantity > 0) + gacha.normal_card_count + gacha.special_card_count
             > account.inventory_slots[ITEM_CATEGORY.JEWEL])
         {
             values[2] = ERROR_CODE.NOT_ENOUGH_INVENTORY_SLOT;
@@ -136,7 +136,7 @@ public partial class CGameServer
             for (int i = 0; i < gacha.normal_card_count + gacha.special_card_count; ++i)
             {
                 RefJewel refjewel = gacha.fixed_ref_jewel ?? (i < gacha.normal_card_count ? pool[Random.Range(0, pool.Count)] : special_pool[Random.Range(0, special_pool.Count)]);
-                CAccount.CServerJewel jewel = account.jewels.Find(obj => obj.refidx == refjewel.idx && !account.dices.Exists(dice => dice.slots.Contains(obj.idx)));
+                CAccount.CServerJewel jewel = find_inventory_jewel(account, refjewel.idx);
                 if (jewel == null)
                 {
                     jewel = account.add_jewel(refjewel.idx, 0);
