@@ -19,6 +19,6 @@ public class CContent_JewelReturntoInven : MonoBehaviour
         img_ui.refresh(refjewel);
         text_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_JEWEL_PICK_OUT_TEXT"].text_format;
 
-        cost_ui.refresh(cost, CURRENCY_TYPE.STAR);
+        cost_ui.refresh(cost, CURRENCY_TYPE.MONEY);
     }
 }
