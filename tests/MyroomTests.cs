@@ -45,9 +45,11 @@ public class MyroomTests
     public void level_up_to_the_top_level_leaves_the_targets_and_a_high_grade_material_asks_first()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_levelup",
-            "tap CHARACTER_LIST/char_slot_05", "tap CHARACTER_LEVELUP_SELECT/Button_ok", "tap CHARACTER_LIST/char_slot_04",
+            "tap CHARACTER_LIST/char_slot_05", "tap CHARACTER_LEVELUP_SELECT/Button_ok", "tap CHARACTER_LIST/char_slot_03",
             LEVELUP_BUTTON, "show", "tap MESSAGEBOX_TWOBUTTONS/common/Button_ok", "wait 0.5", "show", "wait 1",
             "tap CHARACTER_LEVELUP_RESULT/Button_ok", "show").play();
+        // the active Gina is no material: the two others are
+        Assert.Equal(2, count(run.shows[0], "Label \"Gina\""));
         Assert.Contains("A grade 3 or higher character is among the materials", run.shows[0]);
         Assert.Contains("REACH_MAX_CHARACTER_LEVEL", run.shows[1]);
         Assert.Contains("num_char_lv \"5\"", run.shows[1]);
@@ -57,19 +59,23 @@ public class MyroomTests
     }
 
     [Fact]
-    public void a_sold_card_pays_its_grade_price_and_the_active_card_is_not_sold()
+    public void a_sold_card_pays_its_grade_price_and_the_card_chosen_active_is_not_sold()
     {
-        CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap MYROOM_CHARINVEN/Button_sell",
-            "tap CHARACTER_LIST/char_slot_04", "show", "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok", "show",
-            "tap MYROOM_CHARINVEN/Button_sell", "tap CHARACTER_LIST/char_slot_01", "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok",
-            "show").play();
+        const string SELL_OK = "tap MESSAGEBOX_TWOBUTTONS_WITH_ITEM/common/Button_ok";
+        CGameRun run = new CGameRun().login("tester1").then(ENTER_CHARACTERS, "tap CHARACTER_LIST/char_slot_02", "tap MYROOM_CHARINVEN/Button_sell",
+            "tap CHARACTER_LIST/char_slot_04", "show", SELL_OK, "show", "tap MYROOM_CHARINVEN/Button_sell", "tap CHARACTER_LIST/char_slot_02", SELL_OK, "show",
+            "tap CHARACTER_LIST/char_slot_01", SELL_OK, "show").play();
         Assert.Contains("img_char [char_luna]\n        char_card_grd [ms_grade_big_03]", run.shows[0]);
         Assert.Contains("num_cost \"6,000\"", run.shows[0]);
         Assert.Contains("num_gamemoney \"206,000\"", run.shows[1]);
         Assert.Contains("ex_num_slot \"6/20\"", run.shows[1]);
         Assert.DoesNotContain("Label \"Luna\"", run.shows[1]);
+        // Tom, chosen as the active card, stays; Gina, no longer active, sells
         Assert.Contains("ex_num_slot \"6/20\"", run.shows[2]);
         Assert.Contains("num_gamemoney \"206,000\"", run.shows[2]);
+        Assert.Contains("ex_num_slot \"5/20\"", run.shows[3]);
+        Assert.Contains("num_gamemoney \"206,500\"", run.shows[3]);
+        Assert.Equal(2, count(run.shows[3], "Label \"Tom\""));
     }
 
     [Fact]
@@ -144,33 +150,42 @@ public class MyroomDiceTests
     }
 
     [Fact]
-    public void a_saved_jewel_is_removed_for_its_refund_or_returned_for_stars()
+    public void a_jewel_of_a_stack_takes_one_slot_of_six_and_a_saved_one_is_removed_for_one_refund_or_returned_for_stars()
     {
-        CGameRun run = new CGameRun().login("tester1").then(ENTER_DICE, EQUIP_TWO, "tap MYROOM_DICEINVEN/dice_jewel/Button_save",
-            "tap MYROOM_DICEINVEN/dice_jewel/jewel_01", "tap POPUP_JEWEL_EQUIP/Button_remove", "show", BOX_OK, "show",
-            "tap MYROOM_DICEINVEN/dice_jewel/jewel_02", "tap POPUP_JEWEL_EQUIP/Button_return", "show", BOX_OK, "show").play();
-        Assert.Contains("Label_name \"Remove this jewel? It breaks when it comes out.\"\n      num_cost \"1,000\"", run.shows[0]);
-        Assert.Contains("num_gamemoney \"201,000\"", run.shows[1]);
-        Assert.Contains("ex_num_slot \"3/30\"", run.shows[1]);
-        Assert.Contains("num_cost \"3\"\n      img_cost [ms_icon_star]", run.shows[2]);
-        Assert.Contains("num_star \"47\"", run.shows[3]);
-        Assert.Contains("jewel_img [jewel_sapphire_03]\n            num_quantity \"1\"", run.shows[3]);
-        Assert.Contains("ex_num_slot \"4/30\"", run.shows[3]);
+        // two of each made jewel: one goes into a slot at a time, four fill slots 1-4
+        string equip_third = "tap " + JEWELS + "03/jewel_01\ntap POPUP_JEWEL_EQUIP/Button_equip";
+        CGameRun run = new CGameRun().login("tester1").then(ENTER_WORKSHOP, "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make",
+            "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap " + RECIPES + "03", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make",
+            "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap MAKE_JEWEL_UI/Button_back", equip_third, "show", equip_third, equip_third, equip_third,
+            "tap MYROOM_DICEINVEN/dice_jewel/Button_save", "show", "tap MYROOM_DICEINVEN/dice_jewel/jewel_01", "tap POPUP_JEWEL_EQUIP/Button_remove", "show",
+            BOX_OK, "show", "tap MYROOM_DICEINVEN/dice_jewel/jewel_02", "tap POPUP_JEWEL_EQUIP/Button_return", "show", BOX_OK, "show").play();
+        Assert.Contains("jewel_img [jewel_sapphire_01]\n            num_quantity \"1\"", run.shows[0]);
+        Assert.Contains("ex_num_slot \"4/30\"", run.shows[0]);
+        Assert.Contains("jewel_04\n      jewel_img\n        jewel_img [jewel_sapphire_03]", run.shows[1]);
+        Assert.Contains("ex_num_slot \"2/30\"", run.shows[1]);
+        Assert.Contains("Label_name \"Remove this jewel? It breaks when it comes out.\"\n      num_cost \"1,000\"", run.shows[2]);
+        Assert.Contains("num_gamemoney \"184,000\"", run.shows[3]);
+        Assert.Contains("jewel_01\n      jewel_img\n      jewel_bg [ms_jewel_slot_open]", run.shows[3]);
+        Assert.Contains("num_cost \"3\"\n      img_cost [ms_icon_star]", run.shows[4]);
+        Assert.Contains("num_star \"47\"", run.shows[5]);
+        Assert.Contains("jewel_img [jewel_sapphire_01]\n            num_quantity \"1\"", run.shows[5]);
+        Assert.Contains("ex_num_slot \"3/30\"", run.shows[5]);
     }
 
     [Fact]
-    public void a_recipe_makes_its_jewel_from_stuff_and_stars_and_missing_stuff_keeps_it_off()
+    public void a_recipe_makes_its_jewel_from_stuff_and_game_money_and_missing_stuff_keeps_it_off()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER_WORKSHOP, "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show",
             "tap MAKE_JEWEL_RESULT/jewel_info/Button_cancel", "tap " + RECIPES + "02", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show",
             "tap " + RECIPES + "03", "tap MAKE_JEWEL_UI/jewel_making/Button_jewel_make", "show").play();
         Assert.Contains("Label_jewel \"Sapphire of Control\"", run.shows[0]);
-        Assert.Contains("num_star \"45\"", run.shows[0]);
+        Assert.Contains("num_gamemoney \"195,000\"", run.shows[0]);
+        Assert.Contains("num_star \"50\"", run.shows[0]);
         Assert.Contains("Button_jewel_make takes no touch", run.output);
         Assert.Contains("text_01 \"Not enough stuff\"", run.shows[1]);
         Assert.Contains("jewel_04\n          jewel_img\n            jewel_img [jewel_sapphire_01]\n          num_quantity \"2\"", run.shows[1]);
         Assert.Contains("Label_jewel \"Sapphire of Tolls\"", run.shows[2]);
-        Assert.Contains("num_star \"33\"", run.shows[2]);
+        Assert.Contains("num_gamemoney \"183,000\"", run.shows[2]);
     }
 
     [Fact]
