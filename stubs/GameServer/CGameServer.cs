@@ -35,10 +35,10 @@ public partial class CGameServer : IPeerServer
         public float entered_at;
     }
 
-    // Listens on its own addresses, and on the gateway address the client is built with.
-    public CGameServer(string client_gateway_address)
+    // Listens on its own addresses.
+    public CGameServer()
     {
-        foreach (string address in new string[] { GATEWAY, LOGIN_SERVER, GAME_SERVER, client_gateway_address })
+        foreach (string address in new string[] { GATEWAY, LOGIN_SERVER, GAME_SERVER })
         {
             PhotonPeer.network[address] = this;
         }
@@ -66,7 +66,7 @@ public partial class CGameServer : IPeerServer
     {
         CSession session = new CSession();
         session.peer = peer;
-        session.address = address == GATEWAY || address == LOGIN_SERVER || address == GAME_SERVER ? address : GATEWAY;
+        session.address = address;
         session.entered_at = Time.time;
         sessions[peer] = session;
     }

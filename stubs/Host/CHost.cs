@@ -16,12 +16,12 @@ public class CHost
     public CGameServer server { get; private set; }
 
     // A new run of the game: scene "intro", as the first scene held. The server stand-in listens on
-    // this machine, also under the gateway address the client is built with.
+    // this machine.
     public static CHost start()
     {
         SceneRunner.reset();
         CHost host = new CHost();
-        host.server = new CGameServer("203.0.113.7:7001");
+        host.server = new CGameServer();
         SceneRunner.on_frame = host.server.update;
         SceneRunner.scene_builder = build_scene;
         SceneRunner.load_level("intro");
@@ -38,7 +38,9 @@ public class CHost
             case "main":
                 GameObject network = new GameObject("network");
                 network.AddComponent<CPhotonClientNet>();
-                network.AddComponent<CNetworkManager>();
+                CNetworkManager network_manager = network.AddComponent<CNetworkManager>();
+                // the build's server address points at this machine
+                network_manager.ServerAddress[network_manager.server_type] = "127.0.0.1";
                 GameObject main = new GameObject("main");
                 main.AddComponent<CDownloadManager>();
                 main.AddComponent<CNetworkStateChecker>();
