@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using Xunit;
 
 // A run of the game as a player types it: the host started afresh, the commands, then quit.
@@ -51,6 +52,35 @@ public class CGameRun
             log = errors.Result;
             host.WaitForExit();
         }
+        return read_shows();
+    }
+
+    // Plays the commands in this process, on a host started here whose server stand-in setup sets
+    // as no setting can (the editor's star charge paid), as Program does after the start.
+    public CGameRun play(Action<CGameServer> setup)
+    {
+        StringWriter errors = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(errors);
+        StringBuilder text = new StringBuilder();
+        try
+        {
+            CHost host = CHost.start();
+            setup(host.server);
+            host.execute("wait 1");
+            foreach (string line in commands) text.Append(host.execute(line));
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        output = text.ToString();
+        log = errors.ToString();
+        return read_shows();
+    }
+
+    CGameRun read_shows()
+    {
         Assert.DoesNotContain("Exception", log);
         shows = new List<string>();
         foreach (string part in ("\n" + output).Split("\nscene "))

@@ -1,7 +1,9 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // Jobs B1-B7: the main menu, charges, attendance and level-ups, as a new user plays them.
+[Collection("engine in this process")]
 public class MainMenuTests
 {
     const string HEARTS = "POPUP_CHARGE_HEART/Panel_scroll_area_heart/location_grid/panel_item_heart(Clone)/";
@@ -42,15 +44,16 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void stars_bought_in_the_editor_arrive_with_their_message()
+    public void stars_bought_in_the_editor_stay_unpaid()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap POPUP_GAME_MAIN_BAR/Button_charge_star",
-            "tap " + STARS + "Button_01", "show", BUY_OK, "show", "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "show").play();
+            "tap " + STARS + "Button_01", "show", BUY_OK, "show").play();
         Assert.Contains("num_cost \"1.0\"", run.shows[0]);
         Assert.Contains("img_cost [ms_icon_cash]", run.shows[0]);
-        Assert.Contains("Label_text \"You received 10 stars.\"", run.shows[1]);
-        Assert.Contains("num_star \"60\"", run.shows[1]);
-        Assert.DoesNotContain("LEVELUP_VIP", run.shows[2]);
+        Assert.Contains("Label_text \"The payment did not go through. Please try again later.\"", run.shows[1]);
+        Assert.Contains("num_star \"50\"", run.shows[1]);
+        Assert.DoesNotContain("You received", run.shows[1]);
+        Assert.DoesNotContain("LEVELUP_VIP", run.shows[1]);
         Assert.Contains("TEST_CHARGE_STAR_REQ", run.log);
     }
 
@@ -72,18 +75,21 @@ public class MainMenuTests
     [Fact]
     public void full_character_inventory_is_extended_with_stars()
     {
-        const string PACK = "tap SHOP_CHARACTER/Panel_scroll_area_item_char/location_grid/panel_item_char/Button_02/Button_buy";
-        string draw = PACK + "\n" + BUY_OK + "\ntap JEWEL_GACHA_RESULT_UI/Button_ok";
-        // 1,890 stars, then four packs of three cards fill the 20 slots (7 cards at the start) up to 19
-        CGameRun run = new CGameRun().login("tester1").then("tap POPUP_GAME_MAIN_BAR/Button_charge_star", "tap " + STARS + "Button_06", BUY_OK,
-            "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "tap LEVELUP_VIP/common/Button_ok", "tap POPUP_VIP_REWARD/Button_ok",
-            "tap MAIN_MENU/Button_shop", "tap SHOP_MAIN/Button_01", draw, draw, draw, draw, PACK, BUY_OK, "show",
-            "tap MESSAGEBOX_TWOBUTTONS_WITH_PRICE/common/Button_ok", "show", draw, "show").play();
+        const string PACKS = "tap SHOP_CHARACTER/Panel_scroll_area_item_char/location_grid/panel_item_char/";
+        const string PACK = PACKS + "Button_01/Button_buy";
+        string result = "\n" + BUY_OK + "\ntap JEWEL_GACHA_RESULT_UI/Button_ok";
+        string charge = "tap MAIN_MENU/Button_free_charge\ntap POPUP_MAIN_FREE_CHARGE/charge_free/Button_charge_free";
+        // 300,000 game money from two free charges; a premium, a free and nine bought packs fill the 20 slots (7 cards at the start)
+        CGameRun run = new CGameRun().login("tester1").then(charge, charge, "tap MAIN_MENU/Button_shop", "tap SHOP_MAIN/Button_01",
+            PACKS + "Button_02/Button_buy" + result, PACKS + "Button_01/Button_buy_free" + result)
+            .then(Enumerable.Repeat(PACK + result, 9).ToArray()).then(PACK, BUY_OK, "show",
+            "tap MESSAGEBOX_TWOBUTTONS_WITH_PRICE/common/Button_ok", "show", PACK + result, "show").play();
         Assert.Contains("Label_name \"Add more inventory slots?\"\n      num_cost \"5\"\n      img_cost [ms_icon_star]", run.shows[0]);
-        Assert.Contains("num_star \"1,828\"", run.shows[0]);
-        Assert.Contains("num_star \"1,823\"", run.shows[1]);
-        Assert.Contains("num_star \"1,795\"", run.shows[2]);
-        Assert.Equal(6, count(run.log, "CHARACTER_CARD_BEHAVIOUR_REQ"));
+        Assert.Contains("num_star \"20\"", run.shows[0]);
+        Assert.Contains("num_gamemoney \"30,000\"", run.shows[0]);
+        Assert.Contains("num_star \"15\"", run.shows[1]);
+        Assert.Contains("num_gamemoney \"0\"", run.shows[2]);
+        Assert.Equal(13, count(run.log, "CHARACTER_CARD_BEHAVIOUR_REQ"));
     }
 
     [Fact]
@@ -104,7 +110,8 @@ public class MainMenuTests
             "tap " + STARS + "Button_02", BUY_OK, "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "show",
             "tap LEVELUP_VIP/common/Button_ok", "show", "tap POPUP_VIP_REWARD/Button_ok",
             "tap POPUP_STAR_CHARGE_01/Button_01", "tap POPUP_CHARGE_GAMEMONEY/Panel_scroll_area_gamemoney/location_grid/panel_item_gamemoney(Clone)/Button_01",
-            BUY_OK, "show", "tap POPUP_CHARGE_GAMEMONEY/Button_03", "tap " + STARS + "Button_01", BUY_OK, "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "show").play();
+            BUY_OK, "show", "tap POPUP_CHARGE_GAMEMONEY/Button_03", "tap " + STARS + "Button_01", BUY_OK, "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "show")
+            .play(server => server.test_charge_paid = true);
         Assert.Contains("num_lv01 \"0\"\n    num_lv02 \"1\"", run.shows[0]);
         Assert.Contains("num_vip \"1\"", run.shows[1]);
         Assert.Contains("text_vip_detail \"VIP 9.5/10 price\"", run.shows[1]);

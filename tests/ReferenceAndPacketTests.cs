@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MarbleGameServer.ReferenceData;
 using Xunit;
 
+[Collection("engine in this process")]
 public class ReferenceAndPacketTests
 {
     [Fact]

@@ -15,6 +15,9 @@ public partial class CGameServer
     const short HEARTS_AFTER_RESET = 5;
     const float SOCIAL_CHARGE_COOLTIME = 24 * 3600;
 
+    // The editor's star charge pays only when a test's own call sets this.
+    public bool test_charge_paid;
+
     partial void register_account_handlers()
     {
         handlers[PROTOCOL.CHARGE_TICKET_REQ] = on_charge_ticket_req;
@@ -62,8 +65,9 @@ public partial class CGameServer
         send(session, PROTOCOL.CHARGE_TICKET_ACK, ERROR_CODE.SUCCESS, account.star, currency, total);
     }
 
-    // pops: short ticket id; the editor's star purchase, answered as a verified receipt: the stars, and
-    // a VIP point a cent of its price (cur_grade 0 when the VIP level stays)
+    // pops: short ticket id; the editor's star purchase: no payment is made on that path, so it is
+    // answered unpaid unless a test has set test_charge_paid; a paid one is answered as a verified
+    // receipt: the stars, and a VIP point a cent of its price (cur_grade 0 when the VIP level stays)
     void on_test_charge_star_req(CSession session, CPacketParser request)
     {
         RefTicket ticket = find_ticket((short)request.pop());
@@ -71,6 +75,11 @@ public partial class CGameServer
         if (ticket == null || ticket.type != TICKET_TYPE.STAR)
         {
             send(session, PROTOCOL.VERIFY_RECIPT_ACK, (int)ERROR_CODE.SHOPERR_INVALID_ITEM);
+            return;
+        }
+        if (!test_charge_paid)
+        {
+            send(session, PROTOCOL.VERIFY_RECIPT_ACK, (int)ERROR_CODE.SHOPERR_CANNOT_PURCHASE_THIS_ITEM);
             return;
         }
         short prev_grade = RefVipData.find_vip(account.vip_point).level;
