@@ -140,13 +140,13 @@ public class BattleTests
     }
 
     [Fact]
-    public void the_result_leads_to_the_prize_boxes_and_back_to_the_main_menu()
+    public void the_result_leads_to_the_prize_boxes_and_back_to_the_main_menu_and_the_spent_heart_comes_back_on_the_hour()
     {
         CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").then("tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#2",
             "tap " + GRADE, "wait 4", FIRST_CARD, "wait 4", "tap POPUP_INGAME_ROLL/Button_roll", "wait 3", "tap POPUP_BUY_CITY/buy_city/house01/button_base",
             "wait 10", "show", "tap POPUP_INGAME_RESULT/Button_ok", "show",
             "tap GAME_RESULT_PRIZE_UI/prize_box/box_02", "wait 2", "show", "tap GAME_RESULT_PRIZE_UI/prize_box/box_01", "wait 2", "show",
-            "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 2", "show").play();
+            "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 2", "show", "wait 3600", "show").play();
         // the winner takes both players' entry money; each box opened after the first costs a star
         Assert.Contains("rank_01\n    slot_user_nickname \"tester1_nick\"\n    num_money \"10,000\"", run.shows[0]);
         Assert.Contains("rank_02\n    slot_user_nickname \"Rival 1\"", run.shows[0]);
@@ -160,6 +160,8 @@ public class BattleTests
         Assert.Contains("num_heart \"4\"", run.shows[4]);
         Assert.Contains("num_gamemoney \"210,000\"", run.shows[4]);
         Assert.Contains("num_star \"49\"", run.shows[4]);
+        // the heart comes back when the heart timer ends, on the hour
+        Assert.Contains("num_heart \"5\"", run.shows[5]);
     }
 
     [Fact]

@@ -6,7 +6,7 @@ public partial class CAccount
 {
     public long game_point = 1000;
     public int purchased_count;                   // star purchases made
-    public DateTime hearts_reset_at = DateTime.Now;
+    public DateTime hearts_reset_at;
     public Dictionary<FREE_CHARGE_TYPE, float> social_charge_available_at = new Dictionary<FREE_CHARGE_TYPE, float>();   // game time
     public Dictionary<short, int> free_gacha_used = new Dictionary<short, int>();          // by gacha idx, today
     public Dictionary<short, float> free_gacha_available_at = new Dictionary<short, float>();

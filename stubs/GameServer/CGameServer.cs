@@ -20,6 +20,10 @@ public partial class CGameServer : IPeerServer
     public HashSet<string> logged_on_elsewhere = new HashSet<string>();
     public float drop_after = -1;
 
+    // The server's one clock: the real time at the start, then game time, as the client counts.
+    readonly DateTime started_at = DateTime.Now;
+    DateTime now { get { return started_at.AddSeconds(Time.time); } }
+
     delegate void Handler(CSession session, CPacketParser request);
 
     Dictionary<PROTOCOL, Handler> handlers = new Dictionary<PROTOCOL, Handler>();
@@ -156,6 +160,7 @@ public partial class CGameServer : IPeerServer
         {
             account = new CAccount(account_id);
             account.exp = account_exp;
+            account.hearts_reset_at = now;
             accounts.Add(account_id, account);
         }
         account.certify_key = Guid.NewGuid().ToString("N");

@@ -158,7 +158,7 @@ public partial class CGameServer
             return;
         }
         CAccount account = session.account;
-        DateTime hour = DateTime.Now.Date.AddHours(DateTime.Now.Hour);
+        DateTime hour = now.Date.AddHours(now.Hour);
         if (account.hearts_reset_at < hour)
         {
             account.hearts_reset_at = hour;

@@ -47,7 +47,6 @@ public partial class CGameServer
     // Hearts are reset on the hour: the ticks until the next one.
     void on_heart_reset_estimated_time_req(CSession session, CPacketParser request)
     {
-        DateTime now = DateTime.Now;
         send(session, PROTOCOL.HEART_RESET_ESTIMATED_TIME_ACK, (now.Date.AddHours(now.Hour + 1) - now).Ticks);
     }
 }

@@ -133,8 +133,8 @@ public partial class CGameServer
             case SOCIAL_BEHAVIOUR_TYPE.MESSAGE_COUNT:
                 // the posts of this kind today: a few a day, one in each cool time
                 SOCIAL_MESSAGE_TYPE message_type = (SOCIAL_MESSAGE_TYPE)(byte)request.pop();
-                List<DateTime> today = account.postings.Where(obj => obj.Key == message_type && obj.Value.Date == DateTime.Now.Date).Select(obj => obj.Value).ToList();
-                int cooltime = today.Count == 0 ? 0 : Math.Max(0, (int)(today.Max().AddSeconds(POSTING_COOLTIME_SEC) - DateTime.Now).TotalSeconds);
+                List<DateTime> today = account.postings.Where(obj => obj.Key == message_type && obj.Value.Date == now.Date).Select(obj => obj.Value).ToList();
+                int cooltime = today.Count == 0 ? 0 : Math.Max(0, (int)(today.Max().AddSeconds(POSTING_COOLTIME_SEC) - now).TotalSeconds);
                 send(session, PROTOCOL.SOCIAL_BEHAVIOUR_ACK, type, message_type, (short)Math.Max(0, DAILY_POSTING_MAX - today.Count), cooltime);
                 break;
             case SOCIAL_BEHAVIOUR_TYPE.INVITATION_REQ:
@@ -173,7 +173,7 @@ public partial class CGameServer
     void on_post_to_band_req(CSession session, CPacketParser request)
     {
         SOCIAL_MESSAGE_TYPE type = (SOCIAL_MESSAGE_TYPE)(short)request.pop();
-        session.account.postings.Add(new KeyValuePair<SOCIAL_MESSAGE_TYPE, DateTime>(type, DateTime.Now));
+        session.account.postings.Add(new KeyValuePair<SOCIAL_MESSAGE_TYPE, DateTime>(type, now));
         send(session, PROTOCOL.POST_TO_BAND_ACK);
     }
 
