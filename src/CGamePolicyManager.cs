@@ -10,8 +10,10 @@ public class CGamePolicyManager : CSingletonMonobehaviour<CGamePolicyManager>
         return PlayerPrefs.HasKey(CONFIRMED_KEY);
     }
 
+    // The sign-in takes no touch while the terms are shown.
     public void show_policy()
     {
+        CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.LOGIN), false);
         CLicenseUI.show();
     }
 
@@ -19,6 +21,7 @@ public class CGamePolicyManager : CSingletonMonobehaviour<CGamePolicyManager>
     {
         PlayerPrefs.SetString(CONFIRMED_KEY, version);
         PlayerPrefs.Save();
+        CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.LOGIN), true);
         CUIManager.get_uimanager().get_object(UISTATE.LOGIN).GetComponent<CLoginUI>().loading_completed();
     }
 

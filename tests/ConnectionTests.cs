@@ -16,11 +16,15 @@ public class ConnectionTests
     public void back_key_closes_the_latest_popup_else_asks_to_exit()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap POPUP_GAME_MAIN_BAR/Button_charge_star", "show",
-            "key Escape", "show", "key Escape", "show").play();
+            "key Escape", "show", "key Escape", "show", "tap MAIN_MENU/Button_rank", "show").play();
         Assert.Contains("POPUP_STAR_CHARGE_01", run.shows[0]);
         Assert.DoesNotContain("POPUP_STAR_CHARGE_01", run.shows[1]);
         Assert.DoesNotContain("POPUP_GAME_EXIT", run.shows[1]);
         Assert.Contains("POPUP_GAME_EXIT", run.shows[2]);
+        // the exit popup covers the main menu: its buttons take no touch
+        Assert.Contains("MAIN_MENU/Button_rank takes no touch", run.output);
+        Assert.Contains("POPUP_GAME_EXIT", run.shows[3]);
+        Assert.DoesNotContain("SOCIAL_RANK_PAGE", run.shows[3]);
     }
 
     [Fact]

@@ -70,6 +70,13 @@ public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;
     public string functionName;
+
+    // a button carries its collider from the start, as a prefab's button does
+    internal override void added()
+    {
+        if (GetComponent<Collider>() == null) gameObject.AddComponent<BoxCollider>();
+    }
+
     void OnClick()
     {
         if (string.IsNullOrEmpty(functionName)) return;

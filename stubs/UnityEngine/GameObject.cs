@@ -75,6 +75,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
             components.Add(c);
+            c.added();
             Behaviour b = c as Behaviour;
             if (b != null && activeInHierarchy)
             {

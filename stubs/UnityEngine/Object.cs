@@ -141,6 +141,9 @@ namespace UnityEngine
         internal GameObject owner;
 
         public GameObject gameObject { get { return owner; } }
+
+        // Right after AddComponent, active or not: what a component brings with it.
+        internal virtual void added() { }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
