@@ -20,6 +20,10 @@ public partial class CGameServer : IPeerServer
     public HashSet<string> logged_on_elsewhere = new HashSet<string>();
     public float drop_after = -1;
 
+    // The server's one clock: the real time at the start, then game time, as the client counts.
+    readonly DateTime started_at = DateTime.Now;
+    DateTime now { get { return started_at.AddSeconds(Time.time); } }
+
     delegate void Handler(CSession session, CPacketParser request);
 
     Dictionary<PROTOCOL, Handler> handlers = new Dictionary<PROTOCOL, Handler>();
@@ -35,10 +39,10 @@ public partial class CGameServer : IPeerServer
         public float entered_at;
     }
 
-    // Listens on its own addresses, and on the gateway address the client is built with.
-    public CGameServer(string client_gateway_address)
+    // Listens on its own addresses.
+    public CGameServer()
     {
-        foreach (string address in new string[] { GATEWAY, LOGIN_SERVER, GAME_SERVER, client_gateway_address })
+        foreach (string address in new string[] { GATEWAY, LOGIN_SERVER, GAME_SERVER })
         {
             PhotonPeer.network[address] = this;
         }
@@ -66,7 +70,7 @@ public partial class CGameServer : IPeerServer
     {
         CSession session = new CSession();
         session.peer = peer;
-        session.address = address == GATEWAY || address == LOGIN_SERVER || address == GAME_SERVER ? address : GATEWAY;
+        session.address = address;
         session.entered_at = Time.time;
         sessions[peer] = session;
     }
@@ -156,6 +160,7 @@ public partial class CGameServer : IPeerServer
         {
             account = new CAccount(account_id);
             account.exp = account_exp;
+            account.hearts_reset_at = now;
             accounts.Add(account_id, account);
         }
         account.certify_key = Guid.NewGuid().ToString("N");
