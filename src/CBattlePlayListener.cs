@@ -745,7 +745,7 @@ public class CBattlePlayListener : CMsgListener
                         byte player_index = (byte)parser.pop();
                         long money = (long)parser.pop();
                         long assets = (long)parser.pop();
-                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, 0, money);
+                        CSingletonMonobehaviour<CGameBoardManager>.Instance.on_update_playermoneyinfo(player_index, money, assets);
                         play_ui.refresh_player_money(player_index);
                     }
                 }
@@ -795,6 +795,7 @@ public class CBattlePlayListener : CMsgListener
                     CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_ESCAPE_ISLAND)
                         .GetComponent<CPopupIngameEscapeIsland>()
                         .refresh(price);
+                    play_ui.run_decision_timeout(UISTATE.POPUP_INGAME_ESCAPE_ISLAND, PLAY_DATA_TYPE.ALLOWED_ESCAPEDICE);
                 }
                 break;
             case PLAY_DATA_TYPE.JUST_NOTICE:
@@ -865,6 +866,7 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.WANTTO_CHARGE_ISLAND:
                 {
                     CPopupIngameChargeIsland.show_charge_island_popup(parser);
+                    play_ui.run_decision_timeout(UISTATE.CHARGE_ISLAND, PLAY_DATA_TYPE.UPDATE_TURN_INFO, "run_autoselect");
                 }
                 break;
             case PLAY_DATA_TYPE.ISLAND_OWNER_CHANGED:
@@ -947,7 +949,7 @@ public class CBattlePlayListener : CMsgListener
                 break;
             default:
                 goto_main();
-                return;                        
+                break;                        
         }
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_get_social_message_count_req(social_mode);
     }

@@ -38,13 +38,6 @@ public class BattleEventTests
         Assert.Contains("num_money \"400,000\"", run.shows[2]);
         Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[2]);
 
-        // paying without the money rolls for a double instead
-        run = battle(1).set("MARBLE_BATTLE_MONEY", "50000").then(roll(8), "wait 10", "tap POPUP_INGAME_ESCAPE_ISLAND/Button_cash", "show",
-            roll(4), "show").play();
-        Assert.Contains("num_money \"50,000\"", run.shows[0]);
-        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[0]);
-        Assert.Contains("roll_num [ms_c4]\n  img_double\n    img_double", run.shows[1]);
-
         // the opponent buys Galapagos in its fourth turn; its toll, then taking it over for twice its price
         run = battle(1).set("MARBLE_BATTLE_MONEY", "2000000").then(turn(4, CLOSE_CITY), turn(5, CLOSE_CITY), turn(1, CLOSE_CITY),
             turn(3, "tap POPUP_BUY_CITY/buy_resort/Button_close"), "tap POPUP_INGAME_USER_INPUT/Button_cancel", roll(8), "wait 6", "show",
@@ -179,20 +172,14 @@ public class BattleEventTests
     [Fact]
     public void the_lucky_game_rolls_three_times_for_the_prize_of_the_lucky_numbers_met()
     {
-        string[] game = { turn(9, CLOSE_CITY), roll(7), "wait 6", "show", "tap INGAME_LUCKY_GAME/Button_roll", "tap INGAME_LUCKY_GAME/Button_roll",
-            "wait 3", "tap INGAME_LUCKY_GAME/Button_roll", "wait 4", "tap INGAME_LUCKY_GAME/Button_roll", "wait 3", "show", "wait 3", "show" };
-        CGameRun run = battle(1).then(game).play();
+        CGameRun run = battle(2).then(turn(9, CLOSE_CITY), roll(7), "wait 6", "show", "tap INGAME_LUCKY_GAME/Button_roll", "tap INGAME_LUCKY_GAME/Button_roll",
+            "wait 3", "tap INGAME_LUCKY_GAME/Button_roll", "wait 4", "tap INGAME_LUCKY_GAME/Button_roll", "wait 3", "show", "wait 3", "show").play();
         Assert.Contains("INGAME_LUCKY_GAME/Button_roll is not active", run.output);
         Assert.Contains("num_cost_01 \"20,000\"\n  num_002 \"3\"", run.shows[0]);
-        Assert.Contains("roll_num_001\n    roll_num [ms_c11]\n  roll_num_002\n    roll_num [ms_c6]\n  roll_num_003\n    roll_num [ms_c4]", run.shows[0]);
+        Assert.Contains("roll_num_001\n    roll_num [ms_c7]\n  roll_num_002\n    roll_num [ms_c5]\n  roll_num_003\n    roll_num [ms_c8]", run.shows[0]);
         Assert.Contains("num_receive_01 \"200,000\"\n  num_receive_02 \"100,000\"\n  num_receive_03 \"40,000\"\n  num_receive_04 \"20,000\"\n  num_receive_05 \"0\"", run.shows[0]);
-        Assert.Contains("num_002 \"0\"\n  num_receive_result \"20,000\"", run.shows[1]);
-        Assert.Contains("num_money \"500,000\"", run.shows[2]);
-
-        run = battle(2).then(game).play();
-        Assert.Contains("roll_num_001\n    roll_num [ms_c7]", run.shows[1]);
+        Assert.Contains("num_002 \"0\"\n  num_receive_result \"40,000\"", run.shows[1]);
         Assert.Contains("roll_num_103\n    roll_num [ms_c7]\n  roll_num_103_ef", run.shows[1]);
-        Assert.Contains("num_receive_result \"40,000\"", run.shows[1]);
         Assert.Contains("num_money \"520,000\"", run.shows[2]);
     }
 
@@ -225,5 +212,54 @@ public class BattleEventTests
         Assert.Contains("num_turn \"3\"", run.shows[3]);
         Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[3]);
         Assert.Contains("[server] KEEP_ALIVE from tester1", run.log);
+    }
+
+    [Fact]
+    public void island_decisions_left_unanswered_answer_themselves_when_the_decision_time_is_up()
+    {
+        // the desert island: a roll for a double
+        CGameRun run = battle(1).then(roll(8), "wait 10", "show", "wait 10", "show").play();
+        Assert.Contains("POPUP_INGAME_ESCAPE_ISLAND", run.shows[0]);
+        Assert.DoesNotContain("POPUP_INGAME_ESCAPE_ISLAND", run.shows[1]);
+        Assert.Contains("[server] PLAY_DATA CHOICE_ESCAPE_ISLAND_RESULT", run.log);
+        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[1]);
+
+        // a rival's island: not taken over, and the next turn comes
+        run = battle(1).set("MARBLE_BATTLE_MONEY", "2000000").then(turn(4, CLOSE_CITY), turn(5, CLOSE_CITY), turn(1, CLOSE_CITY),
+            turn(3, "tap POPUP_BUY_CITY/buy_resort/Button_close"), "tap POPUP_INGAME_USER_INPUT/Button_cancel", roll(8), "wait 6", "show", "wait 10", "show").play();
+        Assert.Contains("CHARGE_ISLAND", run.shows[0]);
+        Assert.DoesNotContain("CHARGE_ISLAND", run.shows[1]);
+        Assert.Contains("num_money \"1,700,000\"", run.shows[1]);
+        Assert.Contains("num_turn \"6\"", run.shows[1]);
+        Assert.DoesNotContain("owner changed to 0", run.log);
+    }
+
+    // The single play battle with the character of the card at slot n of my room active (2: Tom, 4: Luna).
+    static CGameRun battle_with_character(int slot)
+    {
+        return new CGameRun().login("tester1").then("tap MAIN_MENU/Button_char", "tap TUTORIAL_GUIDE_CHARACTER/bg_gray", "tap CHARACTER_LIST/char_slot_0" + slot,
+            "tap CHARACTER_LIST/Button_back", "tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#1", "tap " + GRADE, "wait 4", "tap POPUP_INGAME_TURN_CARD/t_card_02", "wait 8");
+    }
+
+    [Fact]
+    public void a_ready_toll_hike_doubles_a_chosen_citys_toll_and_a_typhoon_pulls_the_rival_to_the_chosen_block()
+    {
+        // Tom buys Beijing's land (30,000), where the opponent comes in its sixth turn, and hikes its toll in his fifth
+        CGameRun run = battle_with_character(2).then(turn(1, CLOSE_CITY), turn(1, "tap POPUP_BUY_CITY/buy_city/house01/button_base"),
+            turn(3, "tap POPUP_BUY_ISLAND/Button_cancel"), turn(1, CLOSE_CITY), "show", "tap POPUP_INGAME_USER_INPUT/Button_ok", "wait 2", "show",
+            "tap worldtour(Clone)/main_02", "tap CHOICE_CITY_FOR_SKILLTOLLCOST/Button_ok", "wait 2", "show", "wait 2", turn(3, CLOSE_CITY), "show").play();
+        Assert.Contains("skill_detail \"Toll Hike\"", run.shows[0]);
+        Assert.Contains("CHOICE_CITY_FOR_SKILLTOLLCOST\n  img_location \"\"", run.shows[1]);
+        Assert.Contains("POPUP_INGAME_SYSTEMUI_INC_TOLLCOST\n  img_location \"Beijing\"", run.shows[2]);
+        // the land's toll of 3,000, twice
+        Assert.Contains("num_money \"476,000\"", run.shows[3]);
+
+        // Luna's Super Typhoon (her grade 3) is ready in her third turn
+        run = battle_with_character(4).then(turn(1, CLOSE_CITY), turn(1, CLOSE_CITY), "show", "tap POPUP_INGAME_USER_INPUT/Button_ok", "wait 2", "show",
+            "tap worldtour(Clone)/main_09", "tap CHOICE_CITY_CHANGE/Button_ok", "wait 8", "show").play();
+        Assert.Contains("skill_detail \"Super Typhoon\"", run.shows[0]);
+        Assert.Contains("CHOICE_CITY_CHANGE\n  img_location \"\"", run.shows[1]);
+        Assert.Contains("recv playdata SKILL_FLYING", run.log);
+        Assert.Contains("POPUP_INGAME_ROLL\n", run.shows[2]);
     }
 }

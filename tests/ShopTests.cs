@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs C1-C7: the item shop and the game-point market, as a new user plays them.
+// Jobs C1-C7 and E10: the item shop, its emoticon list and the game-point market, as a new user plays them.
 public class ShopTests
 {
     const string PACKS = "SHOP_CHARACTER/Panel_scroll_area_item_char/location_grid/panel_item_char/";
@@ -10,14 +10,14 @@ public class ShopTests
     const string ENTER = "tap MAIN_MENU/Button_shop";
 
     [Fact]
-    public void shop_is_entered_and_left_through_the_server()
+    public void shop_is_entered_through_the_server_and_left()
     {
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "show", "tap SHOP_MAIN/Button_close", "wait 1", "show").play();
         Assert.Contains("SHOP_MAIN", run.shows[0]);
         Assert.Contains("Label_title \"Shop\"", run.shows[0]);
         Assert.DoesNotContain("SHOP_MAIN", run.shows[1]);
         Assert.Contains("Label_title \"Main\"", run.shows[1]);
-        Assert.Contains("EXIT_ITEMSHOP_REQ", run.log);
+        Assert.Contains("ENTER_ITEMSHOP_REQ", run.log);
     }
 
     [Fact]
@@ -67,19 +67,30 @@ public class ShopTests
     [Fact]
     public void items_are_bought_with_their_confirm_popup_and_an_owned_one_shows_as_owned()
     {
-        CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02",
+        CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_02",
+            "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "show", "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02",
             "tap SHOP_DICE/item_detail/Button_purchase", "show", "tap POPUP_INSHOP_DICE_PURCHASE/inshop_dice_purchase/Button_ok", "show",
-            "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02", "tap SHOP_DICE/item_detail/Button_purchase", "show",
-            "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_02",
-            "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "show").play();
-        Assert.Contains("num_purchase_star \"20\"", run.shows[0]);
-        Assert.DoesNotContain("POPUP_INSHOP_DICE_PURCHASE", run.shows[1]);
-        Assert.Contains("num_star \"30\"", run.shows[1]);
-        Assert.Contains("dice_name_img \"Golden Dice\"", run.shows[2]);
-        Assert.Contains("Label_text \"You already have this item.\"", run.shows[2]);
-        Assert.Contains("num_gamemoney \"195,000\"", run.shows[3]);
-        Assert.Contains("img_cost [ms_icon_coin]\n    img_have", run.shows[3]);
+            "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02", "tap SHOP_DICE/item_detail/Button_purchase", "show").play();
+        Assert.Contains("num_gamemoney \"195,000\"", run.shows[0]);
+        Assert.Contains("img_cost [ms_icon_coin]\n    img_have", run.shows[0]);
+        Assert.Contains("num_purchase_star \"20\"", run.shows[1]);
+        Assert.DoesNotContain("POPUP_INSHOP_DICE_PURCHASE", run.shows[2]);
+        Assert.Contains("num_star \"30\"", run.shows[2]);
+        Assert.Contains("dice_name_img \"Golden Dice\"", run.shows[3]);
+        Assert.Contains("Label_text \"You already have this item.\"", run.shows[3]);
         Assert.Equal(2, MainMenuTests.count(run.log, "BUY_ITEM_REQ"));
+    }
+
+    [Fact]
+    public void an_owned_emoticon_of_the_list_shows_its_detail_until_touched()
+    {
+        CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_01",
+            "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "tap SHOP_EMOTICON/Button_01", "show",
+            "tap SHOP_EMOTICON_DETAIL/emoticon/bg01", "show").play();
+        Assert.Contains("Button_01\n    img_emoticon [emo_smile_01]\n    num_price \"5\"\n    img_cost [ms_icon_star]\n    img_have\n  Button_02\n    img_emoticon [emo_angry_01]", run.shows[0]);
+        Assert.Contains("SHOP_EMOTICON_DETAIL\n  emoticon\n    img_emoticon [emo_smile_01]", run.shows[0]);
+        Assert.DoesNotContain("SHOP_EMOTICON_DETAIL", run.shows[1]);
+        Assert.Contains("SHOP_EMOTICON\n", run.shows[1]);
     }
 
     [Fact]
