@@ -70,7 +70,8 @@ public class ShopTests
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_05", "tap SHOP_EMOTICON/Button_02",
             "tap POPUP_INSHOP_EMOTICON_PURCHASE/inshop_emoticon_purchase/Button_ok", "show", "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02",
             "tap SHOP_DICE/item_detail/Button_purchase", "show", "tap POPUP_INSHOP_DICE_PURCHASE/inshop_dice_purchase/Button_ok", "show",
-            "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02", "tap SHOP_DICE/item_detail/Button_purchase", "show").play();
+            "tap SHOP_MAIN/Button_04", "tap " + DICE + "Button_02", "tap SHOP_DICE/item_detail/Button_purchase", "show",
+            "tap MESSAGEBOX_ONEBUTTON/common/Button_ok", "tap SHOP_MAIN/Button_05", "show").play();
         Assert.Contains("num_gamemoney \"195,000\"", run.shows[0]);
         Assert.Contains("img_cost [ms_icon_coin]\n    img_have", run.shows[0]);
         Assert.Contains("num_purchase_star \"20\"", run.shows[1]);
@@ -78,6 +79,8 @@ public class ShopTests
         Assert.Contains("num_star \"30\"", run.shows[2]);
         Assert.Contains("dice_name_img \"Golden Dice\"", run.shows[3]);
         Assert.Contains("Label_text \"You already have this item.\"", run.shows[3]);
+        // the message closed, the shop's tabs open again
+        Assert.Contains("SHOP_EMOTICON", run.shows[4]);
         Assert.Equal(2, MainMenuTests.count(run.log, "BUY_ITEM_REQ"));
     }
 
