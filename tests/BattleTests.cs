@@ -64,6 +64,9 @@ public class BattleTests
         Assert.Contains("POPUP_GAME_MODE_SELECT", run.shows[1]);
         Assert.Contains("Label_title \"Rookie Channel\"", run.shows[1]);
         Assert.DoesNotContain("BATTLE_LOADING", run.shows[1]);
+        // the entry's heart and 5,000 are given back
+        Assert.Contains("num_heart \"5\"", run.shows[1]);
+        Assert.Contains("num_gamemoney \"200,000\"", run.shows[1]);
         Assert.Contains("char1_user_nickname \"Rival 1\"", run.shows[2]);
         Assert.Contains("BATTLE_PLAY_ROOM", run.shows[2]);
         Assert.Contains("POPUP_INGAME_TURN_CARD", run.shows[2]);

@@ -85,6 +85,8 @@ public partial class CGameServer
         public long toll;                      // owed by the player at turn while selling
         public byte[] prize_boxes;             // the prize index behind each box, 0xff once opened
         public List<object[]> prizes;
+        public long entry_heart;               // what the entry took, given back if the player leaves before the match
+        public long entry_money;
     }
 
     // The grade's hearts (its channel's ticket) and game money (VIP discount applied), or the error the client shows.
@@ -126,6 +128,7 @@ public partial class CGameServer
         BATTLE_STYLE style = (BATTLE_STYLE)(byte)request.pop();
         RefBattleGrade grade = RefBattleGrade.find_battlegrade_by_grade_id((byte)request.pop());
         BATTLE_PEOPLE_TYPE people_type = (BATTLE_PEOPLE_TYPE)(byte)request.pop();
+        long heart = session.account.heart, money = session.account.money;
         ERROR_CODE result = take_entry_cost(session.account, grade);
         if (result != ERROR_CODE.SUCCESS)
         {
@@ -135,12 +138,22 @@ public partial class CGameServer
         push_account_data(session);
         send(session, PROTOCOL.ENTER_MULTIPLAYMODE_ACK, ERROR_CODE.SUCCESS, grade.id, people_type);
         CBattle battle = new_battle(session, grade, ROOM_MODE.MULTIPLAY_MODE, style);
+        battle.entry_heart = heart - session.account.heart;
+        battle.entry_money = money - session.account.money;
         later(battle, MATCHING_TIME, () => push(session, PROTOCOL.ENTER_MULTIPLAY_BATTLEROOM, room_values(battle).ToArray()));
     }
 
-    // pops: EXIT_WAITING_ROOM_TYPE byte; the waiting player leaves before the match: the battle is dropped. The ACK carries nothing.
+    // pops: EXIT_WAITING_ROOM_TYPE byte; the waiting player leaves before the match: the battle is dropped and what
+    // the entry took is given back (a friend battle's entry took nothing). The ACK carries nothing.
     void on_exit_waitingroom_req(CSession session, CPacketParser request)
     {
+        CBattle battle;
+        if (battles.TryGetValue(session, out battle) && battle.people_type != BATTLE_PEOPLE_TYPE.FRIEND)
+        {
+            session.account.heart += battle.entry_heart;
+            session.account.money += battle.entry_money;
+            push_account_data(session);
+        }
         battles.Remove(session);
         send(session, PROTOCOL.EXIT_WAITINGROOM_ACK);
     }
