@@ -44,11 +44,19 @@ public class CLicenseDetailUI : MonoBehaviour
 
     IEnumerator download_all_text(LICENSE_TYPE license_type)
     {
-        string url = string.Format("https://terms.example/policy/termsHtml.nx?language={0}", CSingleton<CDeviceManager>.Instance.get_locale());
+        string page = license_type == LICENSE_TYPE.PRIVACY ? "privacyHtml.nx" : "termsHtml.nx";
+        string url = string.Format("https://terms.example/policy/{0}?language={1}", page, CSingleton<CDeviceManager>.Instance.get_locale());
         
-        WWW www = new WWW(url);
-        yield return www;
+        using (WWW www = new WWW(url))
+        {
+            yield return www;
 
-        detail_text_ui.text = www.text;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                CUIManager.get_uimanager().show_default_message_box();
+                yield break;
+            }
+            detail_text_ui.text = www.text;
+        }
     }
 }

@@ -15,18 +15,22 @@ public class StartAndLoginTests
     }
 
     [Fact]
-    public void sign_in_takes_no_touch_until_the_terms_are_agreed_and_details_load_the_terms_page()
+    public void sign_in_takes_no_touch_until_the_terms_are_agreed_and_details_load_the_terms_and_privacy_pages()
     {
         CGameRun run = new CGameRun().then("show", "type LOGIN/Input_id tester1", "tap LOGIN/Button_login", "wait 3",
-            "tap MAIN_LICENSE/doc01/Button_01_01", "show", "tap MAIN_LICENSE_DETAIL/doc_sub/Button_close", CGameRun.AGREE_TERMS, "show").play();
+            "tap MAIN_LICENSE/doc01/Button_01_01", "show", "tap MAIN_LICENSE_DETAIL/doc_sub/Button_close",
+            "tap MAIN_LICENSE/doc01/Button_02_01", "show", "tap MAIN_LICENSE_DETAIL/doc_sub/Button_close", CGameRun.AGREE_TERMS, "show").play();
         Assert.Contains("MAIN_LICENSE", run.shows[0]);
         Assert.Contains("LOGIN/Button_login takes no touch", run.shows[0]);
         Assert.Contains("Label01 \"Terms of Service\"", run.shows[1]);
         Assert.Contains("Label_doc \"Terms of service", run.shows[1]);
-        Assert.DoesNotContain("MAIN_LICENSE", run.shows[2]);
-        Assert.Contains("  Button_login", run.shows[2]);
-        Assert.Contains("  Input_id input", run.shows[2]);
-        Assert.DoesNotContain("MAIN_MENU", run.shows[2]);
+        // the privacy policy's detail loads its own page
+        Assert.Contains("Label01 \"Privacy Policy\"", run.shows[2]);
+        Assert.Contains("Label_doc \"Privacy policy", run.shows[2]);
+        Assert.DoesNotContain("MAIN_LICENSE", run.shows[3]);
+        Assert.Contains("  Button_login", run.shows[3]);
+        Assert.Contains("  Input_id input", run.shows[3]);
+        Assert.DoesNotContain("MAIN_MENU", run.shows[3]);
     }
 
     [Fact]
