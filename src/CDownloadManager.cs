@@ -50,11 +50,20 @@ public class CDownloadManager : MonoBehaviour
 		var www = new WWW (string.Format("{0}{1}/ver.txt?t={2}", make_patch_url(), CClientVersionUI.db_client_version, CGameUtility.get_current_ticks())); 
 		yield return www;
 
+		if (!string.IsNullOrEmpty (www.error))
+		{
+			CUIManager.get_uimanager ().show_default_message_box ();
+			yield break;
+		}
+
 		string content = www.text;
 		var bundle_list = content.Split('\n');
 
 		foreach (string obj_name in bundle_list)
 		{
+			if (obj_name.Trim ().Length == 0)
+				continue;
+
 			var names = obj_name.Split(',');
 			string filename = names[0];
 			string ver = names[1];

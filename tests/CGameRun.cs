@@ -55,10 +55,15 @@ public class CGameRun
         return read_shows();
     }
 
+    // One run in this process at a time: the scene, the web stand-in's folder and standard error are shared.
+    static readonly object in_process = new object();
+
     // Plays the commands in this process, on a host started here whose server stand-in setup sets
-    // as no setting can (the editor's star charge paid), as Program does after the start.
+    // as no setting can (the editor's star charge paid, the web stand-in's folder), as Program does after the start.
     public CGameRun play(Action<CGameServer> setup)
     {
+        System.Threading.Monitor.Enter(in_process);
+        string web = UnityEngine.WWW.servers_root;
         StringWriter errors = new StringWriter();
         TextWriter stderr = Console.Error;
         Console.SetError(errors);
@@ -73,6 +78,8 @@ public class CGameRun
         finally
         {
             Console.SetError(stderr);
+            UnityEngine.WWW.servers_root = web;
+            System.Threading.Monitor.Exit(in_process);
         }
         output = text.ToString();
         log = errors.ToString();

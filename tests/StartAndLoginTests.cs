@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartAndLoginTests
@@ -12,6 +14,27 @@ public class StartAndLoginTests
         Assert.Contains("MAIN_LICENSE", screen);
         Assert.DoesNotContain("load_Scroll Bar01", screen);
         Assert.Contains("patch_band/Standalonewindows/ko/100/worldtour.unity3d", run.log);
+    }
+
+    [Fact]
+    public void a_blank_line_in_the_version_list_is_skipped_and_a_failed_version_list_shows_the_network_error()
+    {
+        string patch = "download-cn-official.example/marblestar/patch_band/Standalonewindows/ko/100";
+        string web = Path.Combine(Path.GetTempPath(), "marble_web_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(web, patch));
+        foreach (string file in Directory.GetFiles(Path.Combine(UnityEngine.WWW.servers_root, patch)))
+        {
+            File.Copy(file, Path.Combine(web, patch, Path.GetFileName(file)));
+        }
+        File.AppendAllText(Path.Combine(web, patch, "ver.txt"), "\n");
+        CGameRun run = new CGameRun().then("show").play(server => UnityEngine.WWW.servers_root = web);
+        Assert.Contains("ko/100/char_luna.unity3d", run.log);
+        Assert.DoesNotContain("MESSAGEBOX_ONEBUTTON", run.shows[0]);
+
+        run = new CGameRun().then("show").play(server => UnityEngine.WWW.servers_root = Path.Combine(web, "down"));
+        Assert.Contains("Label_text \"The network connection is unstable. Please try again.\"", run.shows[0]);
+        Assert.Contains("  Button_login", run.shows[0]);
+        Directory.Delete(web, true);
     }
 
     [Fact]
