@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 
 // 사용자 -> 서버로 요청
 //              request는 POST를 이용한다.
@@ -62,11 +63,13 @@ public class CHttpClientNet : MonoBehaviour, IClientNet
 
     IEnumerator connect_to_server(string ip)
     {
-        server_address = string.Format("http://{0}/DiceProjectTest/", ip);
+        server_address = string.Format("https://{0}/DiceProjectTest/", ip);
         WWW www = new WWW(server_address + "hello.php");
         yield return www;       // Wait for request to complete
 
-        int code = int.Parse(www.text);
+        int code;
+        if (!string.IsNullOrEmpty(www.error) || !int.TryParse(www.text, out code))
+            code = (int)StatusCode.ExceptionOnConnect;
         fn_status_changed(code);
     }
 
