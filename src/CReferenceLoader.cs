@@ -18,7 +18,7 @@ public class CReferenceLoader
         foreach (KeyValuePair<string, LoadFunc> func in funcs)
         {
             TextAsset asset = (TextAsset)Resources.Load("ReferenceData/" + func.Key, typeof(TextAsset));
-            if (string.IsNullOrEmpty(asset.text))
+            if (asset == null || string.IsNullOrEmpty(asset.text))
             {
                 Debug.LogError("Missing reference data " + func.Key);
                 continue;
