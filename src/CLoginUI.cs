@@ -99,7 +99,10 @@ public class CLoginUI : MonoBehaviour
         if (CSingleton<CUserInputStateManager>.Instance.is_idle() == false)
             return;
         if (test_id.Length <= 0)
+        {
+            CUIManager.get_uimanager().set_visible_loading_icon(false);
             return;
+        }
 
         taiwan_test_id = test_id;
         taiwan_display_name = test_id + "_nick";
@@ -168,7 +171,7 @@ public class CLoginUI : MonoBehaviour
             case ERROR_CODE.ERROR_BAND_INVALID_CLIENT:
                 break;
             case ERROR_CODE.ERROR_BAND_INVALID_TOKEN:
-                CSingleton<CUserInputStateManager>.Instance.on_request();
+                CSingleton<CUserInputStateManager>.Instance.clear();
                 CGameMain.get_gamemain().change_auth_state(STATE_CATEGORY.SIGNIN_REQUIRED);
                 on_signin_button_pressed();
                 break;
