@@ -247,6 +247,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
                             break;
                         case USER_CERTIFY_STATE.TRY_TO_CONNECT_GAMESERVER:
                             Debug.Log("Succeeded gameserver encryption!");
+                            connection_state = USER_CONNECTION_STATE.COMMON;     // a room move, if any, is done
                             set_visible_disconnect_popup(true);                            
                             CUIManager.get_uimanager().get_object(UISTATE.MAIN_MENU).GetComponent<CMainMenuUI>().enter_first();
                             break;
