@@ -51,13 +51,14 @@ public class CGameLoadingUI : MonoBehaviour
     IEnumerator begin_smooth_bar(UISlider bar, float prev, float target, float duration)
     {   
         bar.sliderValue = prev;
-        float gap = target - prev;
         float begin = Time.time;
         while (true)
         {
             float elapsed = Time.time - begin;
-            float current = elapsed / duration * gap;
+            float current = elapsed / duration;
             bar.sliderValue = Mathf.Lerp(prev, target, current);
+            if (current >= 1.0f)
+                yield break;
             yield return 0;
         }
     }
