@@ -217,6 +217,7 @@ public class CUIManager : MonoBehaviour
         begin_fade(() =>
         {
             set_visible_all(false);
+            set_visible(UISTATE.FADE_INOUT_PANEL, true);    // the fade is still on
             set_visible(UISTATE.MAIN_MENU, true);
             get_object(UISTATE.MAIN_MENU).GetComponent<CMainMenuUI>().enter_ui();
         });
