@@ -140,7 +140,7 @@ public class CItemShopChar : MonoBehaviour
             byte max_count = (byte)parser.pop();
 
             long remain_cooltime_sec = (long)parser.pop();
-            TimeSpan remain_cooltime = new TimeSpan(remain_cooltime_sec);
+            TimeSpan remain_cooltime = TimeSpan.FromSeconds(remain_cooltime_sec);
 
             byte daily_free_gacha_left_count = 0;
             if(daily_remain_count > max_count){

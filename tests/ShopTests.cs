@@ -25,18 +25,21 @@ public class ShopTests
     {
         string free = "tap " + PACKS + "Button_01/Button_buy_free\n" + BUY_OK + "\ntap JEWEL_GACHA_RESULT_UI/Button_ok";
         CGameRun run = new CGameRun().login("tester1").then(ENTER, "tap SHOP_MAIN/Button_01", "show",
-            free, "show", "wait 620", "show", free, "wait 620", free, "show", free, "tap SHOP_CHARACTER/Button_close", "tap SHOP_MAIN/Button_02", "show").play();
+            free, "show", "tap SHOP_CHARACTER/Button_close", "tap SHOP_MAIN/Button_01", "show", "wait 620", "show", free, "wait 620", free, "show", free,
+            "tap SHOP_CHARACTER/Button_close", "tap SHOP_MAIN/Button_02", "show").play();
         Assert.Contains("Label_time \"Free draw ready!\"\n          Label_free \"\"\n          Label_num \"Free today: 3/3\"\n          Button_buy_free", run.shows[0]);
         Assert.Contains("Label_time \"A rare character or better!\"\n          num_price \"30\"", run.shows[0]);
         Assert.Matches("Label_time \"Next free draw in 00:09:5\\d\"\n          num_price \"30,000\"", run.shows[1]);
         Assert.Contains("Label_num \"Free today: 2/3\"\n          Button_buy\n", run.shows[1]);
-        Assert.Contains("Label_time \"Free draw ready!\"", run.shows[2]);
-        Assert.Contains("Label_num \"Free today: 2/3\"\n          Button_buy_free", run.shows[2]);
-        Assert.Contains("Label_time \"No free draws left today.\"\n          Label_free \"\"\n          Label_num \"Free today: 0/3\"", run.shows[3]);
+        // the server's seconds left, again on entering
+        Assert.Matches("Label_time \"Next free draw in 00:09:5\\d\"", run.shows[2]);
+        Assert.Contains("Label_time \"Free draw ready!\"", run.shows[3]);
+        Assert.Contains("Label_num \"Free today: 2/3\"\n          Button_buy_free", run.shows[3]);
+        Assert.Contains("Label_time \"No free draws left today.\"\n          Label_free \"\"\n          Label_num \"Free today: 0/3\"", run.shows[4]);
         Assert.Contains("[WARNING] OVER_MAX_LIMIT", run.log);
         Assert.Equal(4, MainMenuTests.count(run.log, "CHARACTER_CARD_BEHAVIOUR_REQ"));
-        Assert.Contains("JEWEL_GACHA_UI", run.shows[4]);
-        Assert.Contains("Label_num \"Free today: 3/3\"", run.shows[4]);
+        Assert.Contains("JEWEL_GACHA_UI", run.shows[5]);
+        Assert.Contains("Label_num \"Free today: 3/3\"", run.shows[5]);
     }
 
     [Fact]

@@ -30,7 +30,7 @@ public partial class CGameServer
     }
 
     // pops: byte ITEM_CATEGORY; each free pack of that category: byte ITEM_CATEGORY, short gacha idx,
-    // byte draws used today, byte draws a day, long ticks until the next free draw
+    // byte draws used today, byte draws a day, long seconds until the next free draw
     void on_shop_cooltime_info_req(CSession session, CPacketParser request)
     {
         ITEM_CATEGORY category = (ITEM_CATEGORY)(byte)request.pop();
@@ -44,7 +44,7 @@ public partial class CGameServer
             float available_at;
             account.free_gacha_used.TryGetValue(gacha.idx, out used);
             account.free_gacha_available_at.TryGetValue(gacha.idx, out available_at);
-            values.AddRange(new object[] { category, gacha.idx, (byte)used, free_gacha_max(account, gacha), TimeSpan.FromSeconds(Math.Max(0, available_at - Time.time)).Ticks });
+            values.AddRange(new object[] { category, gacha.idx, (byte)used, free_gacha_max(account, gacha), (long)Math.Max(0, available_at - Time.time) });
         }
         send(session, PROTOCOL.SHOP_COOLTIME_INFO_ACK, values.ToArray());
     }
