@@ -89,8 +89,8 @@ public class CItemShopPurchaseConfirm : MonoBehaviour
         currency_type_to_buy = currency_type;
 
         this.refitem = refitem;
-        if (refitem.duration != 0)
-            duration_ui.text = CGameUtility.day_to_week(refitem.duration).ToString();
+        if (duration_ui != null)
+            duration_ui.text = (refitem.duration != 0) ? CGameUtility.day_to_week(refitem.duration).ToString() : string.Empty;
 
         item_img.spriteName = refitem.resource;
         item_img.MakePixelPerfect();
