@@ -74,6 +74,8 @@ public class CMessageBoxTwoButtonsWithPrice:MonoBehaviour
 	public static void show_msgbox(string text, CURRENCY_TYPE currency_type, long price)
 	{
 		CMessageBoxTwoButtonsWithPrice ui = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_PRICE).GetComponent<CMessageBoxTwoButtonsWithPrice>();
+		ui.set_ok_listerner(()=>
+		{});
 		ui.show();
 		ui.change_text(text, currency_type, price);
 	}
