@@ -58,6 +58,8 @@ public abstract class CScrollItemSlot : MonoBehaviour
 
 	public virtual void refresh( CBand band )
 	{
+		if(refitem == null)
+			return;
 		memory_refitem (refitem);
 		refresh_bought_img (refitem);
 	}
