@@ -52,9 +52,15 @@ public class CCharacterSkillInfoUI : MonoBehaviour
     public void refresh(MarbleGameServer.ReferenceData.RefSkill refskill, bool use_short_desc)
     {
     	if( refskill == null ) {
-    		skill_title.text = string.Empty;
-			skill_cooltime.text = string.Empty;
-    		skill_detail_text.text = string.Empty;
+    		if( skill_title != null ) {
+    			skill_title.text = string.Empty;
+    		}
+			if( skill_cooltime != null ) {
+				skill_cooltime.text = string.Empty;
+			}
+    		if( skill_detail_text != null ) {
+    			skill_detail_text.text = string.Empty;
+    		}
     		skill_icon.refresh(refskill);
             NGUITools.SetActive(cooltime_text_ui, false);
 
