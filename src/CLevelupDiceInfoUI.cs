@@ -18,6 +18,7 @@ public class CLevelupDiceInfoUI : MonoBehaviour
 
     void on_ok()
     {
+        CUIManager.get_uimanager().set_visible(UISTATE.ACCOUNT_LEVELUP_DICE_INFO, false);
         CBattlePlayListener.check_posting_count();
     }
 
