@@ -27,7 +27,7 @@ public class CPagedDragPanel : MonoBehaviour
 
         Vector3 cur_pos = draggablePanel.transform.localPosition;
 
-        int numPage = Mathf.Abs((int)(cur_pos.x / threshold));
+        int numPage = Mathf.Abs((int)((cur_pos.x - threshold) / scrollViewWidth));
         cur_pos.x = numPage * -scrollViewWidth;
 
         SpringPanel.Begin(draggablePanel.gameObject, cur_pos, 13f);
