@@ -35,7 +35,7 @@ public class CChargeSlotItem : CScrollItemSlot
 
             if (CMirotraHelper.has_dec_point(price_float))
             {
-                num_price.text = string.Format("{0:F1}", price_float);
+                num_price.text = string.Format("{0:F2}", price_float);
             }
             else
             {

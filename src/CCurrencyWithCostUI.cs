@@ -29,7 +29,7 @@ public class CCurrencyWithCostUI : MonoBehaviour
     {
         if (CMirotraHelper.has_dec_point((float)cost))
         {
-            cost_ui.text = string.Format("{0:F1}", cost);
+            cost_ui.text = string.Format("{0:F2}", cost);
         }
         else
         {

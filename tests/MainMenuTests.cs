@@ -47,7 +47,7 @@ public class MainMenuTests
     {
         CGameRun run = new CGameRun().login("tester1").then("tap POPUP_GAME_MAIN_BAR/Button_charge_star",
             "tap " + STARS + "Button_01", "show", BUY_OK, "show").play();
-        Assert.Contains("num_cost \"1.0\"", run.shows[0]);
+        Assert.Contains("num_cost \"0.99\"", run.shows[0]);
         Assert.Contains("img_cost [ms_icon_cash]", run.shows[0]);
         Assert.Contains("Label_text \"The payment did not go through. Please try again later.\"", run.shows[1]);
         Assert.Contains("num_star \"50\"", run.shows[1]);
