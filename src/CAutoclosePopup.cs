@@ -23,6 +23,7 @@ public class CAutoclosePopup : CSingletonMonobehaviour<CAutoclosePopup>
         this.state = state;
         CUIManager.get_uimanager().set_visible(this.state, true);
 
+        StopAllCoroutines();
         StartCoroutine(CHelper.waiting_and(1f, () => {
             CUIManager.get_uimanager().set_visible(this.state, false);
         }));
