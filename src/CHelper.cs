@@ -28,6 +28,7 @@ public static class CHelper
         if (null == anim)
         {
             Debug.LogError("Cannot find Animation component. Check your animation file setting : Rig - AnimationType - Legacy");
+            GameObject.DestroyImmediate(mesh_wrapper);
             return;
         }
         AnimationClip clip = anim.clip;
@@ -41,6 +42,7 @@ public static class CHelper
         catch (Exception e)
         {
             Debug.LogError(string.Format("{0}\nroot name : {1}", e.Message, root.name));
+            GameObject.DestroyImmediate(mesh_wrapper);
             return;
         }
 
