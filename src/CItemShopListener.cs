@@ -157,6 +157,7 @@ public class CItemShopListener : CMsgListener
 			Debug.Log("Inventory is full!");
 			break;
 		}
+		verifier.destroy();
 	}
 	
 	private static void on_sell_jewel(CPacketParser parser)
