@@ -34,7 +34,7 @@ public class CLevelupRewardUI : MonoBehaviour
             {
                 var user_dice = CSingleton<CUserManager>.Instance.Owner.find_dice_by_refid(dice.Value.id);
                 if (user_dice != null)
-                    break;
+                    continue;
 
                 CUIManager.get_uimanager().set_visible(UISTATE.ACCOUNT_LEVELUP_DICE_INFO, true);
                 CUIManager.get_uimanager().get_object(UISTATE.ACCOUNT_LEVELUP_DICE_INFO).GetComponent<CLevelupDiceInfoUI>().refresh(dice.Value);
