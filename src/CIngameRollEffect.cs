@@ -119,6 +119,7 @@ public class CIngameRollEffect : MonoBehaviour
 
 	private void show_gauge()
 	{
+		NGUITools.SetActive( effect, true );
 		gauge.fillAmount = 0f;
 	}
 

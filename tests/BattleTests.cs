@@ -99,6 +99,14 @@ public class BattleTests
     }
 
     [Fact]
+    public void a_held_roll_button_fills_the_gauge_and_the_roll_is_controlled()
+    {
+        // the gauge's effect, hidden when the roll button shows, runs again while the button is held
+        CGameRun run = single_play("tester1").then("hold POPUP_INGAME_ROLL/Button_roll 0.3", "show").play();
+        Assert.Contains("img_control\n    img_control [ms_", run.shows[0]);
+    }
+
+    [Fact]
     public void buying_a_city_takes_its_grade_price_and_a_price_beyond_the_money_is_refused()
     {
         CGameRun run = new CGameRun().login("tester1").then("tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#3", "tap " + GRADE, "wait 2",

@@ -91,6 +91,7 @@ namespace UnityEngine
     }
 
     // Clips play in no time: isPlaying is false at once (a played state's time runs on all the same).
+    // As in Unity, an object that is not active plays nothing.
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -123,7 +124,7 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             AnimationState s;
-            if (!states.TryGetValue(animation, out s)) return false;
+            if (!states.TryGetValue(animation, out s) || !gameObject.activeInHierarchy) return false;
             if (s.played_at < 0) { s.time = 0; s.played_at = Time.time; }
             return true;
         }
