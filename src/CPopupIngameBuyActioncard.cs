@@ -30,7 +30,7 @@ public class CPopupIngameBuyActioncard : MonoBehaviour {
     }
 
     public void show_ui(float duration, List<long> prices) {
-        card_slots.ForEach((obj) => { NGUITools.SetActive(obj.gameObject, false); } );
+        card_slots.ForEach((obj) => { obj.show_ui(); NGUITools.SetActive(obj.gameObject, false); } );
         for(int i = 0; i < cover_slots.Count; ++i) {
             NGUITools.SetActive(cover_slots[i].gameObject, true);
             cover_slots[i].set_price(prices[i]);

@@ -107,6 +107,17 @@ public class BattleEventTests
     }
 
     [Fact]
+    public void the_next_battles_ready_panel_sells_the_first_action_card_first_again()
+    {
+        string start = string.Join("\n", "tap MAIN_MENU/Button_start", "tap " + CHANNEL + "#2", "tap " + GRADE, "wait 4");
+        CGameRun run = new CGameRun().login("tester1").set("MARBLE_BATTLE_TURNS", "1").then(start, "tap BATTLE_LOADING/card_panel/ready_01/card01",
+            "tap POPUP_INGAME_TURN_CARD/t_card_02", "wait 4", "tap POPUP_INGAME_ROLL/Button_roll", "wait 3", CLOSE_CITY, "wait 10",
+            "tap POPUP_INGAME_RESULT/Button_ok", "tap GAME_RESULT_PRIZE_UI/prize_box/box_02", "wait 2", "tap GAME_RESULT_PRIZE_UI/Button_ok", "wait 2",
+            start, "tap BATTLE_LOADING/card_panel/ready_01/card02").play();
+        Assert.Contains("BATTLE_LOADING/card_panel/ready_01/card02 takes no touch", run.output);
+    }
+
+    [Fact]
     public void the_move_skill_cools_down_then_moves_the_player_within_its_reach()
     {
         CGameRun run = battle(1).then(turn(1, CLOSE_CITY), turn(1, CLOSE_CITY), turn(3, "tap POPUP_BUY_ISLAND/Button_cancel"), "show",
