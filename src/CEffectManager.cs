@@ -49,7 +49,8 @@ public class CEffectManager : CSingletonMonobehaviour<CEffectManager> {
 
 		yield return new WaitForSeconds(obj.ref_effect.duration);
 
-		if (obj.ref_effect.type == EFFECT_TYPE.ONE_TIME)
+		// not when it was stopped before its time (stop, clear): it is back in the pool
+		if (obj.ref_effect.type == EFFECT_TYPE.ONE_TIME && obj.gameObject.activeSelf)
 			effects[id].stop(obj);
 	}
 
