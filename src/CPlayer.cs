@@ -409,6 +409,7 @@ public class CPlayer : MonoBehaviour
         }
 
         CSingletonMonobehaviour<CEffectManager>.Instance.stop(animation_effects[type]);
+        animation_effects.Remove(type);
     }
 
 
