@@ -92,7 +92,7 @@ public class CPlayerLoadingSlot : MonoBehaviour
 
         this.user_starcard = card;
         this.set_starcard_frame_visibility();
-        if (user_starcard != null)
+        if (user_starcard != null && this.cardframe != null)
         {
             this.cardframe.refresh(user_starcard);
         }
