@@ -233,7 +233,7 @@ public class CPrizeBoxUsingStarUI : MonoBehaviour {
         this.user_currency_icon.refresh(CExtraDatas.game_reward_currency_type);
         this.user_currency_color.refresh(CExtraDatas.game_reward_currency_type);
 
-        this.cost_ui.text = CSingletonMonobehaviour<CGameBoardManager>.Instance.battle_grade.prizebox_cost.ToString();
+        this.cost_ui.text = this.GetComponent<CGameResultPrizeUI>().prize_cost.ToString();
         this.currency_icon.refresh(CExtraDatas.game_reward_currency_type);
         this.currency_color.refresh(CExtraDatas.game_reward_currency_type);
     }
