@@ -40,7 +40,7 @@ public class CBuildingObjectContainer
 
 	public void load_materials_from_bundle(AssetBundle bundle, RefMapBuildingColor refmapbuilding_color)
 	{
-		if (building_objects_materials.ContainsKey(refmapbuilding_color))
+		if (building_objects_materials.ContainsKey(refmapbuilding_color) || island_objects_textures.ContainsKey(refmapbuilding_color))
 		{
 			return;
 		}
