@@ -11,7 +11,7 @@ public class COperatorSpeechData
         this.face_sprite = param["face_sprite"];
         this.method_name = param["method_name"];
         this.parameter = param["parameter"];
-        this.focus_scale = float.Parse(param["focus_scale"]);
+        this.focus_scale = float.Parse(param["focus_scale"], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public short scene_idx { get; private set; }
