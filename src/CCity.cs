@@ -174,7 +174,7 @@ public class CCity
 	
 	public long get_worthcost_for_sale(short room_grade_id)
 	{
-		return (long)(calc_buycost(room_grade_id) * 0.5f);
+		return (long)(calc_buycost(room_grade_id) * 0.5);
 	}	
 	
 	/// <summary>
