@@ -22,7 +22,7 @@ namespace MarbleGameServer.BattlePlay
 
         public void refresh_winratio()
         {
-            this.win_ratio = (float)this.win_count / (float)(this.win_count + this.lose_count) * 100.0f;
+            this.win_ratio = this.win_count + this.lose_count == 0 ? 0.0f : (float)this.win_count / (float)(this.win_count + this.lose_count) * 100.0f;
         }
 
         public void increase_winpoint(int val)
