@@ -56,7 +56,7 @@ public class CDice : MonoBehaviour
 		yield return new WaitForSeconds (0.05f);
 		direction.x = 1.0f;
 		direction.y = 1.0f;
-		direction.z = Random.Range(0, 1);
+		direction.z = Random.Range(0.0f, 1.0f);
 		rot_speed = Random.Range(700.0f, 1500.0f);
 
 		float begin = Time.time;
