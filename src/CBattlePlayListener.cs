@@ -31,6 +31,7 @@ public class CBattlePlayListener : CMsgListener
     {
         var parser = CPacketParser.create(data);
         var type = (DICE_JEWEL_BEHAVIOUR)(byte)parser.pop();
+        parser.destroy();
         if (type != DICE_JEWEL_BEHAVIOUR.MAKE_JEWEL) return;
         CItemShopListener.on_dice_jewel_behaviour_ack(data);
     }
@@ -949,7 +950,7 @@ public class CBattlePlayListener : CMsgListener
                 break;
             default:
                 goto_main();
-                break;                        
+                return;
         }
         CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_get_social_message_count_req(social_mode);
     }
