@@ -1,6 +1,4 @@
 using NetData;
-using Common.Packet.ThirdParty.Firebase.Auth;
-using MarbleGame.Classes;
 using MarbleGameServer;
 using MarbleGameServer.BattlePlay.CreditCard;
 using MarbleGameServer.ReferenceData;

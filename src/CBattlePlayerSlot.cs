@@ -1,6 +1,4 @@
 using MarbleGame;
-using MarbleGame.BattlePlay;
-using MarbleGame.Classes;
 using MarbleGameServer;
 using MarbleGameServer.BattlePlay.CreditCard;
 using MarbleGameServer.Character;

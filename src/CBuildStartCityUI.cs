@@ -1,5 +1,4 @@
 using MarbleGame;
-using MarbleGame.Classes;
 using MarbleGameServer.ReferenceData;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MarbleGameServer;
-using MarbleGame.Classes;
 using MarbleGameServer.ReferenceData;
 using MarbleGameServer.BattlePlay.CreditCard;
 

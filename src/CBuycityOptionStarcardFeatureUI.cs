@@ -1,6 +1,5 @@
 using UnityEngine;
 using MarbleGameServer.BattlePlay.CreditCard;
-using MarbleGame.Classes;
 
 public class CBuycityOptionStarcardFeatureUI : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
-using MarbleGameServer.MarbleMessage.Data;
 
 public class CChannelSlotUI :CScrollItemSlot
 {

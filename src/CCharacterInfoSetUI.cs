@@ -1,7 +1,5 @@
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
-using MarbleGameServer.Stat;
-using MarbleGameServer.Skill;
 using MarbleGameServer.Character;
 public class CCharacterInfoSetUI : MonoBehaviour {
 	public CCharacter character { get; private set; }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using MarbleGameServer.EventMessage.Server;
 using MarbleGameServer.ReferenceData;
-using MarbleGameServer.Bonus;
 using MarbleGameServer.Character;
 using MarbleGameServer.Item;
 

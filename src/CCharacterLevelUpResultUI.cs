@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MarbleGameServer.EventData.Client;
-using MarbleGameServer.Bonus;
 using MarbleGameServer.Character;
-using Photon;
 using MarbleGameServer.ReferenceData;
 
 public class CCharacterLevelUpResultUI : MonoBehaviour {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using MarbleGameServer.Character;
-using MarbleGameServer.EventMessage.Server;
 using MarbleGameServer.Item;
-using Util;
 
 public class CCharacterLevelUpSelect : MonoBehaviour {
 	public CCharacter selected_char	{ get; private set; }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
-using MarbleGameServer.Bonus;
 using MarbleGameServer.Character;
 
 public class CCharacterLevelUpTargetViewer : MonoBehaviour {

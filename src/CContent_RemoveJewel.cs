@@ -1,6 +1,5 @@
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
-using MarbleGameServer.Quest;
 using MarbleGameServer.Dice;
 using MarbleGameServer.Character;
 

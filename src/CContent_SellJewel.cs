@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarbleGameServer.Quest;
 using MarbleGameServer.Dice;
 using MarbleGameServer.Character;
 

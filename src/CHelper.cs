@@ -4,7 +4,6 @@ using MarbleGameServer.Dice;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 
 public static class CHelper

@@ -1,26 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MarbleGameServer.BaseCommon.Common;
-using MarbleGameServer.Defines;
-using MarbleGameServer.PacketProtocols;
 using MarbleGameServer.Item;
 using MarbleGameServer.Dice;
-using MarbleGameServer.Chat;
-using MarbleGameServer.GameRule.KingCard;
 using MarbleGameServer.ReferenceData;
 using MarbleGameServer.BattlePlay;
-using MarbleGameServer.BattlePlay.Game;
 using MarbleGameServer.BattlePlay.Moving;
-using MarbleGameServer.BattlePlay.Moving.MovingCard;
-using MarbleGameServer.BattlePlay.Dice;
 using MarbleGameServer.BattlePlay.CreditCard;
-using MarbleGameServer.BattlePlay.Alert;
-using MarbleGameServer.BattlePlay.AlertSets;
-using MarbleGameServer.User;
-using MarbleGameServer.Mail;
-using MarbleGameServer.Quest;
-using MarbleGameServer.GameRule.Characters;
 using Point = MarbleGameServer.BattlePlay.Moving.Point;
 
 public class CItemShopListener : CMsgListener

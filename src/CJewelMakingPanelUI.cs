@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClientCommon;
 using MarbleGameServer.ReferenceData;
 using UnityEngine;
 

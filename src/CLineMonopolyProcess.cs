@@ -1,7 +1,6 @@
 using MarbleGameServer.ReferenceData;
 using System.Collections.Generic;
 using UnityEngine;
-using MarbleGameServer.BattlePlay.Station;
 using MarbleGameServer.BattlePlay;
 
 public class CLineMonopolyProcess : CSingletonMonobehaviour<CLineMonopolyProcess> {

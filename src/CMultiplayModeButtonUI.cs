@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarbleGameServer.ByteProtocol;
 
 
 public class CMultiplayModeButtonUI : MonoBehaviour {

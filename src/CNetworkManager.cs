@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using EXIT_STATUS_TYPE = MarbleGameServer.BattlePlay.CONSTS.EXIT_STATUS_TYPE;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using MirotraService.Android;
-using MirotraService.Util;
 
 // 접속 프로세스 설명.
 // 1. main에서 initialize를 호출.

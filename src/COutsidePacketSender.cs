@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MarbleGameServer.ReferenceData;
 using MarbleGameServer.Character;
 using MarbleGameServer.Dice;
-using MarbleGameServer.Message.MSGParameter;
 
 /// <summary>
 /// 밖에서 참조해야지만 보낼수 있는 패킷 목록

@@ -1,4 +1,3 @@
-using DRALEZO;
 using System.Collections;
 using MarbleGameServer.BattlePlay;
 using MarbleGameServer.Dice;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using ClientCommon;
-using Common;
-using MarbleGamePacket;
 using MarbleGameServer.Character;
 using MarbleGameServer.ReferenceData;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using NewResource.Scripts.Classes.Statics;
 using UnityEngine;
 
 public class CStarcardEffectSkillCooltime : MonoBehaviour

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using MarbleGameServer.ReferenceData;
-using RobustSharedCode;
 
 
 public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
