@@ -13,7 +13,7 @@ public class CGradeInfoSlot : MonoBehaviour {
 	
     public void refresh(MarbleGameServer.ReferenceData.RefBattleGrade refgrade)
     {
-        if (refgrade.need_gamemonoey <= 0)
+        if (refgrade.need_gamemoney <= 0)
         {
             NGUITools.SetActive(minimum_money_ui.gameObject, false);
             NGUITools.SetActive(money_icon, false);
@@ -21,7 +21,7 @@ public class CGradeInfoSlot : MonoBehaviour {
         else
         {
             NGUITools.SetActive(minimum_money_ui.gameObject, true);      
-            minimum_money_ui.text = CGameUtility.convert_to_comma(refgrade.need_gamemonoey);
+            minimum_money_ui.text = CGameUtility.convert_to_comma(refgrade.need_gamemoney);
             NGUITools.SetActive(money_icon, true);      
         }
     }

@@ -93,7 +93,7 @@ public partial class CGameServer
     ERROR_CODE take_entry_cost(CAccount account, RefBattleGrade grade)
     {
         RefBattleChannel channel = CSingletonMonobehaviour<CGameReferences>.Instance.ref_battlechannels.Find(obj => obj.channel_idx == grade.channel_id);
-        long money = RefVipData.calc_vip_apply_cost(account.vip_point, grade.need_gamemonoey, RefVipData.VIP_BENEFIT_CODE.DISCOUNT_CHANNEL_COST);
+        long money = RefVipData.calc_vip_apply_cost(account.vip_point, grade.need_gamemoney, RefVipData.VIP_BENEFIT_CODE.DISCOUNT_CHANNEL_COST);
         if (account.heart < channel.ticket)
         {
             return ERROR_CODE.NOT_ENOUGH_HEART;
@@ -286,7 +286,7 @@ public partial class CGameServer
 
         CAccount account = session.account;
         bool is_win = battle.players[0].alliance == winner;
-        long reward = is_win ? battle.grade.need_gamemonoey * battle.players.Count / (battle.style == BATTLE_STYLE.TEAM_SHARING_ASSETS ? 2 : 1) : 0;
+        long reward = is_win ? battle.grade.need_gamemoney * battle.players.Count / (battle.style == BATTLE_STYLE.TEAM_SHARING_ASSETS ? 2 : 1) : 0;
         int prev_exp = account.exp;
         account.exp += is_win ? 20 : 10;
         account.money += reward;

@@ -16,7 +16,7 @@ namespace MarbleGameServer.ReferenceData
             this.map_code = param["map_code"];
             this.map_textcode = param["map_textcode"];
             this.player_count = byte.Parse(param["player_count"]);
-            this.need_gamemonoey = long.Parse(param["need_gamemonoey"]);
+            this.need_gamemoney = long.Parse(param["need_gamemonoey"]);
             this.price_rate = float.Parse(param["price_rate"]);
             this.prizebox_cost = int.Parse(param["prizebox_cost"]);
             this.resource_map = param["resource_map"];
@@ -30,7 +30,7 @@ namespace MarbleGameServer.ReferenceData
         public string map_code { get; private set; }
         public string map_textcode { get; private set; }
         public byte player_count { get; private set; }
-        public long need_gamemonoey { get; private set; }
+        public long need_gamemoney { get; private set; }
         public float price_rate { get; private set; } // the board's prices times this
         public int prizebox_cost { get; private set; }
         public string resource_map { get; private set; }
