@@ -156,7 +156,7 @@ public class CItemShopListener : CMsgListener
 		if( quantity > 0 )
 		{
 			CJewel jewel = owner.find_jewel(jewel_idx);
-			jewel.overwirte_quantity(quantity);
+			jewel.overwrite_quantity(quantity);
 		}
 		else
 		{
@@ -250,7 +250,7 @@ public class CItemShopListener : CMsgListener
 				owner.add_jewel_to_inventory(jewel);
 			} else {
 				CJewel inven_jewel = owner.jewel_inventory.get_item(jewel.jewel_idx);
-				inven_jewel.overwirte_quantity(jewel.quantity);
+				inven_jewel.overwrite_quantity(jewel.quantity);
 			}
 		}
 		
@@ -324,7 +324,7 @@ public class CItemShopListener : CMsgListener
 			short temp_quantity = (short)parser.pop();
 			
 			CJewel jewel = owner.jewel_inventory.get_item(jewel_inven_idx);
-			jewel.overwirte_quantity(temp_quantity);
+			jewel.overwrite_quantity(temp_quantity);
 			
 			if (jewel.quantity <= 0) {
 				owner.remove_jewel(0, jewel_inven_idx);
@@ -360,7 +360,7 @@ public class CItemShopListener : CMsgListener
 		CJewel stuff = owner.jewel_inventory.get_item(item_idx);
 		if (stuff != null)
 		{
-			stuff.overwirte_quantity((short)quantity);
+			stuff.overwrite_quantity((short)quantity);
 		}
 	}
 

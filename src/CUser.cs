@@ -278,7 +278,7 @@ public class CUser
     public void put_one_into_inventory(CJewel jewel)
     {
         bool in_inventory = jewel_inventory.get_item(jewel.jewel_idx) != null;
-        jewel.overwirte_quantity((short)(in_inventory ? jewel.quantity + 1 : 1));
+        jewel.overwrite_quantity((short)(in_inventory ? jewel.quantity + 1 : 1));
         if (!in_inventory)
         {
             jewel_inventory.add(jewel);
@@ -288,7 +288,7 @@ public class CUser
     // One jewel of the stack leaves the inventory for a dice slot.
     public void take_one_from_inventory(CJewel jewel)
     {
-        jewel.overwirte_quantity((short)(jewel.quantity - 1));
+        jewel.overwrite_quantity((short)(jewel.quantity - 1));
         if (jewel.quantity <= 0)
         {
             jewel_inventory.remove(jewel.jewel_idx);

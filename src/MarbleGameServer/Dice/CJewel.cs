@@ -30,7 +30,7 @@ namespace MarbleGameServer.Dice
             return jewel;
         }
 
-        public void overwirte_quantity(short quantity)
+        public void overwrite_quantity(short quantity)
         {
             this.quantity = quantity;
         }
