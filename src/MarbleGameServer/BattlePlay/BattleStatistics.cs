@@ -40,7 +40,7 @@ namespace MarbleGameServer.BattlePlay
             this.lose_count = increase(this.lose_count, val);
         }
 
-        public void increase_winpoint(float val)
+        public void increase_winratio(float val)
         {
             this.win_ratio = increase_float(this.win_ratio, val);
         }
