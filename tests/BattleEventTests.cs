@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs G8-G17: the board's events in a battle against the server stand-in's opponent, reached with the GM fixed roll
+// The board's events in a battle against the server stand-in's opponent, reached with the GM fixed roll
 // (an even number comes as a double). In the single play grade the opponent plays first: 7, 12, 14, 21, 23.
 public class BattleEventTests
 {

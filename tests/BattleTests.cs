@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs G1-G7 and G18: a battle from the channel screen to the prize boxes, against the server stand-in's opponents.
+// A battle from the channel screen to the prize boxes, against the server stand-in's opponents.
 public class BattleTests
 {
     const string CHANNEL = "POPUP_GAME_MODE_ENTRANCE/Panel_scroll_area_mode_channel/location_grid/panel_item_mode_channel(Clone)";

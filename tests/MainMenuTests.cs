@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs B1-B7: the main menu, charges, attendance and level-ups, as a new user plays them.
+// The main menu, charges, attendance and level-ups, as a new user plays them.
 public class MainMenuTests
 {
     const string HEARTS = "POPUP_CHARGE_HEART/Panel_scroll_area_heart/location_grid/panel_item_heart(Clone)/";

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// My room: the character cards (jobs D1-D4).
+// My room: the character cards.
 public class MyroomTests
 {
     const string ENTER_CHARACTERS = "tap MAIN_MENU/Button_char\ntap TUTORIAL_GUIDE_CHARACTER/bg_gray";
@@ -107,7 +107,7 @@ public class MyroomTests
 }
 
 
-// My room: the dice, their jewels and the jewel workshop (jobs E1-E9).
+// My room: the dice, their jewels and the jewel workshop.
 public class MyroomDiceTests
 {
     const string ENTER_DICE = "tap MAIN_MENU/Button_dice\ntap TUTORIAL_GUIDE_DICE/bg_gray";

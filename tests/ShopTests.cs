@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs C1-C7 and E10: the item shop, its emoticon list and the game-point market, as a new user plays them.
+// The item shop, its emoticon list and the game-point market, as a new user plays them.
 public class ShopTests
 {
     const string PACKS = "SHOP_CHARACTER/Panel_scroll_area_item_char/location_grid/panel_item_char/";

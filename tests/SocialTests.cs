@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Mail, friends, rankings and Band (jobs F1-F7), from the main menu of a new user.
+// Mail, friends, rankings and Band, from the main menu of a new user.
 public class SocialTests
 {
     const string PRESENT = "POPUP_MAILBOX/scroll_present/Panel_scroll_area_present_list/location_grid/panel_present_list(Clone)/button_present_01";

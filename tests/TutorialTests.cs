@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job G19: the tutorial offered on the main menu, its speeches scene by scene, the dice-control check, the first
+// The tutorial offered on the main menu, its speeches scene by scene, the dice-control check, the first
 // clear's reward; leaving it and declining it.
 public class TutorialTests
 {
