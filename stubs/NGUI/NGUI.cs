@@ -121,8 +121,7 @@ public class SpringPanel : MonoBehaviour
     public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
     {
         go.transform.localPosition = pos;
-        SpringPanel sp = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
-        return sp;
+        return go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
     }
 }
 
