@@ -30,7 +30,7 @@ public partial class CGameServer
         session.account = account;
         session.entered_at = Time.time;
         List<object> values = new List<object>();
-        values.AddRange(new object[] { (byte)CURRENCY_TYPE.STAR, 10L, 50, 1000.0f, INVENTORY_EXTENSION_STARS, (byte)CURRENCY_TYPE.STAR, 3, 20 });
+        values.AddRange(new object[] { (byte)CURRENCY_TYPE.STAR, STUFF_GACHA_COST, 50, 1000.0f, INVENTORY_EXTENSION_STARS, (byte)CURRENCY_TYPE.STAR, 3, 20 });
         account.write_account_info(values);
         account.write_account_data(values);
         values.Add((byte)(account.tutorial_cleared ? 1 : 0));
