@@ -132,7 +132,7 @@ public partial class CGameServer
     ERROR_CODE classup_character(CAccount account, CHARACTER_CARD_BEHAVIOUR_TYPE type, CPacketParser request, List<object> values)
     {
         List<CAccount.CServerCharacter> stuffs = pop_stuffs(account, request, 0);
-        if (stuffs.Count != 2 || stuffs.Contains(null) || stuffs[0] == stuffs[1] || stuffs[0].grade != stuffs[1].grade
+        if (stuffs.Count != CCharacterClassUpUI.STUFF_COUNT || stuffs.Contains(null) || stuffs[0] == stuffs[1] || stuffs[0].grade != stuffs[1].grade
             || !references.ref_character_upgrade.ContainsKey((byte)(stuffs[0].grade + 1))
             || stuffs.Exists(obj => !RefCharacterUpgrade.is_maxlevel(obj.grade, RefCharacterLevel.find_level(obj.grade, obj.exp).level))
             || (type == CHARACTER_CARD_BEHAVIOUR_TYPE.CLASSUP && stuffs[0].refid != stuffs[1].refid))
