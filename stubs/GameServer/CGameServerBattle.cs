@@ -117,7 +117,7 @@ public partial class CGameServer
             send(session, PROTOCOL.ENTER_MULTIPLAYMODE_ACK, result);
             return;
         }
-        push_account_data(session);
+        send_account_data(session);
         CBattle battle = new_battle(session, grade, ROOM_MODE.STAGE_MODE, BATTLE_STYLE.INDIVIDUAL);
         send(session, PROTOCOL.ENTER_SINGLEPLAY_BATTLEROOM, room_values(battle).ToArray());
     }
@@ -135,7 +135,7 @@ public partial class CGameServer
             send(session, PROTOCOL.ENTER_MULTIPLAYMODE_ACK, result);
             return;
         }
-        push_account_data(session);
+        send_account_data(session);
         send(session, PROTOCOL.ENTER_MULTIPLAYMODE_ACK, ERROR_CODE.SUCCESS, grade.id, people_type);
         CBattle battle = new_battle(session, grade, ROOM_MODE.MULTIPLAY_MODE, style);
         battle.entry_heart = heart - session.account.heart;
@@ -152,20 +152,13 @@ public partial class CGameServer
         {
             session.account.heart += battle.entry_heart;
             session.account.money += battle.entry_money;
-            push_account_data(session);
+            send_account_data(session);
         }
         battles.Remove(session);
         send(session, PROTOCOL.EXIT_WAITINGROOM_ACK);
     }
 
     // As CMainMenuListener.on_update_account_data reads it: the hearts and money the entry took.
-    void push_account_data(CSession session)
-    {
-        List<object> values = new List<object>();
-        session.account.write_account_data(values);
-        push(session, PROTOCOL.UPDATE_ACCOUNT_DATA, values.ToArray());
-    }
-
     // The account's player first, then stand-in opponents with the other characters; in a team battle
     // players 0 and 1 play against 2 and 3.
     CBattle new_battle(CSession session, RefBattleGrade grade, ROOM_MODE mode, BATTLE_STYLE style)
