@@ -27,25 +27,25 @@ public class CLineMonopolyProcess : CSingletonMonobehaviour<CLineMonopolyProcess
         CSingleton<CPlaydataDispatcher>.Instance.lock_on();
 
 
-        List<byte> cmply_sections = new List<byte>();
+        List<byte> complete_sections = new List<byte>();
         List<short> monopolied_blocknumbers = new List<short>();
-        byte cmpl_blocknumber_count = parser.pop_as<byte>();
+        byte complete_blocknumber_count = parser.pop_as<byte>();
 
-        for (byte i = 0; i < cmpl_blocknumber_count; ++i)
+        for (byte i = 0; i < complete_blocknumber_count; ++i)
         {
             short mono_block = parser.pop_as<short>();
             monopolied_blocknumbers.Add(mono_block);
-            cmply_sections.Add(CGameUtility.get_block_section(mono_block));
+            complete_sections.Add(CGameUtility.get_block_section(mono_block));
         }
         
         CSingletonMonobehaviour<CCameraUtil>.Instance.change_to_topview();
         CSingletonMonobehaviour<CGameBoardManager>.Instance.restore_all_to_color(true);
 
-        cmply_sections.ForEach(line_number =>
+        complete_sections.ForEach(line_number =>
         {
-            List<RefBlock> cmplete_cities = CSingletonMonobehaviour<CGameReferences>.Instance.dataset_by_mapstyle[CSingletonMonobehaviour<CGameBoardManager>.Instance.battle_grade.map_code].block_datas.cities_of_line[line_number - 1];
+            List<RefBlock> complete_cities = CSingletonMonobehaviour<CGameReferences>.Instance.dataset_by_mapstyle[CSingletonMonobehaviour<CGameBoardManager>.Instance.battle_grade.map_code].block_datas.cities_of_line[line_number - 1];
 
-            CSingletonMonobehaviour<CGameBoardManager>.Instance.set_cities_to_brightly(cmplete_cities);
+            CSingletonMonobehaviour<CGameBoardManager>.Instance.set_cities_to_brightly(complete_cities);
         });
 
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_MONOPOLY_ALERT, true);
