@@ -29,9 +29,9 @@ public class CPlayerTransparent : MonoBehaviour
             trans_materials = new Material[2];
             trans_materials[0] = trans_body_material;
 
-            Material trans_face_meterial = GameObject.Instantiate(bundle.Load(string.Format("{0}_fc001_trans", char_res_name), typeof(Material))) as Material;
+            Material trans_face_material = GameObject.Instantiate(bundle.Load(string.Format("{0}_fc001_trans", char_res_name), typeof(Material))) as Material;
 			
-            trans_materials[1] = trans_face_meterial;
+            trans_materials[1] = trans_face_material;
         }
         else
         {
