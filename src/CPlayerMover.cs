@@ -57,13 +57,13 @@ public class CPlayerMover : MonoBehaviour {
 	public void add_path( GameObject obj ) { path.Enqueue( obj ); }
 
 	// colortag
-	public Transform show_colortag( byte player_index, bool visible_bottom_circle, bool visible_arrow, bool animation_plying ) {
+	public Transform show_colortag( byte player_index, bool visible_bottom_circle, bool visible_arrow, bool animation_playing ) {
 		Transform dummy_colortag = CResourceLoader.get_loader().GameResources[ RESOURCE_TYPE.PLAYER_COLORTAG_1 + player_index ].transform;
 		dummy_colortag.gameObject.SetActive( visible_bottom_circle );
 
 		GameObject arrow = CGameUtility.find_in(dummy_colortag.gameObject, "char_roll_arrow001_bn02");
 		arrow.SetActive( visible_arrow );
-		if ( animation_plying )
+		if ( animation_playing )
 			arrow.animation.Play(); 
 		else 	
 			arrow.animation.Stop();
@@ -78,9 +78,8 @@ public class CPlayerMover : MonoBehaviour {
 	
 	public void change_arrow_scale( SCALE_TYPE type, byte player_index ) {
 		Transform dummy_colortag = CResourceLoader.get_loader().GameResources[ RESOURCE_TYPE.PLAYER_COLORTAG_1 + player_index ].transform;
-		GameObject arrow = dummy_colortag.gameObject;
 		
-		GameObject arrow_object = CGameUtility.find_in(arrow, "char_roll_arrow001_bn02");
+		GameObject arrow_object = CGameUtility.find_in(dummy_colortag.gameObject, "char_roll_arrow001_bn02");
 		Vector3 scale = Vector3.one;
 		switch( type ) {
 		case SCALE_TYPE.BIG:   scale = Vector3.one; break;
