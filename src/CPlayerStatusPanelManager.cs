@@ -28,12 +28,12 @@ public class CPlayerStatusPanelManager : MonoBehaviour
 
         frame = CGameUtility.find_in(panel, "mark_info_a001");
 
-        Transform[] childrens = panel.GetComponentsInChildren<Transform>(true);
+        Transform[] children = panel.GetComponentsInChildren<Transform>(true);
 
-        for (int i = 0; i < childrens.Length; i++)
+        for (int i = 0; i < children.Length; i++)
         {
-            if (childrens[i].name.Contains("mark_info_p_txt"))
-                panels.Add(childrens[i].gameObject);
+            if (children[i].name.Contains("mark_info_p_txt"))
+                panels.Add(children[i].gameObject);
         }
     }
 
@@ -72,8 +72,7 @@ public class CPlayerStatusPanelManager : MonoBehaviour
         CPlayer target = CSingleton<CPlayerManager>.Instance.get_player(target_player_index);
 
         Vector3 pos = target.transform.position;
-        float y = panel.transform.position.y;
-        pos.y = y;
+        pos.y = panel.transform.position.y;
         panel.transform.position = pos;
 
         frame.renderer.material = CResourceLoader.get_loader().playerstatus_frame_materials[target.AllianceIndex];
