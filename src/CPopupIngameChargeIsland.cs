@@ -22,8 +22,8 @@ public class CPopupIngameChargeIsland : MonoBehaviour {
         CGameUtility.add_button_event(CGameUtility.find_in(slot.gameObject, "Button_close"),
             gameObject, "on_cancel");
 
-        GameObject b = CGameUtility.find_in(slot.gameObject, "button_base");
-        img = CGameUtility.find_in(b, "img").GetComponent<UISprite>();
+        GameObject button_base = CGameUtility.find_in(slot.gameObject, "button_base");
+        img = CGameUtility.find_in(button_base, "img").GetComponent<UISprite>();
     }
 
     void on_ok() {
