@@ -8,8 +8,6 @@ public class CPopupIngameBuyActioncard : MonoBehaviour {
     List<CBuyActioncardCoverSlot> cover_slots;
     List<CBuyActioncardSlot> card_slots;
 
-    static System.Action<CBuyActioncardSlot>  bao;
-
     void Awake() {
         GameObject count = CGameUtility.find_in(gameObject, "count");
         counting = CGameUtility.find_in(count, "start_count").GetComponent<UISprite>();
@@ -104,7 +102,7 @@ public class CBuyActioncardCoverSlot : MonoBehaviour {
 
         CPacket packet = CPacket.create(PROTOCOL.PLAY_DATA);
         packet.push(PLAY_DATA_TYPE.BUY_ACTIONCARD_REQ);
-        packet.push((byte)slot_index);
+        packet.push(slot_index);
         packet.send();
     }
 
