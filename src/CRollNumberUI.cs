@@ -5,7 +5,7 @@ public class CRollNumberUI : MonoBehaviour
 	UISprite	number_ui;
 	GameObject	dice_double_ui;
 
-	CDiceSkillUI skil_ui;
+	CDiceSkillUI skill_ui;
 
 	GameObject img_control;
 	UISprite	control_type;
@@ -18,7 +18,7 @@ public class CRollNumberUI : MonoBehaviour
 		GameObject img_double = CGameUtility.find_in( gameObject, "img_double" );
 		dice_double_ui		= CGameUtility.find_in( img_double, "img_double" );
 
-		skil_ui				= CGameUtility.find_in( gameObject, "Button_skill" ).AddComponent<CDiceSkillUI>();
+		skill_ui				= CGameUtility.find_in( gameObject, "Button_skill" ).AddComponent<CDiceSkillUI>();
 
 		img_control			= CGameUtility.find_in( gameObject, "img_control" ); 
 		control_type		= CGameUtility.find_in( img_control, "img_control").GetComponent<UISprite>(); 
@@ -34,13 +34,13 @@ public class CRollNumberUI : MonoBehaviour
 
 		if( is_use_skill == 1 )
 		{
-			NGUITools.SetActive( skil_ui.gameObject, true );
+			NGUITools.SetActive( skill_ui.gameObject, true );
 			MarbleGameServer.ReferenceData.RefDiceSkill refskill = CSingletonMonobehaviour<CGameReferences>.Instance.ref_dice_skills[refdice_skill_idx];
-			skil_ui.refresh( refskill, number );
+			skill_ui.refresh( refskill, number );
 		}
 		else
 		{
-			NGUITools.SetActive( skil_ui.gameObject, false );
+			NGUITools.SetActive( skill_ui.gameObject, false );
 		}
 
 		// 조작주사위 표시
