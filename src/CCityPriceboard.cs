@@ -27,7 +27,7 @@ public class CCityPriceboard : MonoBehaviour, IPriceBoardSlot
         this.block_number = block_number;
     }
 
-    public GameObject get_gameobect()
+    public GameObject get_gameobject()
     {
         return gameObject;
     }

@@ -21,7 +21,7 @@ abstract public class CPriceBoardSlotCommon : MonoBehaviour, IPriceBoardSlot
         state = SELECTED_STATE.NOT_SELECTED;
     }
 
-    UnityEngine.GameObject IPriceBoardSlot.get_gameobect()
+    UnityEngine.GameObject IPriceBoardSlot.get_gameobject()
     {
         return gameObject;
     }
