@@ -445,7 +445,7 @@ public class CBattlePlayUI : MonoBehaviour
     {
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_INGAME_ROLL, flag);
         NGUITools.SetActive(diceskill_button, flag && bought_diceskill_idx != 0);
-        roll_effect.hide_guage_effect();
+        roll_effect.hide_gauge_effect();
 
         // 개발용 고정 주사위
         if (Application.platform != RuntimePlatform.Android)

@@ -51,11 +51,11 @@ public class CIngameRollEffect : MonoBehaviour
 			}
 		}
 
-		hide_guage_effect();
+		hide_gauge_effect();
 	}
 
 
-	public void hide_guage_effect()
+	public void hide_gauge_effect()
 	{
 		NGUITools.SetActive( effect, false );
 		StopAllCoroutines();
