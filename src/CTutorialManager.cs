@@ -49,7 +49,7 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
 
     public void reset()
     {
-        reset_dice_guage();
+        reset_dice_gauge();
         finish_flag = TUTORIAL_FINISH_FLAG.PLAYING;
 
         current_scene_index = 0;
@@ -231,15 +231,15 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
 
 
 
-    short min_dice_guage;
-    short max_dice_guage;
+    short min_dice_gauge;
+    short max_dice_gauge;
 
 
     IEnumerator check_dicecontrol(string param)
     {
         List<byte> ranges = CMirotraHelper.split_bytes(param, '~');
-        min_dice_guage = ranges[0];
-        max_dice_guage = ranges[1];
+        min_dice_gauge = ranges[0];
+        max_dice_gauge = ranges[1];
 
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_TUTORIAL_DICE_CONTROL_EFFECT, true);
 
@@ -251,30 +251,30 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
         GameObject gauge_obj = CGameUtility.find_in(roll_obj, "dice_gauge");
 
         CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.show_dice_guage_background();
-        bool prev_flag = false;
+        bool prev_gauge_visible = false;
 
         while (true)
         {
-            bool flag = gauge_obj.activeSelf;
-            if (prev_flag != flag)
+            bool gauge_visible = gauge_obj.activeSelf;
+            if (prev_gauge_visible != gauge_visible)
             {
-                prev_flag = flag;
-                NGUITools.SetActive(point_effect, flag);
+                prev_gauge_visible = gauge_visible;
+                NGUITools.SetActive(point_effect, gauge_visible);
             }
             yield return 0;
         }
     }
 
-    void reset_dice_guage()
+    void reset_dice_gauge()
     {
-        min_dice_guage = 0;
-        max_dice_guage = 100;
+        min_dice_gauge = 0;
+        max_dice_gauge = 100;
     }
 
     public bool is_succeeded_dicecontrol()
     {
         short per = CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.get_dice_gauge_percentage();
-        if (per >= min_dice_guage && per <= max_dice_guage)
+        if (per >= min_dice_gauge && per <= max_dice_gauge)
         {
             return true;
         }
@@ -283,7 +283,7 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
 
     IEnumerator hide_dicecontrol(string param)
     {
-        reset_dice_guage();
+        reset_dice_gauge();
         StopCoroutine("check_dicecontrol");
         CUIManager.get_uimanager().set_visible(UISTATE.POPUP_TUTORIAL_DICE_CONTROL_EFFECT, false);
         yield return 0;
@@ -373,8 +373,8 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
 
     void hide_all_additional_ui()
     {
-        GameObject o = CUIManager.get_uimanager().get_object(UISTATE.POPUP_TUTORIAL_MYINFO);
-        if (o.activeSelf)
+        GameObject myinfo_ui = CUIManager.get_uimanager().get_object(UISTATE.POPUP_TUTORIAL_MYINFO);
+        if (myinfo_ui.activeSelf)
         {
             CUIManager.get_uimanager().set_visible(UISTATE.POPUP_TUTORIAL_MYINFO, false);
         }
