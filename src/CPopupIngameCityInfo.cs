@@ -46,11 +46,11 @@ public class CPopupIngameCityInfo : MonoBehaviour
 		make_slots_to_hidden();
 		List<long> buycosts = CSingletonMonobehaviour<CGameBoardManager>.Instance.calc_buycosts(refblock);
 
-		long tmp = 0;
+		long accumulated_buycost = 0;
 		for(int i = 0; i < refblock.build_limit; ++ i)
 		{
-			tmp += buycosts[i];
-			slots[i].refresh(true, tmp); 
+			accumulated_buycost += buycosts[i];
+			slots[i].refresh(true, accumulated_buycost); 
 		}
 	}
 
@@ -63,7 +63,7 @@ public class CPopupIngameCityInfo : MonoBehaviour
 
 		List<long> buycosts = CSingletonMonobehaviour<CGameBoardManager>.Instance.calc_buycosts(city.RefCity);
 
-		long tmp = 0;
+		long accumulated_buycost = 0;
 		for(int i = 0; i < city.RefCity.build_limit; ++ i)
 		{
 			if(city.is_built((byte)i))
@@ -72,8 +72,8 @@ public class CPopupIngameCityInfo : MonoBehaviour
 				continue;
 			}
 
-			tmp += buycosts[i];
-			slots[i].refresh(true, tmp); 
+			accumulated_buycost += buycosts[i];
+			slots[i].refresh(true, accumulated_buycost); 
 		}
 	}
 
