@@ -127,8 +127,7 @@ public class CPopupIngameMissionNotice : MonoBehaviour
 
 	public void refresh_players(byte player_index, byte current_times, byte goal)
 	{
-		bool flag = players_ui.refresh(player_index, current_times, goal);
-		if(flag)
+		if(players_ui.refresh(player_index, current_times, goal))
 		{
 			player_effect_ui.play(player_index);
 		}
