@@ -15,16 +15,16 @@ public class CPopupIngameSystemUI : MonoBehaviour
     public static void show(UISTATE state, short number_left, short number_right)
     {
         CSingletonMonobehaviour<CGameBoardManager>.Instance.get_playui().hide_gamestatus_msg();
-        MarbleGameServer.ReferenceData.RefBlock block = CSingletonMonobehaviour<CGameBoardManager>.Instance.find_block(MarbleGameServer.ReferenceData.LOAD_TYPE.main, number_left);
-        MarbleGameServer.ReferenceData.RefBlock block2 = CSingletonMonobehaviour<CGameBoardManager>.Instance.find_block(MarbleGameServer.ReferenceData.LOAD_TYPE.main, number_right);
+        MarbleGameServer.ReferenceData.RefBlock left_block = CSingletonMonobehaviour<CGameBoardManager>.Instance.find_block(MarbleGameServer.ReferenceData.LOAD_TYPE.main, number_left);
+        MarbleGameServer.ReferenceData.RefBlock right_block = CSingletonMonobehaviour<CGameBoardManager>.Instance.find_block(MarbleGameServer.ReferenceData.LOAD_TYPE.main, number_right);
         CUIManager.get_uimanager().set_visible(state, true);
         GameObject ui_object = CUIManager.get_uimanager().get_object(state);
 
         UILabel label = CGameUtility.find_in(ui_object, "img_location_01").GetComponent<UILabel>();
-        label.text = block.block_name;
+        label.text = left_block.block_name;
 
         label = CGameUtility.find_in(ui_object, "img_location_02").GetComponent<UILabel>();
-        label.text = block2.block_name;
+        label.text = right_block.block_name;
     }
     
     public static void show(UISTATE state, long howmuch)
