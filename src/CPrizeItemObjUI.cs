@@ -17,12 +17,11 @@ public class CGameResultPrizeUI : MonoBehaviour {
     // Use this for initialization
     void Awake() {
         // add components
-        var find = CGameUtility.find_in(this.gameObject, "prize_item_01");
+        var prize_items = CGameUtility.find_in(this.gameObject, "prize_item_01");
         this.slots_ui = new List<CPrizeItemSlotUI>();
         for (int i = 0; i < MAX_SLOT; ++i) {
-            var item_objs = CGameUtility.find_in(find, string.Format("item_{0:D2}", i+1));
-            var cs = item_objs.AddComponent<CPrizeItemSlotUI>();
-            this.slots_ui.Add(cs);
+            var item_obj = CGameUtility.find_in(prize_items, string.Format("item_{0:D2}", i+1));
+            this.slots_ui.Add(item_obj.AddComponent<CPrizeItemSlotUI>());
         }
         this.box_manager_ui = CGameUtility.find_in(this.gameObject, "prize_box").AddComponent<CPrizeBoxManagerUI>();
         this.box_result_ui = CGameUtility.find_in(this.gameObject, "item_open").AddComponent<CPrizeBoxOpenUI>();
