@@ -38,11 +38,10 @@ public class CSkillScenario : MonoBehaviour {
 
 	public List<CSkillEffect> find_matched(short skill_id, PHASE phase, RES_TYPE restype)
 	{
-		List<CSkillEffect> result = loaded_effects.FindAll((obj)=>
+		return loaded_effects.FindAll((obj)=>
 		{
 			return obj.ref_skillres.fk_skill_id == skill_id && obj.ref_skillres.phase == phase && obj.ref_skillres.res_type == restype;
 		});
-		return result;
 	}
 
 	IEnumerator run_effect(List<CSkillEffect> effects, Vector3 pos, Quaternion quat, float duration)
