@@ -22,8 +22,7 @@ public class CSkillSpeechUI : MonoBehaviour {
 
 		speech_ui.text= refchar.skill.speech;
 
-		string str_path = string.Format("login_{0}", refchar.resource);	
-		char_img.spriteName = str_path;
+		char_img.spriteName = string.Format("login_{0}", refchar.resource);
 		char_img.MakePixelPerfect();
 
 		var ref_bg= RefTeamColorUI.find_teamcolor_ui(UI_TYPE.SKILL_CUTIN_BG, player_index, alliance_index);
