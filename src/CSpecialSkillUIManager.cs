@@ -5,9 +5,9 @@ using MarbleGameServer.ReferenceData;
 public class CSpecialSkillUIManager : MonoBehaviour {
 
 	public void on_recv_skill_result(CPacketParser parser) {
-		byte player_index = (byte)parser.pop();
+		byte usable = (byte)parser.pop();
 		// 스킬 사용 가능했음!
-		if(player_index != 0) { 
+		if(usable != 0) { 
 			byte player_idx = (byte)parser.pop();
 			byte alliance_idx = (byte)parser.pop();
 			short ref_skill_idx = (short)parser.pop();
