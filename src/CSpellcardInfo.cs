@@ -25,10 +25,10 @@ public class CSpellcardInfo : MonoBehaviour {
 	public void close() {
 		// 자동으로 닫혀지도록 서버에 알림.
 		if(dirty_flag_visible) {
-			var parser = CPacket.create(PROTOCOL.PLAY_DATA);
-			parser.push(PLAY_DATA_TYPE.FINISHED_BEHAVIOUR);
-			parser.push((byte)TURN_PHASE.SPELLCARD_READ);
-			parser.send();
+			var packet = CPacket.create(PROTOCOL.PLAY_DATA);
+			packet.push(PLAY_DATA_TYPE.FINISHED_BEHAVIOUR);
+			packet.push((byte)TURN_PHASE.SPELLCARD_READ);
+			packet.send();
 
 			dirty_flag_visible = false;
 		}
