@@ -162,14 +162,14 @@ public class CPlayerOrderingCardSlot : MonoBehaviour
 
 		iTween.ValueTo( gameObject, param );
 
-		Hashtable param2 = new Hashtable( );
-		param2.Add( "from", 1.0f );
-		param2.Add( "to", 0f );
-		param2.Add( "easetype", iTween.EaseType.easeOutExpo );
-		param2.Add( "onupdate", "itween_update_fade" );
-		param2.Add( "time", duration );
+		Hashtable fade_param = new Hashtable( );
+		fade_param.Add( "from", 1.0f );
+		fade_param.Add( "to", 0f );
+		fade_param.Add( "easetype", iTween.EaseType.easeOutExpo );
+		fade_param.Add( "onupdate", "itween_update_fade" );
+		fade_param.Add( "time", duration );
 
-		iTween.ValueTo( gameObject, param2 );
+		iTween.ValueTo( gameObject, fade_param );
 	}
 
 	void itween_update( Vector3 pos )
