@@ -86,9 +86,9 @@ public class CLevelupPopupUI : MonoBehaviour
         refresh_making_level(ref_prev_making_level, ref_current_making_level);
     }
 
-    public void refresh_making_level(MarbleGameServer.ReferenceData.RefMakingLevel ref_prev_making_leve, MarbleGameServer.ReferenceData.RefMakingLevel ref_current_making_level)
+    public void refresh_making_level(MarbleGameServer.ReferenceData.RefMakingLevel ref_prev_making_level, MarbleGameServer.ReferenceData.RefMakingLevel ref_current_making_level)
     {
-        prev_making_level.spriteName = ref_prev_making_leve.resource_big;
+        prev_making_level.spriteName = ref_prev_making_level.resource_big;
         prev_making_level.MakePixelPerfect();
 
         current_making_level.spriteName = ref_current_making_level.resource_big;
