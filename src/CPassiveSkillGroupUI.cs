@@ -137,7 +137,7 @@ public class CPassiveSkillIconSlot : MonoBehaviour
         this.skill_img.MakePixelPerfect();
     }
 
-    public void refresh_slot_state(PASSIVE_SLOT_STATE state, short minimun_level_to_open)
+    public void refresh_slot_state(PASSIVE_SLOT_STATE state, short minimum_level_to_open)
     {
         collider.enabled = false;
 
@@ -152,7 +152,7 @@ public class CPassiveSkillIconSlot : MonoBehaviour
 
                 NGUITools.SetActive(this.skill_lv_icon, true);
                 NGUITools.SetActive(this.skill_minimum_level.gameObject, true);
-                this.skill_minimum_level.text = minimun_level_to_open.ToString();
+                this.skill_minimum_level.text = minimum_level_to_open.ToString();
 
                 NGUITools.SetActive(this.over_icon, false);
                 break;
