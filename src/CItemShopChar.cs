@@ -87,7 +87,7 @@ public class CItemShopChar : MonoBehaviour
     public void refresh_slot(short free_gacha_idx, byte daily_remain_count, byte max_count, long remain_cooltime_sec)
     {
         CShopCharacterPackSlotUI slot = slots.Find(obj => obj.is_same(free_gacha_idx));
-        slot.refrsh_cooltime(daily_remain_count, max_count, remain_cooltime_sec);
+        slot.refresh_cooltime(daily_remain_count, max_count, remain_cooltime_sec);
     }
 
     public void refresh_slot_event_data()

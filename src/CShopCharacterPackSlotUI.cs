@@ -172,7 +172,7 @@ public class CShopCharacterPackSlotUI : MonoBehaviour
 		refresh_event_data();
 	}
 
-	public void refrsh_cooltime(byte daily_remain_count, short total_free_count, long remain_cooltime_sec)
+	public void refresh_cooltime(byte daily_remain_count, short total_free_count, long remain_cooltime_sec)
 	{
 		label_remaincount.text = string.Empty;
 		if (ref_free_gacha.currency_type == CURRENCY_TYPE.GAME_MONEY)
