@@ -26,12 +26,12 @@ public class CNationalRankManager
         send_rank_list_req(1);
     }
 
-    public void next_rank_lisg_req()
+    public void next_rank_list_req()
     {
         send_rank_list_req(this.current_page + 1);
     }
 
-    public void prev_rank_lisg_req()
+    public void prev_rank_list_req()
     {
         if (this.current_page > 1)
             send_rank_list_req(this.current_page - 1);

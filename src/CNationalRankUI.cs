@@ -47,12 +47,12 @@ public class CNationalRankUI : MonoBehaviour
 
     void on_right()
     {
-        CSingleton<CNationalRankManager>.Instance.next_rank_lisg_req();
+        CSingleton<CNationalRankManager>.Instance.next_rank_list_req();
     }
 
     void on_left()
     {
-        CSingleton<CNationalRankManager>.Instance.prev_rank_lisg_req();
+        CSingleton<CNationalRankManager>.Instance.prev_rank_list_req();
     }
 
     public void hide()
