@@ -7,8 +7,8 @@ public class CMessageBoxTwoButtonsWithPrice:MonoBehaviour
 	UILabel price_ui;
 	CCurrencyIconUI currency_icon;
 
-	FuncToucn ok_callback;
-	FuncToucn cancel_callback;
+	FuncTouch ok_callback;
+	FuncTouch cancel_callback;
 
 	void Awake()
 	{
@@ -42,12 +42,12 @@ public class CMessageBoxTwoButtonsWithPrice:MonoBehaviour
 		currency_icon.refresh(currency_type);
 	}
 
-	public void set_ok_listerner(FuncToucn fn)
+	public void set_ok_listener(FuncTouch fn)
 	{
 		ok_callback = fn;
 	}
 
-	public void set_cancel_listerner(FuncToucn fn)
+	public void set_cancel_listener(FuncTouch fn)
 	{
 		cancel_callback = fn;
 	}
@@ -69,26 +69,26 @@ public class CMessageBoxTwoButtonsWithPrice:MonoBehaviour
 		CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_PRICE, false);
 	}
 
-	public delegate void FuncToucn();
+	public delegate void FuncTouch();
 
 	public static void show_msgbox(string text, CURRENCY_TYPE currency_type, long price)
 	{
 		CMessageBoxTwoButtonsWithPrice ui = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_PRICE).GetComponent<CMessageBoxTwoButtonsWithPrice>();
-		ui.set_ok_listerner(()=>
+		ui.set_ok_listener(()=>
 		{});
 		ui.show();
 		ui.change_text(text, currency_type, price);
 	}
 
-	public static void show_msgbox(string text, CURRENCY_TYPE currency_type, long price, FuncToucn fn)
+	public static void show_msgbox(string text, CURRENCY_TYPE currency_type, long price, FuncTouch fn)
 	{
 		CMessageBoxTwoButtonsWithPrice ui = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_PRICE).GetComponent<CMessageBoxTwoButtonsWithPrice>();
-		ui.set_ok_listerner(fn);
+		ui.set_ok_listener(fn);
 		ui.show();
 		ui.change_text(text, currency_type, price);
 	}
 
-	public static void show_msgbox_by_textcode(string text_code, CURRENCY_TYPE currency_type, long price, FuncToucn fn)
+	public static void show_msgbox_by_textcode(string text_code, CURRENCY_TYPE currency_type, long price, FuncTouch fn)
 	{
 		string text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[text_code].text_format;
 		show_msgbox(text, currency_type, price, fn);
