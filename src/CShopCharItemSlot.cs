@@ -36,8 +36,8 @@ public class CShopCharItemSlot : CScrollItemSlot {
         string price_to_string = CGameUtility.convert_to_comma(price);
         price_ui.text = price_to_string;
 
-        bool is_already_bought = can_purchase(refitem);
-        NGUITools.SetActive(price_ui.gameObject, is_already_bought);
+        bool can_buy = can_purchase(refitem);
+        NGUITools.SetActive(price_ui.gameObject, can_buy);
 
 
         discount_ui.refresh(refitem);
