@@ -32,9 +32,7 @@ public class CShopCharItemSlot : CScrollItemSlot {
         base.refresh(refitem);
         default_slot.refresh(refitem);
 
-        int price = refitem.discountprice_star;
-        string price_to_string = CGameUtility.convert_to_comma(price);
-        price_ui.text = price_to_string;
+        price_ui.text = CGameUtility.convert_to_comma(refitem.discountprice_star);
 
         bool can_buy = can_purchase(refitem);
         NGUITools.SetActive(price_ui.gameObject, can_buy);
