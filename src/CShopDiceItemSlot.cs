@@ -30,9 +30,7 @@ public class CShopDiceItemSlot : CScrollItemSlot {
 		gameObject.GetComponent<CDiceItemDefaultSlotInfo>().refresh(refitem);
 
 		//	별 가격 설정.
-		int gem = refitem.discountprice_star;
-		string str_gem = CGameUtility.convert_to_comma(gem);
-		price_ui.text = str_gem;
+		price_ui.text = CGameUtility.convert_to_comma(refitem.discountprice_star);
 
 		bool can_buy = can_purchase(refitem);
 		NGUITools.SetActive(price_ui.gameObject, can_buy);
