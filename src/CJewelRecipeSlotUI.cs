@@ -37,8 +37,7 @@ public class CJewelRecipeSlotUI : CScrollItemSlot
 
 		jewel_name.text = this.refjewel_recipe.recipe_name;
 
-		string stat1 = string.Format("{0} {1}", CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[this.refjewel_recipe.refjewel.main_stat.ToString()].text_format, this.refjewel_recipe.refjewel.main_point_min);
-		stat1_text.text = stat1;
+		stat1_text.text = string.Format("{0} {1}", CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[this.refjewel_recipe.refjewel.main_stat.ToString()].text_format, this.refjewel_recipe.refjewel.main_point_min);
 
 		// 가진 돈보다 크면...
 		can_make = true;
