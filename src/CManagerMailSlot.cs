@@ -58,9 +58,7 @@ public class CManagerMailSlot : CScrollItemSlot
             case MAIL_TYPE.ITEM:
                 var item_ref = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[this.mail.ref_item_idx];
 
-                string sprite_name = item_ref.resource;
-
-                this.img_ui.refresh(sprite_name);
+                this.img_ui.refresh(item_ref.resource);
 
                 this.text_body.text = string.Format(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_GIFT_STUFF"].text_format, this.mail.gift_title, item_ref.item_name, 1);
                 break;
