@@ -13,7 +13,6 @@ public class CAccountLevelUI : MonoBehaviour {
 	public void refresh(CUser user)
 	{
 		RefLevel reflevel = RefLevel.find_level(user.account_exp);
-		float exp_gage = reflevel.calc_current_exp_gage(user.account_exp);
-		slider.sliderValue = exp_gage;
+		slider.sliderValue = reflevel.calc_current_exp_gage(user.account_exp);
 	}
 }
