@@ -39,9 +39,7 @@ public class CUserJewelSlotUI : CScrollItemSlot
             myroom_dice_ui.hide_jewel_selected_icon();
 
             selected(true);
-            var jewel = CSingleton<CUserManager>.Instance.Owner.find_jewel(this.jewel.jewel_idx);
-
-            CJewelEquipUI.show(jewel);
+            CJewelEquipUI.show(CSingleton<CUserManager>.Instance.Owner.find_jewel(this.jewel.jewel_idx));
         } else if (CUIManager.get_uimanager().get_object(UISTATE.MAKE_JEWEL_UI).activeSelf) {
             CUIManager.get_uimanager().get_object(UISTATE.MAKE_JEWEL_UI).GetComponent<CMakeJewelUI>().select_jewel(this.jewel);
         }
