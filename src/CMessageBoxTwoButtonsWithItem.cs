@@ -64,7 +64,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
 
         NGUITools.SetActive(this.contents[CONTENT_TYPE.MAKE_STUFF], false);
         NGUITools.SetActive(this.contents[content_type], true);
-        return (MonoBehaviour)this.contents[content_type].GetComponent<T>();
+        return this.contents[content_type].GetComponent<T>();
     }
     
     // The box with one content to fill; OK runs on_ok.
