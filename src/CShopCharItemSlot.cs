@@ -32,12 +32,10 @@ public class CShopCharItemSlot : CScrollItemSlot {
         base.refresh(refitem);
         default_slot.refresh(refitem);
 
-        int price = refitem.discountprice_star;
-        string price_to_string = CGameUtility.convert_to_comma(price);
-        price_ui.text = price_to_string;
+        price_ui.text = CGameUtility.convert_to_comma(refitem.discountprice_star);
 
-        bool is_already_bought = can_purchase(refitem);
-        NGUITools.SetActive(price_ui.gameObject, is_already_bought);
+        bool can_buy = can_purchase(refitem);
+        NGUITools.SetActive(price_ui.gameObject, can_buy);
 
 
         discount_ui.refresh(refitem);
