@@ -1,19 +1,19 @@
 using UnityEngine;
 
 public class CDiceItemDefaultSlotInfo : MonoBehaviour {
-    private UISprite charimg;
-    private UILabel dicename_img;
+    private UISprite dice_img;
+    private UILabel dice_name_ui;
 
     void Awake()
     {
-        GameObject charimgobj = CGameUtility.find_in(gameObject, "img");
-        charimg = CGameUtility.find_in(charimgobj, "img_dice").GetComponent<UISprite>();
-        dicename_img = CGameUtility.find_in(gameObject, "dice_name_img").GetComponent<UILabel>();
+        GameObject img_obj = CGameUtility.find_in(gameObject, "img");
+        dice_img = CGameUtility.find_in(img_obj, "img_dice").GetComponent<UISprite>();
+        dice_name_ui = CGameUtility.find_in(gameObject, "dice_name_img").GetComponent<UILabel>();
     }
     public void refresh(MarbleGameServer.ReferenceData.RefItem refitem)
     {
-        charimg.spriteName = refitem.resource;
-        charimg.MakePixelPerfect();
-        dicename_img.text = refitem.item_name;
+        dice_img.spriteName = refitem.resource;
+        dice_img.MakePixelPerfect();
+        dice_name_ui.text = refitem.item_name;
     }
 }
