@@ -29,16 +29,16 @@ public class CBuycityOptionStarcardFeatureUI : MonoBehaviour
             return;
         }
         
-        var toll_skill = card.abilities.Find((obj) => { return obj.op_credit == COP_CREDITCARD.cop_buy; });
+        var buy_skill = card.abilities.Find((obj) => { return obj.op_credit == COP_CREDITCARD.cop_buy; });
 
-        if (null == toll_skill)
+        if (null == buy_skill)
         {
             set_visible(false);
             return;
         }
 
         set_visible(true);
-        option_ui.text = string.Format("{0}%", toll_skill.ability);
-        text_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_creditcard_feature[toll_skill.op_credit].feature_name;
+        option_ui.text = string.Format("{0}%", buy_skill.ability);
+        text_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_creditcard_feature[buy_skill.op_credit].feature_name;
     }
 }
