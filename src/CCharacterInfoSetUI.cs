@@ -6,7 +6,7 @@ public class CCharacterInfoSetUI : MonoBehaviour {
 
 	CCharacterStatUI	 char_stat_ui;
 	CSkillInfoPanelUI	 skillinfo;
-	CCharacterCardUI	 charimge_ui;
+	CCharacterCardUI	 charimage_ui;
 	CCharacterLevelUI	 char_level_ui;
 	UISlicedSprite		 bg_grade;
 
@@ -14,7 +14,7 @@ public class CCharacterInfoSetUI : MonoBehaviour {
 		char_stat_ui	 = CGameUtility.find_in(gameObject, "char_option").AddComponent<CCharacterStatUI>();
 		char_stat_ui.initialize(false);
 		skillinfo		 = CGameUtility.find_in(gameObject, "char_skill_panel").AddComponent<CSkillInfoPanelUI>();
-		charimge_ui		 = CGameUtility.find_in(gameObject, "char_card").AddComponent<CCharacterCardUI>();
+		charimage_ui	 = CGameUtility.find_in(gameObject, "char_card").AddComponent<CCharacterCardUI>();
 		char_level_ui	 = CGameUtility.find_in(gameObject, "char_lv").AddComponent<CCharacterLevelUI>();
 		bg_grade		 = CGameUtility.find_in(gameObject, "bg_main").GetComponent<UISlicedSprite>();
 	}
@@ -27,7 +27,7 @@ public class CCharacterInfoSetUI : MonoBehaviour {
 		this.character = character;
 		char_stat_ui.refresh(character);
 		skillinfo.refresh(RefSkill.find_skill(character.refitem.id, character.grade), character);
-		charimge_ui.refresh(character);
+		charimage_ui.refresh(character);
 		bg_grade.spriteName	 = string.Format("ms_back_ch{0:D2}", character.grade);
 	}
 

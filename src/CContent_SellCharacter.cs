@@ -3,20 +3,20 @@ using MarbleGameServer.Character;
 
 public class CContent_SellCharacter : MonoBehaviour
 {
-    private CCharacterCardUI charimge_ui;
+    private CCharacterCardUI charimage_ui;
     private UILabel text_refund;
     private UILabel text_title;
 
     void Awake()
     {
-        charimge_ui = CGameUtility.find_in(gameObject, "char_card").AddComponent<CCharacterCardUI>();
+        charimage_ui = CGameUtility.find_in(gameObject, "char_card").AddComponent<CCharacterCardUI>();
         text_refund = CGameUtility.find_in(gameObject, "num_cost").GetComponent<UILabel>();
         text_title = CGameUtility.find_in(gameObject, "Label_name").GetComponent<UILabel>();
     }
 
     public void refresh(CCharacter character)
     {
-        charimge_ui.refresh(character);
+        charimage_ui.refresh(character);
         
         MarbleGameServer.ReferenceData.RefCharacterSell refchar_sell = MarbleGameServer.ReferenceData.RefCharacterSell.find(character.refitem.id, character.grade);
 
