@@ -12,7 +12,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
     };
 
     CJewelSlot.JEWEL_SLOT_STATE slot_state;
-    long equiped_jewel_idx;
+    long equipped_jewel_idx;
     byte slot_number;
 
     GameObject effect;
@@ -37,7 +37,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
         this.selected_icon = CGameUtility.find_in(gameObject, "img_select");
 
         this.slot_state = CJewelSlot.JEWEL_SLOT_STATE.EMPTY;
-        this.equiped_jewel_idx = 0;
+        this.equipped_jewel_idx = 0;
     }
 
     public void selected(bool flag)
@@ -54,7 +54,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
 
         {
             CMyroomDiceUI myroom_dice_ui = CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>();
-            myroom_dice_ui.on_takeoff_jewel(slot_number, equiped_jewel_idx);
+            myroom_dice_ui.on_takeoff_jewel(slot_number, equipped_jewel_idx);
             CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().hide_jewel_selected_icon();
 
 
@@ -72,7 +72,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
     public void locked(byte slot_number)
     {
         this.slot_state = CJewelSlot.JEWEL_SLOT_STATE.LOCKED;
-        this.equiped_jewel_idx = 0;
+        this.equipped_jewel_idx = 0;
 
         this.slot_number = slot_number;
 
@@ -88,7 +88,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
     public void locked_before_purchase(byte slot_number)
     {
         this.slot_state = CJewelSlot.JEWEL_SLOT_STATE.LOCKED;
-        this.equiped_jewel_idx = 0;
+        this.equipped_jewel_idx = 0;
 
         this.slot_number = slot_number;
 
@@ -96,7 +96,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
         NGUITools.SetActive(this.img_ui.gameObject, false);
         NGUITools.SetActive(this.bg.gameObject, true);
 
-        RefJewelSlot jewelslot = CSingletonMonobehaviour<CGameReferences>.Instance.ref_jewelslots[(short)slot_number];
+        RefJewelSlot jewelslot = CSingletonMonobehaviour<CGameReferences>.Instance.ref_jewelslots[slot_number];
         this.bg.spriteName = CSingleton<HardcodingDatas>.Instance.jewel_default_bg_before_purchase[jewelslot.size];
         this.bg.MakePixelPerfect();
     }
@@ -104,7 +104,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
     public void opened(byte slot_number)
     {
         this.slot_state = CJewelSlot.JEWEL_SLOT_STATE.EMPTY;
-        this.equiped_jewel_idx = 0;
+        this.equipped_jewel_idx = 0;
 
         this.slot_number = slot_number;
 
@@ -117,7 +117,7 @@ public class CDiceJewelSlotUI : MonoBehaviour
         this.bg.MakePixelPerfect();
     }
 
-    void equiped(byte slot_number)
+    void equipped(byte slot_number)
     {
         NGUITools.SetActive(this.effect, false);
         NGUITools.SetActive(this.img_ui.gameObject, false);
@@ -130,10 +130,10 @@ public class CDiceJewelSlotUI : MonoBehaviour
 
     public void jewel_is_in(byte slot_number, long jewel_idx, SLOT_MODIFY_STATE state)
     {
-        equiped(slot_number);
+        equipped(slot_number);
 
         this.slot_state = CJewelSlot.JEWEL_SLOT_STATE.JEWEL_IS_IN;
-        this.equiped_jewel_idx = jewel_idx;
+        this.equipped_jewel_idx = jewel_idx;
 
         this.slot_number = slot_number;
 
