@@ -3,7 +3,7 @@ using MarbleGameServer.ReferenceData;
 
 public class CFilterJewelSizeButton : MonoBehaviour 
 {
-	public delegate void FuncTouch(RefJewel.JEWEL_SIZE jewel_type, GameObject button);
+	public delegate void FuncTouch(RefJewel.JEWEL_SIZE jewel_size, GameObject button);
 	RefJewel.JEWEL_SIZE jewel_size;
 
 	FuncTouch callback = null;
