@@ -8,7 +8,7 @@ public class CCharacterGachaResultUI : MonoBehaviour
 {
     List<CJewelImgUI> jewel_imgs = new List<CJewelImgUI>();
     List<CCharImgUI> char_imgs = new List<CCharImgUI>();
-    GACHA_RESULT_OPENNING_TYPE openning_type;
+    GACHA_RESULT_OPENNING_TYPE opening_type;
 
     void Awake()
     {
@@ -42,7 +42,7 @@ public class CCharacterGachaResultUI : MonoBehaviour
 
     void refresh(List<CJewel> jewels, GACHA_RESULT_OPENNING_TYPE type)
     {
-        openning_type = type;
+        opening_type = type;
         char_imgs.ForEach(obj => NGUITools.SetActive(obj.gameObject, false));
         while (jewel_imgs.Count < jewels.Count)
         {
@@ -61,7 +61,7 @@ public class CCharacterGachaResultUI : MonoBehaviour
     void on_ok()
     {
         CUIManager.get_uimanager().set_visible(UISTATE.JEWEL_GACHA_RESULT_UI, false);
-        if (openning_type == GACHA_RESULT_OPENNING_TYPE.JEWEL_GACHA)
+        if (opening_type == GACHA_RESULT_OPENNING_TYPE.JEWEL_GACHA)
         {
             CItemShopChar.enter(ITEM_CATEGORY.JEWEL);
         }
