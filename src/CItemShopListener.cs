@@ -48,9 +48,9 @@ public class CItemShopListener : CMsgListener
 	
 	public static void on_shop_cooltime_info_ack(Dictionary<byte, object> data)
 	{
-		CPacketParser verifier = CPacketParser.create(data);
-		CItemShopChar.on_recv_cooltime_info(verifier);
-		verifier.destroy();
+		CPacketParser parser = CPacketParser.create(data);
+		CItemShopChar.on_recv_cooltime_info(parser);
+		parser.destroy();
 	}
 	
 	private void on_post_to_band_ack(Dictionary<byte, object> data)
@@ -60,14 +60,14 @@ public class CItemShopListener : CMsgListener
 	
 	public static void on_inventory_extension_ack(Dictionary<byte, object> data)
 	{
-		CPacketParser verifier = CPacketParser.create(data);
-		ERROR_CODE result = (ERROR_CODE)(int)verifier.pop();
+		CPacketParser parser = CPacketParser.create(data);
+		ERROR_CODE result = (ERROR_CODE)(int)parser.pop();
 		switch (result) {
 		case ERROR_CODE.SUCCESS:
-			CSingleton<CUserManager>.Instance.Owner.update_starmoney(verifier);
+			CSingleton<CUserManager>.Instance.Owner.update_starmoney(parser);
 			CUserinfoBarUI.force_refresh();
-			ITEM_CATEGORY category = (ITEM_CATEGORY)(byte)verifier.pop();
-			CSingleton<CUserManager>.Instance.Owner.Inventory.ext_manager.pop(verifier);
+			ITEM_CATEGORY category = (ITEM_CATEGORY)(byte)parser.pop();
+			CSingleton<CUserManager>.Instance.Owner.Inventory.ext_manager.pop(parser);
 			refresh_inventory_count(category);
 			CSingleton<ADBrixManager>.Instance.buy(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["ADBRIX_BUY_INVEN"].text_format);
 			break;
@@ -78,7 +78,7 @@ public class CItemShopListener : CMsgListener
 			Debug.Log(result.ToString());
 			break;
 		}
-		verifier.destroy();
+		parser.destroy();
 	}
 	
 	private static void refresh_inventory_count ( ITEM_CATEGORY category )
@@ -106,44 +106,44 @@ public class CItemShopListener : CMsgListener
 	
 	public static void on_dice_jewel_behaviour_ack(Dictionary<byte, object> data)
 	{
-		CPacketParser verifier = CPacketParser.create(data);
-		DICE_JEWEL_BEHAVIOUR type = (DICE_JEWEL_BEHAVIOUR)(byte)verifier.pop();
+		CPacketParser parser = CPacketParser.create(data);
+		DICE_JEWEL_BEHAVIOUR type = (DICE_JEWEL_BEHAVIOUR)(byte)parser.pop();
 		switch (type) {
 		case DICE_JEWEL_BEHAVIOUR.SAVE_JEWEL_SLOTS:
-			on_save_dice_jewel_slots_ack(verifier);
+			on_save_dice_jewel_slots_ack(parser);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.DELETE_JEWEL_IN_SLOT:
-			on_delete_jewel_in_slot(verifier);
+			on_delete_jewel_in_slot(parser);
 			CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_succeeded_remove_jewel();
 			break;
 		case DICE_JEWEL_BEHAVIOUR.MOVE_JEWEL_TO_INVEN:
-			on_move_jewel_to_inven(verifier);
+			on_move_jewel_to_inven(parser);
 			CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_succeeded_remove_jewel();
 			break;
 		case DICE_JEWEL_BEHAVIOUR.GACHA_JEWEL_STUFFS:
 		case DICE_JEWEL_BEHAVIOUR.MAKE_STUFF:
-			List<RefItem> obtains = on_gacha_jewel_stuffs_ack(verifier);
+			List<RefItem> obtains = on_gacha_jewel_stuffs_ack(parser);
 			CUIManager.get_uimanager().get_object(UISTATE.POPUP_JEWEL_STUFF_GACHA).GetComponent<CPopupJewelStuffGacha>().show_result(obtains);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.MAKE_JEWEL:
 		case DICE_JEWEL_BEHAVIOUR.COOKING_JEWEL:
-			on_make_jewel_ack(verifier);
+			on_make_jewel_ack(parser);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.BREAKDOWN_JEWEL:
 			CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().restore_not_saved_jewel_slots();
-			on_breakdown_jewel_ack(verifier);
+			on_breakdown_jewel_ack(parser);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.DICE_LEVELUP:
-			on_dicelevelup_ack(verifier);
+			on_dicelevelup_ack(parser);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.SELL_JEWEL:
-			on_sell_jewel(verifier);
+			on_sell_jewel(parser);
 			break;
 		case DICE_JEWEL_BEHAVIOUR.JEWEL_INVENTORY_IS_FULL:
 			Debug.Log("Inventory is full!");
 			break;
 		}
-		verifier.destroy();
+		parser.destroy();
 	}
 	
 	private static void on_sell_jewel(CPacketParser parser)
@@ -185,8 +185,7 @@ public class CItemShopListener : CMsgListener
 		short dice_level = (short)parser.pop();
 		CUser owner = CSingleton<CUserManager>.Instance.Owner;
 		owner.update_gamemoney(gamemoney);
-		CUserDice dice = owner.find_dice(userdice_idx);
-		dice.update_level(dice_level);
+		owner.find_dice(userdice_idx).update_level(dice_level);
 		CMyroomDiceUI.refresh_current_dice();
 		
 		CUserinfoBarUI.force_refresh();
@@ -207,12 +206,12 @@ public class CItemShopListener : CMsgListener
 		}
 		
 		CUser owner = CSingleton<CUserManager>.Instance.Owner;
-		short refjewel_id = (short)parser.pop();
+		short stuff_refitem_id = (short)parser.pop();
 		long new_inven_item_idx = (long)parser.pop();
 		int new_inven_item_quantity = (int)parser.pop();
-		short refitem_id = (short)parser.pop();
+		short given_quantity = (short)parser.pop();
 		
-		update_stuff_quantity(owner, new_inven_item_idx, new_inven_item_quantity, refjewel_id);
+		update_stuff_quantity(owner, new_inven_item_idx, new_inven_item_quantity, stuff_refitem_id);
 		
 		long breakdown_jewel_idx = (long)parser.pop();
 		RefJewel breakdown_refjewel = owner.jewel_inventory.get_item(breakdown_jewel_idx).refjewel;
@@ -225,9 +224,9 @@ public class CItemShopListener : CMsgListener
 		CMyroomDiceUI.refresh_current_dice();
 		CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_succeeded_remove_jewel();
 		
-		RefItem refitem = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[refjewel_id];
+		RefItem refitem = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[stuff_refitem_id];
 		CUIManager.get_uimanager().set_visible(UISTATE.BREAKDOWN_JEWEL_RESULT, true);
-		CUIManager.get_uimanager().get_object(UISTATE.BREAKDOWN_JEWEL_RESULT).GetComponent<CBreakdownJewelResultUI>().refresh(breakdown_refjewel, refitem, refitem_id);
+		CUIManager.get_uimanager().get_object(UISTATE.BREAKDOWN_JEWEL_RESULT).GetComponent<CBreakdownJewelResultUI>().refresh(breakdown_refjewel, refitem, given_quantity);
 	}
 	
 	public static void show_jewel_result(CPacketParser parser, bool from_coupon, MAKE_JEWEL_SUB_TYPE sub_type)
@@ -235,10 +234,9 @@ public class CItemShopListener : CMsgListener
 		CUser owner = CSingleton<CUserManager>.Instance.Owner;
 		
 		byte make_result_jewel_count = (byte)parser.pop();
-		List<CJewel> gacheckeck_list = new List<CJewel>();
+		List<CJewel> made_jewels = new List<CJewel>();
 		for (byte i=0; i<make_result_jewel_count; ++i) {
-			CJewel made = CJewel.pop_jewelinfo(parser);
-			gacheckeck_list.Add(made);
+			made_jewels.Add(CJewel.pop_jewelinfo(parser));
 		}
 		
 		byte inven_jewel_count = (byte)parser.pop();
@@ -275,10 +273,10 @@ public class CItemShopListener : CMsgListener
 			{
 				type = GACHA_RESULT_OPENNING_TYPE.MAIL_BOX_COUPON;
 			}
-			CCharacterGachaResultUI.enter( gacheckeck_list, type );
+			CCharacterGachaResultUI.enter( made_jewels, type );
 			break;
 		case MAKE_JEWEL_SUB_TYPE.COOKING:
-			CMakeJewelResultUI.show( gacheckeck_list[0], refjewelrecipe );
+			CMakeJewelResultUI.show( made_jewels[0], refjewelrecipe );
 			break;
 		}
 	}
@@ -350,8 +348,7 @@ public class CItemShopListener : CMsgListener
 		}
 		sync_stuff_jewel(owner, item_idx, quantity);
 
-		RefStuff refstuff = CSingletonMonobehaviour<CGameReferences>.Instance.ref_stuffs.Find(delegate(RefStuff obj) { return (obj.idx == item.Refitem.id); });
-		return refstuff;
+		return CSingletonMonobehaviour<CGameReferences>.Instance.ref_stuffs.Find(delegate(RefStuff obj) { return (obj.idx == item.Refitem.id); });
 	}
 
 	// a stuff is also a jewel of the inventory (what recipes count): its stack takes the new quantity
@@ -372,8 +369,7 @@ public class CItemShopListener : CMsgListener
 		byte obtained_count = (byte)parser.pop();
 		for (byte i=0; i<obtained_count; ++i) {
 			short refitem_id = (short)parser.pop();
-			RefItem refitem = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[refitem_id];
-			obtained_itemlist.Add(refitem);
+			obtained_itemlist.Add(CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[refitem_id]);
 		}
 
 		CUser owner = CSingleton<CUserManager>.Instance.Owner;
@@ -390,8 +386,7 @@ public class CItemShopListener : CMsgListener
 			}
 			else
 			{
-				CItem inven_item = new CItem (item_idx, temp_quantity, refitem_id, TimeSpan.MinValue);
-				owner.Inventory.add(inven_item);
+				owner.Inventory.add(new CItem (item_idx, temp_quantity, refitem_id, TimeSpan.MinValue));
 			}
 			sync_stuff_jewel(owner, item_idx, temp_quantity);
 		}
@@ -502,10 +497,10 @@ public class CItemShopListener : CMsgListener
 			int quantity = (int)parser.pop();
 			CItem item = local_user.Inventory.add_one_item(parser);
 			
-			short userDice_exppoint = 0;
+			short jewel_slot_count = 0;
 			if (category == ITEM_CATEGORY.DICE)
 			{
-				userDice_exppoint = (short)parser.pop();
+				jewel_slot_count = (short)parser.pop();
 			}
 
 			parser.destroy();
@@ -518,7 +513,7 @@ public class CItemShopListener : CMsgListener
 			case ITEM_CATEGORY.DICE:
 				short level = 1;
 				CUserDice dice = new CUserDice(level, item.ItemDBID, item.Refitem.id);
-				for (byte i=1; i<=userDice_exppoint; ++i)
+				for (byte i=1; i<=jewel_slot_count; ++i)
 					dice.add_jewel_slot(i, 0);
 
 				CSingleton<CUserManager>.Instance.Owner.add_dice(dice);
