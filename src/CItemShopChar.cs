@@ -136,17 +136,17 @@ public class CItemShopChar : MonoBehaviour
         {
             ITEM_CATEGORY category = (ITEM_CATEGORY)((byte)parser.pop());
             short free_gacha_idx = (short)parser.pop();
-            byte daily_remain_count = (byte)parser.pop();
+            byte daily_used_count = (byte)parser.pop();
             byte max_count = (byte)parser.pop();
 
             long remain_cooltime_sec = (long)parser.pop();
             TimeSpan remain_cooltime = TimeSpan.FromSeconds(remain_cooltime_sec);
 
             byte daily_free_gacha_left_count = 0;
-            if(daily_remain_count > max_count){
+            if(daily_used_count > max_count){
                 daily_free_gacha_left_count = 0;
             } else {
-                daily_free_gacha_left_count = (byte)(max_count - daily_remain_count);
+                daily_free_gacha_left_count = (byte)(max_count - daily_used_count);
             }            
 
             switch(category){ 
