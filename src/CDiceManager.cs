@@ -45,7 +45,7 @@ public class CDiceManager : CSingletonMonobehaviour<CDiceManager>
 		    byte player_count = kvp.Key;
 
             root_each_slots.Add(player_count, new List<GameObject>());
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < CPlayerManager.MAX_PLAYER; i++)
             {
                 GameObject root = (GameObject)Instantiate(Resources.Load(string.Format("{0}{1:D2}", root_prefix_by_battle_style[player_count], (i + 1))));
                 root_each_slots[player_count].Add(root);
