@@ -39,8 +39,7 @@ public class CBandRankSlotUI : CScrollItemSlot
 
     public void refresh_ranking_info(CBand band)
     {
-        int ranking = band.get_ranking(CSingleton<CUserManager>.Instance.Owner.account_id);
-        this.grade_ui.text = ranking.ToString();
+        this.grade_ui.text = band.get_ranking(CSingleton<CUserManager>.Instance.Owner.account_id).ToString();
     }
 
     public override void refresh_self()

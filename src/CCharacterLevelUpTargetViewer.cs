@@ -19,8 +19,7 @@ public class CCharacterLevelUpTargetViewer : MonoBehaviour {
 		char_level_ui = CGameUtility.find_in(gameObject, "char_lv").AddComponent<CCharacterLevelUI>();
 		levelup_simulation_ui = char_level_ui.gameObject.AddComponent<CCharacterLevelupSimulationUI>();
 		
-        UIButtonMessage btn = null;
-        btn = CGameUtility.find_in(gameObject, "Button_lv").AddComponent<UIButtonMessage>();
+        UIButtonMessage btn = CGameUtility.find_in(gameObject, "Button_lv").AddComponent<UIButtonMessage>();
         btn.target = gameObject;
         btn.functionName = "on_levelup";
         button_text = CGameUtility.find_in(btn.gameObject, "text_01").GetComponent<UILabel>();
@@ -98,8 +97,7 @@ public class CCharacterLevelUpTargetViewer : MonoBehaviour {
 
 	void send_levelup () {
 		CCharacterLevelUpPartSelect ui  = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_PART_SELECT).GetComponent<CCharacterLevelUpPartSelect>();
-		var character = CUserManager.Instance.Owner.find_character(target_item_idx);
-		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_RESULT).GetComponent<CCharacterLevelUpResultUI>().set_character_before_levelup(character);
+		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_RESULT).GetComponent<CCharacterLevelUpResultUI>().set_character_before_levelup(CUserManager.Instance.Owner.find_character(target_item_idx));
 		CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_character_levelup(target_item_idx, ui.part_viewer.part_list);
 	}	
 

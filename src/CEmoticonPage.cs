@@ -25,8 +25,7 @@ public class CEmoticonPage : MonoBehaviour
         slots = new List<CEmoticonSlot>();
 
         int index = 1;
-        var iter = CSingletonMonobehaviour<CGameReferences>.Instance.ref_emoticons;
-        foreach (var one in iter)
+        foreach (var one in CSingletonMonobehaviour<CGameReferences>.Instance.ref_emoticons)
         {
             // 슬롯을 설정한다.
             string slot_path = string.Format("Button_{0:D2}", index);

@@ -4,8 +4,7 @@ public class CEmoticonViewUI : MonoBehaviour
 {
     public void initialize(CEmoticonSlot.FuncTouch on_touch_slot)
     {
-        CEmoticonPage emocon_page = gameObject.AddComponent<CEmoticonPage>();
-        emocon_page.initialize(on_touch_slot);
+        gameObject.AddComponent<CEmoticonPage>().initialize(on_touch_slot);
     }
     public void refresh()
     {
@@ -15,8 +14,7 @@ public class CEmoticonViewUI : MonoBehaviour
     {
         CEmoticonPage emoticon_page = gameObject.GetComponent<CEmoticonPage>();
         emoticon_page.clear();
-        var iter = CSingletonMonobehaviour<CGameReferences>.Instance.ref_emoticons;
-        foreach (var one in iter)
+        foreach (var one in CSingletonMonobehaviour<CGameReferences>.Instance.ref_emoticons)
         {
             emoticon_page.add_emoticon(one.Value);
         }

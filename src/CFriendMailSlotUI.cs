@@ -61,9 +61,8 @@ public class CFriendMailSlotUI : CScrollItemSlot
                 this.button_text.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_BUTTON_OK"].text_format;
 
                 var item_ref = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[this.mail.ref_item_idx];
-                string sprite_name = item_ref.resource;
 
-                this.img_ui.refresh(sprite_name);
+                this.img_ui.refresh(item_ref.resource);
 
                 this.text_from.text = string.Format(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_FRIEND_STUFF"].text_format, this.mail.user_name);
                 this.text_tail.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_FRIEND_STUFF_2"].text_format;
@@ -73,9 +72,8 @@ public class CFriendMailSlotUI : CScrollItemSlot
                 this.button_text.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_BUTTON_GET"].text_format;
 
                 var request_item_ref = CSingletonMonobehaviour<CGameReferences>.Instance.ref_items[this.mail.ref_item_idx];
-                string stuff_sprite_name = request_item_ref.resource;
 
-                this.img_ui.refresh(stuff_sprite_name);
+                this.img_ui.refresh(request_item_ref.resource);
 
                 this.text_from.text = string.Format(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_FRIEND_HELP"].text_format, this.mail.user_name);
                 this.text_tail.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_MAIL_FRIEND_HELP_2"].text_format;

@@ -28,8 +28,7 @@ public class CGameModeSelectListener : CMsgListener
     {
         CUIManager.get_uimanager().set_visible_all(false);
         CUIManager.get_uimanager().set_visible(UISTATE.BATTLE_LOADING, true);
-        CBattleMatchingUI ui = CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>();
-        ui.start_singleplay_loading(data);
+        CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>().start_singleplay_loading(data);
     }
 	
     public static void enter_multiplaymode_ack(Dictionary<byte, object> data)

@@ -46,8 +46,7 @@ public class CGameModeSelectUI : MonoBehaviour {
         list_common.set_visible(false);
         refresh();
 
-        string title_textcode = CHelper.get_channel_textcode(refchannel.channel_idx);
-        CUserinfoBarUI.update_title_text(title_textcode);
+        CUserinfoBarUI.update_title_text(CHelper.get_channel_textcode(refchannel.channel_idx));
     }
 
     private void refresh()

@@ -19,7 +19,6 @@ public class CItemShopStarcard : MonoBehaviour
     {
         sales_desk.show();
 
-        MarbleGameServer.ReferenceData.RefItem refitem = sales_desk.get_first_item();
-        this.gameObject.GetComponent<CItemShopStarcardDetail>().refresh(refitem);
+        this.gameObject.GetComponent<CItemShopStarcardDetail>().refresh(sales_desk.get_first_item());
     }
 }

@@ -41,9 +41,7 @@ public class CItemShopStarcardSlot : CScrollItemSlot
 
         item_img.spriteName = refitem.resource;
         item_img.MakePixelPerfect();
-        long price = refitem.available_price;
-        string price_text = CGameUtility.convert_to_comma(price);
-        price_ui.text = price_text;
+        price_ui.text = CGameUtility.convert_to_comma(refitem.available_price);
         price_ui.GetComponent<CCurrencyMoneyColorUI>().refresh(refitem);
 
         currency_icon.refresh(refitem);
@@ -56,7 +54,6 @@ public class CItemShopStarcardSlot : CScrollItemSlot
 
     public override void on_purchase()
     {
-        CItemShopStarcardDetail detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>();
-        detail.refresh(refitem);
+        CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>().refresh(refitem);
     }
 }

@@ -136,16 +136,13 @@ public class CItemShopUI : MonoBehaviour
         switch (refitem.category)
         {
             case ITEM_CATEGORY.CHARACTER:
-                CItemShopCharDetail char_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().GetComponent<CItemShopCharDetail>();
-                char_detail.enter_ui(refitem);
+                CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().GetComponent<CItemShopCharDetail>().enter_ui(refitem);
                 break;
             case ITEM_CATEGORY.DICE:
-                CItemShopDiceDetail dice_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_DICE).GetComponent<CItemShopDice>().GetComponent<CItemShopDiceDetail>();
-                dice_detail.enter_ui(refitem);
+                CUIManager.get_uimanager().get_object(UISTATE.SHOP_DICE).GetComponent<CItemShopDice>().GetComponent<CItemShopDiceDetail>().enter_ui(refitem);
                 break;
             case ITEM_CATEGORY.CREDITCARD_PACK:
-                CItemShopStarcardDetail starcard_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>();
-                starcard_detail.refresh(refitem);
+                CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>().refresh(refitem);
                 break;
         }
     }
