@@ -20,7 +20,8 @@ public class CCharacterLevelUpPartSelect : MonoBehaviour {
 		CUIManager.get_uimanager().set_visible(UISTATE.CHARACTER_LEVELUP_PART_SELECT, true);
 		NGUITools.SetActive(part_viewer.gameObject, false);
 		NGUITools.SetActive(cover_text_obj, true);
-		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LIST).GetComponent<CCharacterListUI>().filter_when_levelup(target_character);
+		var character_list	 = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LIST).GetComponent<CCharacterListUI>();
+		character_list.filter_when_levelup(target_character);
 		part_viewer.clear();
 		target_viewer.refresh(target_character);
 		refresh_levelup_button();
@@ -30,7 +31,8 @@ public class CCharacterLevelUpPartSelect : MonoBehaviour {
 		Debug.Log("max level " + target_viewer.is_max_level());
 		NGUITools.SetActive(cover_text_obj, false);
 		NGUITools.SetActive(part_viewer.gameObject, true);
-		part_viewer.on_selected(CUserManager.Instance.Owner.find_character(item.ItemDBID), target_viewer.is_max_level());
+		var item_info	 = CUserManager.Instance.Owner.find_character(item.ItemDBID);
+		part_viewer.on_selected(item_info, target_viewer.is_max_level());
 		refresh_levelup_button();
 	}
 
@@ -51,7 +53,8 @@ public class CCharacterLevelUpPartSelect : MonoBehaviour {
 	}
 
 	public static void enter (CCharacter character) {
-		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_PART_SELECT).GetComponent<CCharacterLevelUpPartSelect>().refresh(character);
+		var ui  = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_PART_SELECT).GetComponent<CCharacterLevelUpPartSelect>();
+		ui.refresh(character);
 		CUserinfoBarUI.update_title_text("UI_PAGE_TITLE_CHARACTER_LVUP_CHOICE");
 	}
 

@@ -97,7 +97,8 @@ public class CCharacterLevelUpTargetViewer : MonoBehaviour {
 
 	void send_levelup () {
 		CCharacterLevelUpPartSelect ui  = CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_PART_SELECT).GetComponent<CCharacterLevelUpPartSelect>();
-		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_RESULT).GetComponent<CCharacterLevelUpResultUI>().set_character_before_levelup(CUserManager.Instance.Owner.find_character(target_item_idx));
+		var character = CUserManager.Instance.Owner.find_character(target_item_idx);
+		CUIManager.get_uimanager().get_object(UISTATE.CHARACTER_LEVELUP_RESULT).GetComponent<CCharacterLevelUpResultUI>().set_character_before_levelup(character);
 		CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_character_levelup(target_item_idx, ui.part_viewer.part_list);
 	}	
 

@@ -92,7 +92,8 @@ public class COneStat : IStat
 
     public void refresh(CHARACTER_STAT stat, short point_val)
     {
-        title.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[CSingletonMonobehaviour<CGameReferences>.Instance.ref_character_stats[stat].code_str].text_format;
+        string text_format = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[CSingletonMonobehaviour<CGameReferences>.Instance.ref_character_stats[stat].code_str].text_format;
+        title.text = text_format;
 
         point.text = CGameUtility.convert_to_comma(point_val);
         CGameUtility.apply_stat_color(point, stat, point_val);

@@ -18,7 +18,9 @@ public class CContent_SellCharacter : MonoBehaviour
     {
         charimage_ui.refresh(character);
         
-        text_refund.text = CGameUtility.convert_to_comma(MarbleGameServer.ReferenceData.RefCharacterSell.find(character.refitem.id, character.grade).refund_price);
+        MarbleGameServer.ReferenceData.RefCharacterSell refchar_sell = MarbleGameServer.ReferenceData.RefCharacterSell.find(character.refitem.id, character.grade);
+
+        text_refund.text = CGameUtility.convert_to_comma(refchar_sell.refund_price);
         text_title.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_CHAR_POPUP_SELL_TEXT_CHECK"].text_format;
     }
 

@@ -158,7 +158,8 @@ public class CDiceItemSlotUI : CScrollItemSlot
     public override void on_purchase()
     {
         CJewelEquipUI.hide();
-        CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_touch_dice(refitem);
+        CMyroomDiceUI myroom_dice_ui = CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>();
+        myroom_dice_ui.on_touch_dice(refitem);
     }
 
     public override void refresh_self()

@@ -53,7 +53,8 @@ public class CDiceJewelSlotUI : MonoBehaviour
         }
 
         {
-            CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().on_takeoff_jewel(slot_number, equipped_jewel_idx);
+            CMyroomDiceUI myroom_dice_ui = CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>();
+            myroom_dice_ui.on_takeoff_jewel(slot_number, equipped_jewel_idx);
             CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().hide_jewel_selected_icon();
 
 

@@ -71,7 +71,8 @@ public class CGameModeCashUI : CScrollItemSlot
             }
             else
             {
-                CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_SELECT).GetComponent<CGameModeSelectUI>().restore_mode_buttons();
+                var mode_select_ui = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_SELECT).GetComponent<CGameModeSelectUI>();
+                mode_select_ui.restore_mode_buttons();
                 teamselect_button.set_visible(true);
                 set_visible_default(false);
             }

@@ -28,7 +28,8 @@ public class CGameModeSelectListener : CMsgListener
     {
         CUIManager.get_uimanager().set_visible_all(false);
         CUIManager.get_uimanager().set_visible(UISTATE.BATTLE_LOADING, true);
-        CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>().start_singleplay_loading(data);
+        CBattleMatchingUI ui = CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>();
+        ui.start_singleplay_loading(data);
     }
 	
     public static void enter_multiplaymode_ack(Dictionary<byte, object> data)

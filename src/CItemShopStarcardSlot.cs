@@ -54,6 +54,7 @@ public class CItemShopStarcardSlot : CScrollItemSlot
 
     public override void on_purchase()
     {
-        CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>().refresh(refitem);
+        CItemShopStarcardDetail detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>();
+        detail.refresh(refitem);
     }
 }

@@ -136,13 +136,16 @@ public class CItemShopUI : MonoBehaviour
         switch (refitem.category)
         {
             case ITEM_CATEGORY.CHARACTER:
-                CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().GetComponent<CItemShopCharDetail>().enter_ui(refitem);
+                CItemShopCharDetail char_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_CHARACTER).GetComponent<CItemShopChar>().GetComponent<CItemShopCharDetail>();
+                char_detail.enter_ui(refitem);
                 break;
             case ITEM_CATEGORY.DICE:
-                CUIManager.get_uimanager().get_object(UISTATE.SHOP_DICE).GetComponent<CItemShopDice>().GetComponent<CItemShopDiceDetail>().enter_ui(refitem);
+                CItemShopDiceDetail dice_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_DICE).GetComponent<CItemShopDice>().GetComponent<CItemShopDiceDetail>();
+                dice_detail.enter_ui(refitem);
                 break;
             case ITEM_CATEGORY.CREDITCARD_PACK:
-                CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>().refresh(refitem);
+                CItemShopStarcardDetail starcard_detail = CUIManager.get_uimanager().get_object(UISTATE.SHOP_STARCARD).GetComponent<CItemShopStarcard>().GetComponent<CItemShopStarcardDetail>();
+                starcard_detail.refresh(refitem);
                 break;
         }
     }
