@@ -102,7 +102,7 @@ public class CDiceModel
         }
     }
 
-    public void apply_rotaion()
+    public void apply_rotation()
     {
         if (parent.animation.isPlaying)
         {
@@ -110,8 +110,7 @@ public class CDiceModel
             final_rotations.Clear();
             sides.ForEach(delegate(GameObject obj)
             {
-                Quaternion cur = obj.transform.rotation;
-                rotations.Enqueue(cur);
+                rotations.Enqueue(obj.transform.rotation);
                 obj.transform.rotation *= postani_rot;
                 final_rotations.Add(obj.transform.rotation);
             });
