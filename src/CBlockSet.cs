@@ -11,12 +11,12 @@ public class CBlockSet
 	}
 
 	public Dictionary<short, GameObject> island_objects { get; private set;}
-	public Dictionary<short, TextMesh> city_ratio_mehses { get; private set;}
+	public Dictionary<short, TextMesh> city_ratio_meshes { get; private set;}
 
 	public CBlockSet()
 	{
 		tiles = new Dictionary<MarbleGameServer.ReferenceData.LOAD_TYPE, List<GameObject>>();
-		city_ratio_mehses = new Dictionary<short, TextMesh>();
+		city_ratio_meshes = new Dictionary<short, TextMesh>();
 		island_objects = new Dictionary<short, GameObject>();
 	}
 
@@ -27,7 +27,7 @@ public class CBlockSet
 
 	public void add_city_ratio_text_mesh(short block_number, TextMesh obj)
 	{
-		city_ratio_mehses.Add(block_number, obj);
+		city_ratio_meshes.Add(block_number, obj);
 	}
 
 	public void add_tile(MarbleGameServer.ReferenceData.LOAD_TYPE load_type, GameObject obj, short block_number)
