@@ -29,8 +29,7 @@ public class CBlockDatas {
                 if (!this.ref_blocks.ContainsKey(data.type)) {
                     this.ref_blocks.Add(data.type, new List<RefBlock>());
                 }
-                List<RefBlock> list = this.ref_blocks[data.type];
-                list.Add(data);
+                this.ref_blocks[data.type].Add(data);
             });
 
 
@@ -40,11 +39,11 @@ public class CBlockDatas {
 
             int line_index = 0;
             while (line_index < 4) {
-                List<RefBlock> city_of_indexs = cities.FindAll(new System.Predicate<RefBlock>((RefBlock data) => {
+                List<RefBlock> cities_in_line = cities.FindAll(new System.Predicate<RefBlock>((RefBlock data) => {
                     return data.line_index == line_index && (data.feature_type == FEATURE.City || data.feature_type == FEATURE.Island);
                 }));
-                this.cities_of_line.Add(city_of_indexs);
-                this.city_count_of_line.Add((byte)city_of_indexs.Count);
+                this.cities_of_line.Add(cities_in_line);
+                this.city_count_of_line.Add((byte)cities_in_line.Count);
                 line_index++;
             }
         });
