@@ -5,7 +5,7 @@ using MarbleGameServer.ReferenceData;
 public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 {
 	private CObjectPoolManager<GameObject> double_chain_resources;
-	private CObjectPoolManager<GameObject> tripple_chain_resources;
+	private CObjectPoolManager<GameObject> triple_chain_resources;
 	private Dictionary<short, CChainData> chained_city;
 	private Dictionary<byte, Material> chain_city_materials;
 	private bool dirty_flag_initialized;
@@ -23,7 +23,7 @@ public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 		}
 
 		var chain_double = Resources.Load("Export/Box_base_line_2block");
-		var chain_tripplee = Resources.Load("Export/Box_base_line_3block");
+		var chain_triple = Resources.Load("Export/Box_base_line_3block");
 
 		double_chain_resources = new CObjectPoolManager<GameObject>();
 		double_chain_resources.allocate(4, () => {
@@ -32,9 +32,9 @@ public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 			return chain_obj;
 		});
 
-		tripple_chain_resources = new CObjectPoolManager<GameObject>();
-		tripple_chain_resources.allocate(4, () => {
-			GameObject chain_obj = GameObject.Instantiate(chain_tripplee) as GameObject;
+		triple_chain_resources = new CObjectPoolManager<GameObject>();
+		triple_chain_resources.allocate(4, () => {
+			GameObject chain_obj = GameObject.Instantiate(chain_triple) as GameObject;
 			chain_obj.SetActive(false);
 			return chain_obj;
 		});
@@ -102,7 +102,7 @@ public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 		}
 		else
 		{
-			container = tripple_chain_resources;
+			container = triple_chain_resources;
 			obj = container.pop();
 
 			GameObject tile = CSingletonMonobehaviour<CGameBoardManager>.Instance.get_tile(LOAD_TYPE.main, (short)(block_number + 1));
@@ -138,16 +138,16 @@ public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 	/// </summary>
 	public void clear_unused(Dictionary<short, byte> updated_list)
 	{
-		List<short> remover = new List<short>();
+		List<short> to_remove = new List<short>();
 		foreach (var item in chained_city)
 		{
 			if (!updated_list.ContainsKey(item.Key))
 			{
-				remover.Add(item.Key);
+				to_remove.Add(item.Key);
 			}
 		}
 
-		remover.ForEach((obj) =>
+		to_remove.ForEach((obj) =>
 		{
 			remove(obj);
 		});
@@ -174,7 +174,6 @@ public class CCityChainManager : CSingletonMonobehaviour<CCityChainManager>
 	/// <param name="block_number">Block number.</param>
 	private void remove_resource_only(short block_number)
 	{
-		var item = chained_city[block_number];
-		item.restore();
+		chained_city[block_number].restore();
 	}
 }
