@@ -17,12 +17,12 @@ public class CCameraUtil : CSingletonMonobehaviour<CCameraUtil>
 	private Dictionary<byte, Vector3> zoomout_camera_position;
 
 	// 탑뷰 시점에서 카메라가 바라볼 더미 객체
-	private GameObject test_obj;
+	private GameObject topview_target;
 
 	private void Awake()
 	{
-		test_obj = new GameObject("DummyCamera");
-		test_obj.transform.position = Vector3.zero;
+		topview_target = new GameObject("DummyCamera");
+		topview_target.transform.position = Vector3.zero;
 
 		cam_type = CAMERA_TYPE.FOLLOW;
 
@@ -30,7 +30,7 @@ public class CCameraUtil : CSingletonMonobehaviour<CCameraUtil>
 		zoomout_camera_position.Add(2, new Vector3(0.0f, 3.96f, -3.88f));
 		zoomout_camera_position.Add(4, new Vector3(0.0f, 3.844905f, -3.194372f));
 
-		test_obj.transform.position = zoomout_camera_position[4];
+		topview_target.transform.position = zoomout_camera_position[4];
 	}
 
 	/// <summary>
@@ -49,7 +49,7 @@ public class CCameraUtil : CSingletonMonobehaviour<CCameraUtil>
 
 	private void lookat_to_center()
 	{
-		Camera.main.GetComponent<CSmoothFollow>().change_target(test_obj.transform);
+		Camera.main.GetComponent<CSmoothFollow>().change_target(topview_target.transform);
 	}
 
 	/// <summary>
@@ -64,13 +64,13 @@ public class CCameraUtil : CSingletonMonobehaviour<CCameraUtil>
 
 		lookat_to_center();
 
-		Hashtable param2 = new Hashtable();
-		param2.Add("from", Camera.main.fieldOfView);
-		param2.Add("to", CCameraZoomModifier.get_zoomout_val());
-		param2.Add("easetype", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.easing_type);
-		param2.Add("onupdate", "fov_update");
-		param2.Add("time", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.duration);
-		iTween.ValueTo(gameObject, param2);
+		Hashtable tween_params = new Hashtable();
+		tween_params.Add("from", Camera.main.fieldOfView);
+		tween_params.Add("to", CCameraZoomModifier.get_zoomout_val());
+		tween_params.Add("easetype", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.easing_type);
+		tween_params.Add("onupdate", "fov_update");
+		tween_params.Add("time", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.duration);
+		iTween.ValueTo(gameObject, tween_params);
 	}
 
 	private void position_update(Vector3 pos)
@@ -107,13 +107,13 @@ public class CCameraUtil : CSingletonMonobehaviour<CCameraUtil>
 			return ;
 		}
 
-		Hashtable param2 = new Hashtable();
-		param2.Add("from", Camera.main.fieldOfView);
-		param2.Add("to", CCameraZoomModifier.get_zoomin_val());
-		param2.Add("easetype", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.easing_type);
-		param2.Add("onupdate", "fov_update");
-		param2.Add("time", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.duration);
-		iTween.ValueTo(gameObject, param2);
+		Hashtable tween_params = new Hashtable();
+		tween_params.Add("from", Camera.main.fieldOfView);
+		tween_params.Add("to", CCameraZoomModifier.get_zoomin_val());
+		tween_params.Add("easetype", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.easing_type);
+		tween_params.Add("onupdate", "fov_update");
+		tween_params.Add("time", CSingletonMonobehaviour<CCameraEasingUtility>.Instance.duration);
+		iTween.ValueTo(gameObject, tween_params);
 	}
 	
 	public void zoom_out()
