@@ -16,7 +16,7 @@ public class CDice : MonoBehaviour
 	private Func end_callback;
 	public delegate void Func();
 	
-	Int16[] dice = new Int16[] { 5, 2, 4, 3, 1, 6 };
+	Int16[] face_numbers = new Int16[] { 5, 2, 4, 3, 1, 6 };
 
 	float[] deltas = new float[6];
 
@@ -50,8 +50,7 @@ public class CDice : MonoBehaviour
 		state = DICE_STATE.ROLLING;
 		throwing_speed = Random.Range(33.0f, 40.0f);
 
-		Vector3 shoot_dir = Vector3.up;
-		rigidbody.AddForce (shoot_dir * throwing_speed * 70.0f);
+		rigidbody.AddForce (Vector3.up * throwing_speed * 70.0f);
 
 		yield return new WaitForSeconds (0.05f);
 		direction.x = 1.0f;
@@ -114,7 +113,7 @@ public class CDice : MonoBehaviour
 			}
 		}
 
-		return dice[index];
+		return face_numbers[index];
 	}
 
 	private int determine_face()
