@@ -688,16 +688,16 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.ASK_USE_ACTIONCARD:
                 {
                     short actioncard_id = (short)parser.pop();
-                    byte reuqirement_option = (byte)parser.pop();
+                    byte requirement_option = (byte)parser.pop();
                     short option_item_type = 0;
                     long requirement_money = 0;
 
-                    if (reuqirement_option == 0x01)
+                    if (requirement_option == 0x01)
                     {
                         option_item_type = (short)parser.pop();
                         requirement_money = (long)parser.pop();
                     }
-                    play_ui.on_ask_actioncard(actioncard_id, reuqirement_option, option_item_type, requirement_money);
+                    play_ui.on_ask_actioncard(actioncard_id, requirement_option, option_item_type, requirement_money);
                 }
                 break;
             case PLAY_DATA_TYPE.BUY_ACTIONCARD_ACK:
