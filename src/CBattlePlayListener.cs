@@ -627,8 +627,8 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.PRINT_EMOTICON:
                 {
                     var player_index = (byte)parser.pop();
-                    var emoticon_item_type = (short)parser.pop();
-                    play_ui.on_print_emoticon(player_index, emoticon_item_type);
+                    var emoticon_item_id = (short)parser.pop();
+                    play_ui.on_print_emoticon(player_index, emoticon_item_id);
                 }
                 break;
             case PLAY_DATA_TYPE.CHANCECARD_RESULT:
@@ -842,26 +842,26 @@ public class CBattlePlayListener : CMsgListener
                 break;
             case PLAY_DATA_TYPE.DICE_GAME_BEGAN:
                 {
-                    byte dice_index = (byte)parser.pop();
+                    byte hero_player_index = (byte)parser.pop();
                     CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.overwrite(parser);
 
                     CUIManager.get_uimanager().get_object(UISTATE.INGAME_LUCKY_GAME)
                         .GetComponent<CIngameLuckyGame>()
-                        .begin(dice_index);
+                        .begin(hero_player_index);
                 }
                 break;
             case PLAY_DATA_TYPE.DICE_GAME_ROLL_NOTIFY:
                 {
                     CSingleton<CPlaydataDispatcher>.Instance.lock_on();
-                    byte dice_index = (byte)parser.pop();
-                    byte index = (byte)parser.pop();
+                    byte hero_player_index = (byte)parser.pop();
+                    byte roll_count = (byte)parser.pop();
                     byte square = (byte)parser.pop();
 
-                    CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.on_roll_notify(index);
+                    CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.on_roll_notify(roll_count);
 
                     CUIManager.get_uimanager().get_object(UISTATE.INGAME_LUCKY_GAME)
                         .GetComponent<CIngameLuckyGame>()
-                        .on_roll_notify(dice_index, index);
+                        .on_roll_notify(hero_player_index, roll_count);
                 }
                 break;
             case PLAY_DATA_TYPE.WANTTO_CHARGE_ISLAND:
