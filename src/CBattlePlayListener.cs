@@ -669,7 +669,7 @@ public class CBattlePlayListener : CMsgListener
 
             case PLAY_DATA_TYPE.CHOICE_ACTIONCARD:
                 {
-                    float spended_time = (float)parser.pop();
+                    float spent_time = (float)parser.pop();
                     byte size = (byte)parser.pop();
                     List<long> price_datas = new List<long>();
                     for(byte n=0;n<size;n++)
@@ -677,7 +677,7 @@ public class CBattlePlayListener : CMsgListener
                         price_datas.Add((long)parser.pop());
                     }
                     CExtraDatas.set_actioncard_price(price_datas[0], price_datas[1]);
-                    play_ui.on_choice_actioncard(spended_time, price_datas);
+                    play_ui.on_choice_actioncard(spent_time, price_datas);
                 }
                 break;
             case PLAY_DATA_TYPE.ACTIONCARD_RESULT:

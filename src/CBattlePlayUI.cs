@@ -799,11 +799,11 @@ public class CBattlePlayUI : MonoBehaviour
     }
 
     // 로딩 화면의 준비 패널에서 액션카드 두 장과 주사위 스킬을 산다.
-    public void on_choice_actioncard(float spended_time, List<long> prices)
+    public void on_choice_actioncard(float spent_time, List<long> prices)
     {
         CBattleMatchingCardPanelUI card_panel = CUIManager.get_uimanager().get_object(UISTATE.BATTLE_LOADING).GetComponent<CBattleMatchingUI>().card_panel;
         NGUITools.SetActive(card_panel.gameObject, true);
-        card_panel.refresh_ready(ACTIONCARD_CHOICE_TIME - spended_time, prices);
+        card_panel.refresh_ready(ACTIONCARD_CHOICE_TIME - spent_time, prices);
     }
 
     // BUY_ACTIONCARD_ACK: byte slot_index, short card_id, long my game money
