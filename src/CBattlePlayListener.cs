@@ -545,8 +545,7 @@ public class CBattlePlayListener : CMsgListener
                     byte skill_count = (byte)parser.pop();
                     for (byte n = 0; n < skill_count; n++)
                     {
-                        short skill_code = (short)parser.pop();
-                        skill_list.Add(skill_code);
+                        skill_list.Add((short)parser.pop());
                     }
                     play_ui.on_choice_playerskill(skill_item_index, skill_list);
                 }
