@@ -456,7 +456,7 @@ public class CBattlePlayUI : MonoBehaviour
         }
     }
 
-    public void show_dice_guage_background()
+    public void show_dice_gauge_background()
     {
         roll_effect.show_only_background();
     }

@@ -250,7 +250,7 @@ public class CTutorialManager : CSingletonMonobehaviour<CTutorialManager>
         GameObject roll_obj = CUIManager.get_uimanager().get_object(UISTATE.POPUP_INGAME_ROLL);
         GameObject gauge_obj = CGameUtility.find_in(roll_obj, "dice_gauge");
 
-        CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.show_dice_guage_background();
+        CSingletonMonobehaviour<CGameBoardManager>.Instance.play_ui.show_dice_gauge_background();
         bool prev_flag = false;
 
         while (true)
