@@ -27,11 +27,11 @@ public class CEffectPack
 
 	public CEffect play()
 	{
-		CEffect re = effects.pop();
-		re.gameObject.SetActive(true);
-		used_effects.Add(re);
+		CEffect effect = effects.pop();
+		effect.gameObject.SetActive(true);
+		used_effects.Add(effect);
 
-		return re;
+		return effect;
 	}
 
 	public void stop(CEffect obj)
