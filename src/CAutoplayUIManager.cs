@@ -25,8 +25,7 @@ public class CAutoplayUIManager : CSingletonMonobehaviour<CAutoplayUIManager>
     {
         while (true)
         {
-            CBattlePlaydataSender sender = CSingletonMonobehaviour<CBattlePlaydataSender>.Instance;
-            sender.send_keepalive();
+            CSingletonMonobehaviour<CBattlePlaydataSender>.Instance.send_keepalive();
 
             yield return new UnityEngine.WaitForSeconds(2f);
         }
@@ -77,8 +76,6 @@ public class CAutoplayUIManager : CSingletonMonobehaviour<CAutoplayUIManager>
     /// </summary>
     public void show_waiting_ui(string map_code)
     {
-        CUIManager uimanager = CUIManager.get_uimanager();
-
-        uimanager.set_visible(UISTATE.POPUP_BATTLE_RESTART_WAITING, true);
+        CUIManager.get_uimanager().set_visible(UISTATE.POPUP_BATTLE_RESTART_WAITING, true);
     }
 }
