@@ -130,9 +130,7 @@ public class CCityManager
 
 	public void remove_all_cities(CPlayer player)
 	{
-		var list = get_same_strongbox_cities(player);
-		
-		list.ForEach((obj) => {
+		get_same_strongbox_cities(player).ForEach((obj) => {
 			cities.Remove(obj.RefCity.number);
 		});
 	}
