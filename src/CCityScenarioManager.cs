@@ -24,16 +24,14 @@ public class CCityScenarioManager : CSingletonMonobehaviour<CCityScenarioManager
 		List<short> cities = new List<short>();
 		for (byte i = 0; i < count; i++)
 		{
-			Int16 block_number = (Int16)parser.pop();
-			cities.Add(block_number);
+			cities.Add((Int16)parser.pop());
 		}
 		
 		CSingletonMonobehaviour<CGameVibeManager>.Instance.vibe(VIBE_CODES.vibe_sell_city, player_index, 0);
 
 		foreach (Int16 number in cities)
 		{
-			GameObject obj = CSingletonMonobehaviour<CGameBoardManager>.Instance.get_tile(LOAD_TYPE.main, number);
-			Vector3 pos = obj.transform.position;
+			Vector3 pos = CSingletonMonobehaviour<CGameBoardManager>.Instance.get_tile(LOAD_TYPE.main, number).transform.position;
 			
 			CSingletonMonobehaviour<CEffectManager>.Instance.play("DESTROY_OBJECT", pos);
 			
