@@ -34,9 +34,7 @@ public class CBuyIslandUI : MonoBehaviour
         cityname = CGameUtility.find_in(gameObject, "img_location").GetComponent<UILabel>();
         impulse_buy_img = CGameUtility.find_in(this.gameObject, "stamp_x2_buy02");
 
-        var button_event = CGameUtility.find_in(slot.gameObject, "button_base");
-
-        img = CGameUtility.find_in(button_event, "img").GetComponent<UISprite>();
+        img = CGameUtility.find_in(CGameUtility.find_in(slot.gameObject, "button_base"), "img").GetComponent<UISprite>();
     }
     
     private void on_buy_island()
