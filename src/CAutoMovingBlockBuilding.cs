@@ -22,8 +22,8 @@ public class CAutoMovingBlockBuilding : UnityEngine.MonoBehaviour
 	public void refresh(RefMovingBlock.MOVING_SIDE side, short number)
 	{
 		digit_objects.ForEach((obj)=>{ obj.SetActive(false); });
-		int pivot = number - 1;
-		digit_objects[pivot].SetActive(true);
+		int digit_index = number - 1;
+		digit_objects[digit_index].SetActive(true);
 		gameObject.renderer.material = CResourceLoader.get_loader().movingblock_side_materials[side];
 	}
 }
