@@ -545,8 +545,7 @@ public class CBattlePlayListener : CMsgListener
                     byte skill_count = (byte)parser.pop();
                     for (byte n = 0; n < skill_count; n++)
                     {
-                        short skill_code = (short)parser.pop();
-                        skill_list.Add(skill_code);
+                        skill_list.Add((short)parser.pop());
                     }
                     play_ui.on_choice_playerskill(skill_item_index, skill_list);
                 }
@@ -627,8 +626,8 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.PRINT_EMOTICON:
                 {
                     var player_index = (byte)parser.pop();
-                    var emoticon_item_type = (short)parser.pop();
-                    play_ui.on_print_emoticon(player_index, emoticon_item_type);
+                    var emoticon_item_id = (short)parser.pop();
+                    play_ui.on_print_emoticon(player_index, emoticon_item_id);
                 }
                 break;
             case PLAY_DATA_TYPE.CHANCECARD_RESULT:
@@ -669,7 +668,7 @@ public class CBattlePlayListener : CMsgListener
 
             case PLAY_DATA_TYPE.CHOICE_ACTIONCARD:
                 {
-                    float spended_time = (float)parser.pop();
+                    float spent_time = (float)parser.pop();
                     byte size = (byte)parser.pop();
                     List<long> price_datas = new List<long>();
                     for(byte n=0;n<size;n++)
@@ -677,7 +676,7 @@ public class CBattlePlayListener : CMsgListener
                         price_datas.Add((long)parser.pop());
                     }
                     CExtraDatas.set_actioncard_price(price_datas[0], price_datas[1]);
-                    play_ui.on_choice_actioncard(spended_time, price_datas);
+                    play_ui.on_choice_actioncard(spent_time, price_datas);
                 }
                 break;
             case PLAY_DATA_TYPE.ACTIONCARD_RESULT:
@@ -688,16 +687,16 @@ public class CBattlePlayListener : CMsgListener
             case PLAY_DATA_TYPE.ASK_USE_ACTIONCARD:
                 {
                     short actioncard_id = (short)parser.pop();
-                    byte reuqirement_option = (byte)parser.pop();
+                    byte requirement_option = (byte)parser.pop();
                     short option_item_type = 0;
                     long requirement_money = 0;
 
-                    if (reuqirement_option == 0x01)
+                    if (requirement_option == 0x01)
                     {
                         option_item_type = (short)parser.pop();
                         requirement_money = (long)parser.pop();
                     }
-                    play_ui.on_ask_actioncard(actioncard_id, reuqirement_option, option_item_type, requirement_money);
+                    play_ui.on_ask_actioncard(actioncard_id, requirement_option, option_item_type, requirement_money);
                 }
                 break;
             case PLAY_DATA_TYPE.BUY_ACTIONCARD_ACK:
@@ -842,26 +841,26 @@ public class CBattlePlayListener : CMsgListener
                 break;
             case PLAY_DATA_TYPE.DICE_GAME_BEGAN:
                 {
-                    byte dice_index = (byte)parser.pop();
+                    byte hero_player_index = (byte)parser.pop();
                     CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.overwrite(parser);
 
                     CUIManager.get_uimanager().get_object(UISTATE.INGAME_LUCKY_GAME)
                         .GetComponent<CIngameLuckyGame>()
-                        .begin(dice_index);
+                        .begin(hero_player_index);
                 }
                 break;
             case PLAY_DATA_TYPE.DICE_GAME_ROLL_NOTIFY:
                 {
                     CSingleton<CPlaydataDispatcher>.Instance.lock_on();
-                    byte dice_index = (byte)parser.pop();
-                    byte index = (byte)parser.pop();
+                    byte hero_player_index = (byte)parser.pop();
+                    byte roll_count = (byte)parser.pop();
                     byte square = (byte)parser.pop();
 
-                    CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.on_roll_notify(index);
+                    CSingletonMonobehaviour<CGameBoardManager>.Instance.dicegame_manager.on_roll_notify(roll_count);
 
                     CUIManager.get_uimanager().get_object(UISTATE.INGAME_LUCKY_GAME)
                         .GetComponent<CIngameLuckyGame>()
-                        .on_roll_notify(dice_index, index);
+                        .on_roll_notify(hero_player_index, roll_count);
                 }
                 break;
             case PLAY_DATA_TYPE.WANTTO_CHARGE_ISLAND:
