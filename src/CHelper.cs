@@ -10,7 +10,6 @@ public static class CHelper
 {
     public delegate void Func();
 
-    private static CMessageBoxOneButton.FuncToucn yo;
     private static Quaternion BOTTOMLINE_ANGLE = Quaternion.AngleAxis(45, Vector3.up);
     private static Quaternion SIDELINE_ANGLE = Quaternion.AngleAxis(135, Vector3.up);
     private static Quaternion CORNER01_ANGLE = Quaternion.AngleAxis(45, Vector3.up);
