@@ -3,9 +3,9 @@ using UnityEngine;
 // The OK and cancel buttons that message boxes share; either closes the box.
 public class CMessageBoxCommon : MonoBehaviour
 {
-    public delegate void FuncToucn();
+    public delegate void FuncTouch();
 
-    FuncToucn ok_callback;
+    FuncTouch ok_callback;
 
     void Awake()
     {
@@ -15,7 +15,7 @@ public class CMessageBoxCommon : MonoBehaviour
         ok_callback = () => { };
     }
 
-    public void set_ok_listerner(FuncToucn fn)
+    public void set_ok_listerner(FuncTouch fn)
     {
         ok_callback = fn;
     }

@@ -3,10 +3,10 @@ using UnityEngine;
 // A message with one OK button.
 public class CMessageBoxOneButton : MonoBehaviour
 {
-    public delegate void FuncToucn();
+    public delegate void FuncTouch();
 
     UILabel text_ui;
-    FuncToucn ok_callback;
+    FuncTouch ok_callback;
 
     void Awake()
     {
@@ -16,7 +16,7 @@ public class CMessageBoxOneButton : MonoBehaviour
         ok_callback = () => { };
     }
 
-    public void set_ok_listerner(FuncToucn fn)
+    public void set_ok_listerner(FuncTouch fn)
     {
         ok_callback = fn;
     }
@@ -33,7 +33,7 @@ public class CMessageBoxOneButton : MonoBehaviour
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, true);
     }
 
-    public static void show_msgbox(string text, FuncToucn fn)
+    public static void show_msgbox(string text, FuncTouch fn)
     {
         CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(fn);
         show_msgbox(text);
@@ -43,7 +43,7 @@ public class CMessageBoxOneButton : MonoBehaviour
     {
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, false);
         CUIManager.enable_children_collider(CUIManager.get_uimanager().get_object(UISTATE.SHOP_MAIN), true);   // the shop under a refused purchase's message takes touches again
-        FuncToucn fn = ok_callback;
+        FuncTouch fn = ok_callback;
         ok_callback = () => { };
         fn();
     }

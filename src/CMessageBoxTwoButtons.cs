@@ -11,7 +11,7 @@ public class CMessageBoxTwoButtons : MonoBehaviour
         text_ui = CGameUtility.find_in(CGameUtility.find_in(gameObject, "common"), "Label_text").GetComponent<UILabel>();
     }
 
-    public static void show_msgbox_by_textcode(string textcode, CMessageBoxCommon.FuncToucn fn)
+    public static void show_msgbox_by_textcode(string textcode, CMessageBoxCommon.FuncTouch fn)
     {
         GameObject msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS);
         msgbox.GetComponent<CMessageBoxTwoButtons>().text_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[textcode].text_format;

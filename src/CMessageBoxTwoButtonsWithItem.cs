@@ -68,7 +68,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
     }
     
     // The box with one content to fill; OK runs on_ok.
-    public static T show_msgbox<T>(CONTENT_TYPE content_type, CMessageBoxCommon.FuncToucn on_ok) where T : MonoBehaviour {
+    public static T show_msgbox<T>(CONTENT_TYPE content_type, CMessageBoxCommon.FuncTouch on_ok) where T : MonoBehaviour {
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM, true);
         CMessageBoxTwoButtonsWithItem msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM).GetComponent<CMessageBoxTwoButtonsWithItem>();
         msgbox.GetComponent<CMessageBoxCommon>().set_ok_listerner(on_ok);
