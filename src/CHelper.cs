@@ -219,7 +219,7 @@ public static class CHelper
 
         CMessageBoxOneButton messagebox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>();
 
-        messagebox.set_ok_listerner(() =>
+        messagebox.set_ok_listener(() =>
         {
             CGameUtility.quit();
         });

@@ -696,7 +696,7 @@ public class CItemShopListener : CMsgListener
 	
 	private static void show_purchase_completed(long star, short prev_vip_grade, short new_vip_grade)
 	{
-		CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(() => {
+		CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listener(() => {
 			CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, false);
 			if (new_vip_grade != 0)
 			{
@@ -710,7 +710,7 @@ public class CItemShopListener : CMsgListener
 	
 	private static void show_purchase_failed(int error_code)
 	{
-		CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(() => {
+		CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listener(() => {
 			CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, false);
 			CGameUtility.quit();
 		});

@@ -159,7 +159,7 @@ public class CLoginUI : MonoBehaviour
             case ERROR_CODE.ERROR_ALREADY_LOGGED_ON:
                 CUIManager.get_uimanager().set_visible(UISTATE.POPUP_SYSTEM_TYPE_01, false);
                 CSingleton<CUIBlockingManager>.Instance.clear();    //-중복로그인처럼 리스너로 받은 메시지는 꼭 클리어해주자
-                CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(() =>
+                CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listener(() =>
                 {
                     CSingleton<CGooglePlusManager>.Instance.signout();
                     CSingletonMonobehaviour<CNetworkManager>.Instance.set_visible_disconnect_popup(false);

@@ -15,7 +15,7 @@ public class CMessageBoxCommon : MonoBehaviour
         ok_callback = () => { };
     }
 
-    public void set_ok_listerner(FuncTouch fn)
+    public void set_ok_listener(FuncTouch fn)
     {
         ok_callback = fn;
     }

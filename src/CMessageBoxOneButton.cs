@@ -16,7 +16,7 @@ public class CMessageBoxOneButton : MonoBehaviour
         ok_callback = () => { };
     }
 
-    public void set_ok_listerner(FuncTouch fn)
+    public void set_ok_listener(FuncTouch fn)
     {
         ok_callback = fn;
     }
@@ -27,7 +27,7 @@ public class CMessageBoxOneButton : MonoBehaviour
         CMessageBoxOneButton ui = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>();
         if (!keep_listener)
         {
-            ui.set_ok_listerner(() => { });
+            ui.set_ok_listener(() => { });
         }
         ui.text_ui.text = text;
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_ONEBUTTON, true);
@@ -35,7 +35,7 @@ public class CMessageBoxOneButton : MonoBehaviour
 
     public static void show_msgbox(string text, FuncTouch fn)
     {
-        CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(fn);
+        CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listener(fn);
         show_msgbox(text);
     }
 

@@ -15,7 +15,7 @@ public class CMessageBoxTwoButtons : MonoBehaviour
     {
         GameObject msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS);
         msgbox.GetComponent<CMessageBoxTwoButtons>().text_ui.text = CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas[textcode].text_format;
-        msgbox.GetComponent<CMessageBoxCommon>().set_ok_listerner(fn);
+        msgbox.GetComponent<CMessageBoxCommon>().set_ok_listener(fn);
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS, true);
     }
 }

@@ -71,7 +71,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
     public static T show_msgbox<T>(CONTENT_TYPE content_type, CMessageBoxCommon.FuncTouch on_ok) where T : MonoBehaviour {
         CUIManager.get_uimanager().set_visible(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM, true);
         CMessageBoxTwoButtonsWithItem msgbox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_TWOBUTTONS_WITH_ITEM).GetComponent<CMessageBoxTwoButtonsWithItem>();
-        msgbox.GetComponent<CMessageBoxCommon>().set_ok_listerner(on_ok);
+        msgbox.GetComponent<CMessageBoxCommon>().set_ok_listener(on_ok);
         return (T)msgbox.show<T>(content_type);
     }
 
@@ -83,7 +83,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(refgacha);
         
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             long current_money = 0;
             switch (refgacha.currency_type) {
             case CURRENCY_TYPE.STAR:
@@ -124,7 +124,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(character);
 
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_sell_character_req(character.char_idx);
         });
     }
@@ -149,7 +149,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(refticket);
 
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             switch (refticket.type) {
             case TICKET_TYPE.STAR:
                 {
@@ -184,7 +184,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(refitem);
 
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_buyitem_req(refitem, refitem.available_currency_type);
         });
     }
@@ -198,7 +198,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(jewel.refjewel);
 
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             CUIManager.get_uimanager().get_object(UISTATE.MYROOM_DICEINVEN).GetComponent<CMyroomDiceUI>().restore_not_saved_jewel_slots();
             CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_delete_jewel_in_slot(dice_idx, jewel.jewel_idx);
             CUIManager.get_uimanager().set_visible(UISTATE.POPUP_JEWEL_EQUIP, false);
@@ -213,7 +213,7 @@ public class CMessageBoxTwoButtonsWithItem : MonoBehaviour {
         content.refresh(jewel);
         
         CMessageBoxCommon common = msgbox.GetComponent<CMessageBoxCommon>();
-        common.set_ok_listerner(() => {
+        common.set_ok_listener(() => {
             CSingletonMonobehaviour<COutsidePacketSender>.Instance.send_sell_jewel_req(jewel.jewel_idx, content.quantity_to_sell);
         });
     }
