@@ -41,7 +41,7 @@ public class CBattleMatchingUI : MonoBehaviour
         byte grade_id = (byte)parser.pop();
         BATTLE_PEOPLE_TYPE people_type = (BATTLE_PEOPLE_TYPE)(byte)parser.pop();
 
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
             .GetComponent<CGameModeEntranceUI>().listener);
         waiting_grade = RefBattleGrade.find_battlegrade_by_grade_id(grade_id);
         set_room_default_info(waiting_grade, people_type);

@@ -67,7 +67,7 @@ public class CGameModeEntranceUI : MonoBehaviour
     public void show()
     {
         CSingletonMonobehaviour<CTutorialGuidePageManager>.Instance.show_if_first_entrance(TUTORIAL_GUIDE_PAGE_KEY.TUTO_CHANNEL);
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
         CUserinfoBarUI.force_refresh();
         list_common.set_visible(false);
         list_common.scrolllist.ActiveItemSlots.ForEach(obj => obj.GetComponent<CScrollListPage>().refresh());

@@ -38,7 +38,7 @@ public class CGameModeSelectUI : MonoBehaviour {
     {
         CSingletonMonobehaviour<CTutorialGuidePageManager>.Instance.show_if_first_entrance(TUTORIAL_GUIDE_PAGE_KEY.TUTO_MODE);
 
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
         CUserinfoBarUI.force_refresh();
 
         this.refchannel = refchannel;

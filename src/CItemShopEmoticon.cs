@@ -28,7 +28,7 @@ public class CItemShopEmoticon : MonoBehaviour
     // purchases here are answered to the shop's listener
     public void show()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CItemShopUI.get_network_listener());
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(CItemShopUI.get_network_listener());
         refresh_itemslots();
     }
 

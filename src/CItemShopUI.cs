@@ -83,7 +83,7 @@ public class CItemShopUI : MonoBehaviour
 
     public void refresh()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
     }
 
     public static void enter_ui()

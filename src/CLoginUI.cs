@@ -211,7 +211,7 @@ public class CLoginUI : MonoBehaviour
 
     public void enter_ui()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
 
         status_text_ui.set_visible(false);
 

@@ -66,7 +66,7 @@ public class CMainMenuUI : MonoBehaviour
     // after the game server's encryption: ask to enter it (the answer, ENTER_GAME_SERVER_ACK, comes to this menu's listener)
     public void enter_first()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
         CPacket msg = CPacket.create(PROTOCOL.TELL_PACKET_VERSION_REQ);
         msg.push(CSingleton<CUserManager>.Instance.Owner.account_id);
         msg.push(CLoginListener.certify_key);
@@ -76,7 +76,7 @@ public class CMainMenuUI : MonoBehaviour
 
     public void enter_ui()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
         CUserinfoBarUI.force_refresh();
         CUserinfoBarUI.update_title_text("UI_PAGE_TITLE_MAIN");
         CUser owner = CSingleton<CUserManager>.Instance.Owner;

@@ -24,7 +24,7 @@ public class CMyroomCharUI : MonoBehaviour {
 	public void show()
 	{
 		CSingletonMonobehaviour<CTutorialGuidePageManager>.Instance.show_if_first_entrance(TUTORIAL_GUIDE_PAGE_KEY.TUTO_CHAR);
-		CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CItemShopUI.get_network_listener());
+		CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(CItemShopUI.get_network_listener());
 		CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MAIN_BAR).GetComponent<CUserinfoBarUI>().show();
 
 		characterlist.refresh();

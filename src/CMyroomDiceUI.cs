@@ -46,7 +46,7 @@ public class CMyroomDiceUI : MonoBehaviour
         ui.set_visible(UISTATE.MYROOM_DICEINVEN, true);
         ui.set_visible(UISTATE.DICE_ITEM_LIST, true);
         CSingletonMonobehaviour<CTutorialGuidePageManager>.Instance.show_if_first_entrance(TUTORIAL_GUIDE_PAGE_KEY.TUTO_DICE);
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CItemShopUI.get_network_listener());
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(CItemShopUI.get_network_listener());
         ui.get_object(UISTATE.POPUP_GAME_MAIN_BAR).GetComponent<CUserinfoBarUI>().show();
         CUserinfoBarUI.update_title_text("UI_PAGE_TITLE_DICE");
 

@@ -91,7 +91,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         return network_statuscode == (int)StatusCode.Disconnect;
     }
 
-    public void change_linstener(INetworkMsgListener listener)
+    public void change_listener(INetworkMsgListener listener)
     {
         Debug.Log("change listener " + listener.GetType());
         network_listener = listener;

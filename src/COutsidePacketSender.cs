@@ -14,7 +14,7 @@ public class COutsidePacketSender : CSingletonMonobehaviour<COutsidePacketSender
     {
         CGameModeSelectListener target_listner = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
             .GetComponent<CGameModeEntranceUI>().listener;
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(target_listner);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(target_listner);
 
         CPacket msg = CPacket.create(PROTOCOL.ENTER_TUTORIAL_MODE_REQ);
         msg.send();

@@ -16,7 +16,7 @@ public class CPlaydataDispatcher : CSingleton<CPlaydataDispatcher>
         locked = false;
         listener = new CBattlePlayListener();
         listener.initialize(play_ui);
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
     }
 
     // true: the message waits and is not to be handled now

@@ -19,7 +19,7 @@ public class CPointMarketUI : MonoBehaviour
     // purchases here are answered to the shop's listener
     public void show()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(CItemShopUI.get_network_listener());
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(CItemShopUI.get_network_listener());
         CUserinfoBarUI.force_refresh();
         List<RefItem> items = new List<RefItem>(CSingletonMonobehaviour<CGameReferences>.Instance.ref_items.Values).FindAll(obj => obj.buy_game_point > 0);
         CSalesDeskMaker.make_common(list_common.scrolllist, items.Count, ITEM_COUNT_OF_PAGE, (page, item_index) => page.add_item(new CPointMarketSlotData(items[item_index])));
