@@ -12,9 +12,9 @@ public class COutsidePacketSender : CSingletonMonobehaviour<COutsidePacketSender
 {
     public void enter_tutorial_req()
     {
-        CGameModeSelectListener target_listner = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
+        CGameModeSelectListener target_listener = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
             .GetComponent<CGameModeEntranceUI>().listener;
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(target_listner);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(target_listener);
 
         CPacket msg = CPacket.create(PROTOCOL.ENTER_TUTORIAL_MODE_REQ);
         msg.send();
