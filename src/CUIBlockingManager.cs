@@ -65,9 +65,9 @@ public class CUIBlockingManager : CSingleton<CUIBlockingManager>
         protocols_blocking.Add(key, new List<PROTOCOL>());
 
 
-        foreach (PROTOCOL prot in unblock_protocols)
+        foreach (PROTOCOL protocol in unblock_protocols)
         {
-            protocols_blocking[key].Add(prot);
+            protocols_blocking[key].Add(protocol);
         }
     }
 
