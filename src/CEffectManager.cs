@@ -12,7 +12,7 @@ public class CEffectManager : CSingletonMonobehaviour<CEffectManager> {
 	{
 		effects = new Dictionary<string, CEffectPack>();
 
-		CSingletonMonobehaviour<CGameReferences>.Instance.each_effectss(delegate(RefEffect data){
+		CSingletonMonobehaviour<CGameReferences>.Instance.each_effects(delegate(RefEffect data){
 			string path = string.Format("{0}{1}", PATH, data.resource);
 			Object resource_obj = Resources.Load(path);
 			if (resource_obj == null)

@@ -74,7 +74,7 @@ public class CGameReferences : CSingletonMonobehaviour<CGameReferences>
         return !param.ContainsKey("service") || param["service"] != "0";
     }
 
-    public void each_effectss(System.Action<RefEffect> fn)
+    public void each_effects(System.Action<RefEffect> fn)
     {
         foreach (RefEffect effect in refeffects.Values)
         {
