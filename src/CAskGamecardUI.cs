@@ -37,10 +37,10 @@ public class CAskGamecardUI : MonoBehaviour {
 	void sendreply_keepingcard(bool keep)
 	{
 		CPacket packet = CPacket.create(PROTOCOL.PLAY_DATA);
-		packet.push((object)PLAY_DATA_TYPE.KEEP_YOUR_CARD_APPLY_REQ);
+		packet.push(PLAY_DATA_TYPE.KEEP_YOUR_CARD_APPLY_REQ);
 
-		if (keep) packet.push((object)(byte)1);
-		else packet.push((object)(byte)0);
+		if (keep) packet.push((byte)1);
+		else packet.push((byte)0);
 
 		packet.send();
 	}
