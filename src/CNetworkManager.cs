@@ -262,7 +262,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         
         clientnet.set_operation_response((OperationResponse response) =>
         {
-            network_listener.on_receive(response.OperationCode, (Dictionary<byte, object>)response.Parameters);            
+            network_listener.on_receive(response.OperationCode, response.Parameters);            
         });
 
         clientnet.set_event_notify((byte protocol, Dictionary<byte, object> data) =>
