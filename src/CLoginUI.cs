@@ -194,7 +194,7 @@ public class CLoginUI : MonoBehaviour
         status_text_ui.set_text(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_LOADING_LOADING_ENTER"].text_format);        
 
         CSingletonMonobehaviour<CNetworkManager>.Instance.connect(
-            CSingletonMonobehaviour<CNetworkManager>.Instance.get_build_server_type(),
+            CSingletonMonobehaviour<CNetworkManager>.Instance.get_build_server_address(),
             "7001");
     }
 

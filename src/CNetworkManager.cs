@@ -76,7 +76,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         download_server = SERVER_TYPE.DALVANIA_CHINA_OFFICIAL_LIVE_DOWNLOAD;
     }
 
-    public string get_build_server_type()
+    public string get_build_server_address()
     {
         return server_address[server_type];
     }
