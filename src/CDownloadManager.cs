@@ -56,8 +56,7 @@ public class CDownloadManager : MonoBehaviour
 			yield break;
 		}
 
-		string content = www.text;
-		var bundle_list = content.Split('\n');
+		var bundle_list = www.text.Split('\n');
 
 		foreach (string obj_name in bundle_list)
 		{
@@ -103,8 +102,7 @@ public class CDownloadManager : MonoBehaviour
 				yield break;
 			}
 			
-			AssetBundle bundle = www.assetBundle;
-			downloaded_callback (bundle);
+			downloaded_callback (www.assetBundle);
 		}
 		
 	}
