@@ -58,12 +58,12 @@ public class CDownloadManager : MonoBehaviour
 
 		var bundle_list = www.text.Split('\n');
 
-		foreach (string obj_name in bundle_list)
+		foreach (string line in bundle_list)
 		{
-			if (obj_name.Trim ().Length == 0)
+			if (line.Trim ().Length == 0)
 				continue;
 
-			var names = obj_name.Split(',');
+			var names = line.Split(',');
 			string filename = names[0];
 			string ver = names[1];
 
