@@ -70,8 +70,7 @@ public class CDeviceManager : CSingleton<CDeviceManager>
 
 	public bool is_device_id_saved()
 	{
-		bool is_exist = PlayerPrefs.HasKey(DEVICE_ID_KEY);
-		if (is_exist)
+		if (PlayerPrefs.HasKey(DEVICE_ID_KEY))
 		{
 			return true;
 		}
