@@ -181,9 +181,7 @@ public static class CHelper
 
     public static void apply_emoticon_by_item_id(UISprite item_img, short ref_item_id)
     {
-        RefEmoticon emoticon = RefEmoticon.find_by_item_id(ref_item_id);
-
-        apply_emoticon(item_img, emoticon);
+        apply_emoticon(item_img, RefEmoticon.find_by_item_id(ref_item_id));
     }
 
     public static void apply_emoticon(UISprite item_img, RefEmoticon emoticon)
