@@ -156,13 +156,13 @@ public class COutsidePacketSender : CSingletonMonobehaviour<COutsidePacketSender
         packet.send();
     }
 
-    public void send_character_levelup(long item_idx, List<CCharacter> stuff_items_idx)
+    public void send_character_levelup(long item_idx, List<CCharacter> stuff_characters)
     {
         CPacket msg = CPacket.create(PROTOCOL.CHARACTER_CARD_BEHAVIOUR_REQ);
         msg.push(CHARACTER_CARD_BEHAVIOUR_TYPE.LEVELUP);
         msg.push(item_idx);
-        msg.push((byte)stuff_items_idx.Count);
-        stuff_items_idx.ForEach((CCharacter character) =>
+        msg.push((byte)stuff_characters.Count);
+        stuff_characters.ForEach((CCharacter character) =>
         {
             msg.push(character.char_idx);
         });
