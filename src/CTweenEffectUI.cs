@@ -6,10 +6,10 @@ public class CTweenEffectUI : MonoBehaviour
     {
         gameObject.SetActive(true);
         UITweener[] tweens = transform.GetComponentsInChildren<UITweener>();
-        foreach (var obj in tweens)
+        foreach (var tween in tweens)
         {
-            obj.Reset();
-            obj.Play(true);
+            tween.Reset();
+            tween.Play(true);
         }
     }    
 }
