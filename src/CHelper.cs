@@ -289,7 +289,7 @@ public static class CHelper
         
         switch (channel_id)
         {
-            case 100:
+            case MarbleGameServer.ReferenceData.RefBattleGrade.SINGLE_CHANNEL_ID:
                 channel_textcode = "UI_PAGE_TITLE_GAMESTART_SINGLE";
                 break;
             case 1:
