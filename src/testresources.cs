@@ -4,8 +4,8 @@ using System.Collections;
 public class TestResources : MonoBehaviour {
 	public Object[] theprefab;
 	
-	string text = "start";
-	string text2 = "finish";
+	string load_button_text = "start";
+	string instantiate_button_text = "finish";
 
 	System.DateTime date; 
 
@@ -17,12 +17,12 @@ public class TestResources : MonoBehaviour {
 
 	void OnGUI()
 	{
-		if (GUI.Button(new Rect(0, 0, 400, 100), text))
+		if (GUI.Button(new Rect(0, 0, 400, 100), load_button_text))
 		{
 			StartCoroutine(resload());
 		}
 
-		if (GUI.Button(new Rect(0, 100, 400, 100), text2))
+		if (GUI.Button(new Rect(0, 100, 400, 100), instantiate_button_text))
 		{
 			StartCoroutine(loading());
 		}
@@ -34,7 +34,7 @@ public class TestResources : MonoBehaviour {
 		for (int i = 0; i < 500; ++i)
 		{
 			theprefab[i] = Resources.Load("prefabs/characters/char_hero_001");
-			text = (i + 1) + " / 500";
+			load_button_text = (i + 1) + " / 500";
 			yield return 0;
 		}
 	}
@@ -42,16 +42,16 @@ public class TestResources : MonoBehaviour {
 	IEnumerator loading()
 	{
 		date = System.DateTime.Now;
-		text += ", " + System.DateTime.Now;
+		load_button_text += ", " + System.DateTime.Now;
 		yield return 0;
 
 		for (int i = 0; i < 500; ++i)
 		{
 			Instantiate(theprefab[i]);
-			text2 = (i + 1) + " / 500";
+			instantiate_button_text = (i + 1) + " / 500";
 			yield return 0;
 		}
 		System.DateTime finish = System.DateTime.Now;
-		text2 = text2 + ", " + finish + ", " + (finish - date);
+		instantiate_button_text = instantiate_button_text + ", " + finish + ", " + (finish - date);
 	}
 }
