@@ -56,15 +56,14 @@ public class CDownloadManager : MonoBehaviour
 			yield break;
 		}
 
-		string content = www.text;
-		var bundle_list = content.Split('\n');
+		var bundle_list = www.text.Split('\n');
 
-		foreach (string obj_name in bundle_list)
+		foreach (string line in bundle_list)
 		{
-			if (obj_name.Trim ().Length == 0)
+			if (line.Trim ().Length == 0)
 				continue;
 
-			var names = obj_name.Split(',');
+			var names = line.Split(',');
 			string filename = names[0];
 			string ver = names[1];
 
@@ -103,8 +102,7 @@ public class CDownloadManager : MonoBehaviour
 				yield break;
 			}
 			
-			AssetBundle bundle = www.assetBundle;
-			downloaded_callback (bundle);
+			downloaded_callback (www.assetBundle);
 		}
 		
 	}

@@ -10,7 +10,6 @@ public static class CHelper
 {
     public delegate void Func();
 
-    private static CMessageBoxOneButton.FuncToucn yo;
     private static Quaternion BOTTOMLINE_ANGLE = Quaternion.AngleAxis(45, Vector3.up);
     private static Quaternion SIDELINE_ANGLE = Quaternion.AngleAxis(135, Vector3.up);
     private static Quaternion CORNER01_ANGLE = Quaternion.AngleAxis(45, Vector3.up);
@@ -182,9 +181,7 @@ public static class CHelper
 
     public static void apply_emoticon_by_item_id(UISprite item_img, short ref_item_id)
     {
-        RefEmoticon emoticon = RefEmoticon.find_by_item_id(ref_item_id);
-
-        apply_emoticon(item_img, emoticon);
+        apply_emoticon(item_img, RefEmoticon.find_by_item_id(ref_item_id));
     }
 
     public static void apply_emoticon(UISprite item_img, RefEmoticon emoticon)
@@ -220,7 +217,7 @@ public static class CHelper
 
         CMessageBoxOneButton messagebox = CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>();
 
-        messagebox.set_ok_listerner(() =>
+        messagebox.set_ok_listener(() =>
         {
             CGameUtility.quit();
         });
@@ -292,7 +289,7 @@ public static class CHelper
         
         switch (channel_id)
         {
-            case 100:
+            case MarbleGameServer.ReferenceData.RefBattleGrade.SINGLE_CHANNEL_ID:
                 channel_textcode = "UI_PAGE_TITLE_GAMESTART_SINGLE";
                 break;
             case 1:

@@ -159,7 +159,7 @@ public class CLoginUI : MonoBehaviour
             case ERROR_CODE.ERROR_ALREADY_LOGGED_ON:
                 CUIManager.get_uimanager().set_visible(UISTATE.POPUP_SYSTEM_TYPE_01, false);
                 CSingleton<CUIBlockingManager>.Instance.clear();    //-중복로그인처럼 리스너로 받은 메시지는 꼭 클리어해주자
-                CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listerner(() =>
+                CUIManager.get_uimanager().get_object(UISTATE.MESSAGEBOX_ONEBUTTON).GetComponent<CMessageBoxOneButton>().set_ok_listener(() =>
                 {
                     CSingleton<CGooglePlusManager>.Instance.signout();
                     CSingletonMonobehaviour<CNetworkManager>.Instance.set_visible_disconnect_popup(false);
@@ -194,7 +194,7 @@ public class CLoginUI : MonoBehaviour
         status_text_ui.set_text(CSingletonMonobehaviour<CGameReferences>.Instance.ref_textdatas["UI_LOADING_LOADING_ENTER"].text_format);        
 
         CSingletonMonobehaviour<CNetworkManager>.Instance.connect(
-            CSingletonMonobehaviour<CNetworkManager>.Instance.get_build_server_type(),
+            CSingletonMonobehaviour<CNetworkManager>.Instance.get_build_server_address(),
             "7001");
     }
 
@@ -211,7 +211,7 @@ public class CLoginUI : MonoBehaviour
 
     public void enter_ui()
     {
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(listener);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(listener);
 
         status_text_ui.set_visible(false);
 

@@ -76,7 +76,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         download_server = SERVER_TYPE.DALVANIA_CHINA_OFFICIAL_LIVE_DOWNLOAD;
     }
 
-    public string get_build_server_type()
+    public string get_build_server_address()
     {
         return server_address[server_type];
     }
@@ -91,7 +91,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         return network_statuscode == (int)StatusCode.Disconnect;
     }
 
-    public void change_linstener(INetworkMsgListener listener)
+    public void change_listener(INetworkMsgListener listener)
     {
         Debug.Log("change listener " + listener.GetType());
         network_listener = listener;
@@ -262,7 +262,7 @@ public class CNetworkManager : CSingletonMonobehaviour<CNetworkManager>
         
         clientnet.set_operation_response((OperationResponse response) =>
         {
-            network_listener.on_receive(response.OperationCode, (Dictionary<byte, object>)response.Parameters);            
+            network_listener.on_receive(response.OperationCode, response.Parameters);            
         });
 
         clientnet.set_event_notify((byte protocol, Dictionary<byte, object> data) =>

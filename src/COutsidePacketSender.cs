@@ -12,9 +12,9 @@ public class COutsidePacketSender : CSingletonMonobehaviour<COutsidePacketSender
 {
     public void enter_tutorial_req()
     {
-        CGameModeSelectListener target_listner = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
+        CGameModeSelectListener target_listener = CUIManager.get_uimanager().get_object(UISTATE.POPUP_GAME_MODE_ENTRANCE)
             .GetComponent<CGameModeEntranceUI>().listener;
-        CSingletonMonobehaviour<CNetworkManager>.Instance.change_linstener(target_listner);
+        CSingletonMonobehaviour<CNetworkManager>.Instance.change_listener(target_listener);
 
         CPacket msg = CPacket.create(PROTOCOL.ENTER_TUTORIAL_MODE_REQ);
         msg.send();
@@ -156,13 +156,13 @@ public class COutsidePacketSender : CSingletonMonobehaviour<COutsidePacketSender
         packet.send();
     }
 
-    public void send_character_levelup(long item_idx, List<CCharacter> stuff_items_idx)
+    public void send_character_levelup(long item_idx, List<CCharacter> stuff_characters)
     {
         CPacket msg = CPacket.create(PROTOCOL.CHARACTER_CARD_BEHAVIOUR_REQ);
         msg.push(CHARACTER_CARD_BEHAVIOUR_TYPE.LEVELUP);
         msg.push(item_idx);
-        msg.push((byte)stuff_items_idx.Count);
-        stuff_items_idx.ForEach((CCharacter character) =>
+        msg.push((byte)stuff_characters.Count);
+        stuff_characters.ForEach((CCharacter character) =>
         {
             msg.push(character.char_idx);
         });
